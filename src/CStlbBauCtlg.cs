@@ -1,0 +1,74 @@
+namespace JalnoNix
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Catalog header plus its ID entries. The properties stay null until set or until Init is
+    /// called.
+    /// </summary>
+    internal class CStlbBauCtlg
+    {
+        public List<CStlbBauID> clArrStlbBauID = new List<CStlbBauID>();
+
+        public void Init()
+        {
+            this.CtlgName = "";
+            this.VersDate = "";
+            this.Wctg = "";
+            this.CostGrp = "";
+            this.Group = 0;
+        }
+
+        public string CtlgName { get; set; }
+
+        public string VersDate { get; set; }
+
+        public string Wctg { get; set; }
+
+        public string CostGrp { get; set; }
+
+        public int Group { get; set; }
+
+        /// <summary>
+        /// CtlgName and WCtg are always written, even when empty. VersDate is written only when
+        /// non-empty, and Group only when not 0.
+        /// </summary>
+        public string CreateElementCtlg()
+        {
+            string sC = string.Format("<STLBBauCtlg>", new object[0]);
+            sC = sC + string.Format("<CtlgName>{0}</CtlgName >", this.CtlgName);
+            if (!string.IsNullOrEmpty(this.VersDate))
+            {
+                sC = sC + string.Format("<VersDate>{0}</VersDate>", this.VersDate);
+            }
+            sC = sC + string.Format("<WCtg>{0}</WCtg>", this.Wctg);
+            if (this.Group != 0)
+            {
+                sC = sC + string.Format("<Group>{0}</Group>", this.Group);
+            }
+            return (sC + string.Format("</STLBBauCtlg>", new object[0]));
+        }
+
+        /// <summary>
+        /// Writes one STLBBauID element per list entry, and an empty string for an empty list.
+        /// OutlTextPart is written only when non-empty.
+        /// </summary>
+        public string CreateElementID()
+        {
+            string sID = "";
+            foreach (CStlbBauID var in this.clArrStlbBauID)
+            {
+                sID = sID + string.Format("<STLBBauID>", new object[0]);
+                sID = sID + string.Format("<ArtChrIdent>{0}</ArtChrIdent >", var.ArtChrIdent);
+                sID = sID + string.Format("<ArtChIdx>{0}</ArtChIdx>", var.ArtChIdx);
+                sID = sID + string.Format("<ChVIdent>{0}</ChVIdent>", var.ChVIdent);
+                if (!string.IsNullOrEmpty(var.OutlTextPart))
+                {
+                    sID = sID + string.Format("<OutlTextPart>{0}</OutlTextPart>", var.OutlTextPart);
+                }
+                sID = sID + string.Format("</STLBBauID>", new object[0]);
+            }
+            return sID;
+        }
+    }
+}
