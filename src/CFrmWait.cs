@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using JalnoNix;
 using Gaeb;
-using BIT.GaebToolBox.Misc;
-using BIT.GaebToolBox.DA83;
 using System.Data.Odbc;
 
 

@@ -318,7 +318,7 @@ namespace JalnoNix
         /// Puts dots between runs of the same letter in a numbering mask; a run of 'I' joins the
         /// run before it. Example: "TTPPPPI" gives "TT.PPPPI".
         /// </summary>
-        public static string Fkt_CheckLvsOrnung(string sP_LvsOrdnung)
+        public static string Fkt_CheckLvsOrdnung(string sP_LvsOrdnung)
         {
             string sL_Return = "";
 

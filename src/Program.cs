@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using JalnoNix;
 using System.Data.SqlClient;
 using Gupta.SQLBase.Data;
-using Gupta.SQLBase.Data.Common;
 using JalnoNix.Properties;
 using System.Reflection;
 using Gaeb;

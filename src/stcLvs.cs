@@ -304,6 +304,26 @@ namespace JalnoNix
             get { return sG_ZuschlDat; }
         }
 
+        /// <summory>
+        /// Summen (r_totalnet .. r_totalgross in der View)
+        /// </summory>
+        public double TotalNet { get; set; }
+        public double Totafterdisc { get; set; }
+        public double Total { get; set; }
+        public double Vat { get; set; }
+        public double Discountpcnt { get; set; }
+        public double Discountamt { get; set; }
+        public double Totalsum { get; set; }
+        public double Vatamount { get; set; }
+        public double TotalGross { get; set; }
+
+        /// <summory>
+        /// Bestellnummer, Bestelltitel, Vertragsdatum
+        /// </summory>
+        public string BestellNr { get; set; }
+        public string BestellTitel { get; set; }
+        public string VertragDat { get; set; }
+
         public int CountP
         {
             get { return nG_Ordnung_CountP; }

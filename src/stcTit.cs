@@ -96,6 +96,19 @@ namespace JalnoNix
         }
 
         /// <summory>
+        /// Summen (r_totalnet .. r_totalgross in der View)
+        /// </summory>
+        public double TotalNet { get; set; }
+        public double Totafterdisc { get; set; }
+        public double Total { get; set; }
+        public double Vat { get; set; }
+        public double Discountpcnt { get; set; }
+        public double Discountamt { get; set; }
+        public double Totalsum { get; set; }
+        public double Vatamount { get; set; }
+        public double TotalGross { get; set; }
+
+        /// <summory>
         /// alle Parameter werden zurückgesetzt 
         /// </summory>
         public void Init()
