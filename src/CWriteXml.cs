@@ -210,7 +210,7 @@ namespace JalnoNix
                     clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, 60);
                     clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM");
                     clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "hhhh:mm:ss");
+                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "HH:mm:ss");
                     // Phase "31" writes only a quantity takeoff. Every other phase writes an LV
                     // (an award, or an invoice for "89") followed by the title tree.
                     if (COptionen.stcG_Optionen.sPhase == "31")

@@ -374,6 +374,9 @@ namespace JalnoNix
             SonstP = 0.0;
             sG_AngebDat = "";
             sG_ZuschlDat = "";
+            BestellNr = "";
+            BestellTitel = "";
+            VertragDat = "";
             nG_Ordnung_CountP = 0;
             nG_Ordnung_CountI = 0;
         }

@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Gaeb;
+using Xunit;
+
+namespace JalnoNix.Tests
+{
+    /// <summary>
+    /// Runs a job as Program.Main does: options parsed, then Form1 (silent: the job runs in its
+    /// constructor). The database is stubs/sql.ini's TEAMBAU, a SQLite file in the working folder.
+    /// </summary>
+    internal static class Job
+    {
+        public static string[] Options(params string[] aP_Args)
+        {
+            string[] aL_Args = new[] { "JalnoNix.exe", "/protdir=." }.Concat(aP_Args).ToArray();
+            COptionen.stcG_Optionen.Init();
+            Assert.True(COptionen.Fkt_Optionen(aL_Args), COptionen.Error);
+            CRtfMerge.getInstance().AssemblyAvailable = true;
+            CGlobal.Error = CGlobal.ERR_NONE;
+            return aL_Args;
+        }
+
+        /// <summary>Silent run of a job; gives the return code.</summary>
+        public static int Run(params string[] aP_Args)
+        {
+            string[] aL_Args = Options(new[] { "/silent", "/ini=sql.ini" }.Concat(aP_Args).ToArray());
+            new Form1(aL_Args).Dispose();
+            return CGlobal.Error;
+        }
+
+        /// <summary>The rows of the views of the current /pid.</summary>
+        public static CGaeb Rows()
+        {
+            CGaeb clL_Gaeb = new CGaeb();
+            Assert.True(clL_Gaeb.FillDataset(), clL_Gaeb.Error);
+            return clL_Gaeb;
+        }
+    }
+
+    public class JobTests
+    {
+        private static string[] Items(CGaeb clP_Gaeb)
+        {
+            return clP_Gaeb.LpoTable.Select("", "lpo_nummer").Select(r => r["c_lpo_ordnung"] + " " + r["c_lpo_ktext01"] + " " + r["c_lpo_einheit"] + " " + r["r_lpo_blankmenge"]).ToArray();
+        }
+
+        [Fact]
+        public void InitTable_CreatesTableAndEmptyViews()
+        {
+            Assert.Equal(0, Job.Run("/do=inittable", "/pid=21"));
+            CGaeb clL_Gaeb = Job.Rows();
+            Assert.Empty(clL_Gaeb.LvsTable.Rows);
+            Assert.Empty(clL_Gaeb.InfoTable.Rows);
+        }
+
+        [Fact]
+        public void Import_FillsLvTitlesItemsAndInfo()
+        {
+            Assert.Equal(0, Job.Run("/do=import", "/pid=22", "/gaeb=rohbau.x83"));
+            CGaeb clL_Gaeb = Job.Rows();
+            Assert.Equal("Rohbauarbeiten Lagerhalle", Assert.Single(clL_Gaeb.LvsTable.Select())["c_lvs_bezeich"]);
+            Assert.Equal(new[] { "01 Erdarbeiten", "02 Betonarbeiten" }, clL_Gaeb.TitTable.Select().Select(r => r["c_tit_ordnung"] + " " + r["c_tit_bezeich"]));
+            Assert.Equal(5, Items(clL_Gaeb).Length);
+            Assert.Equal("01.0020 Baugrube ausheben m3 180.5", Items(clL_Gaeb)[1]);
+            Assert.Contains("Bodenplatte d = 20 cm", clL_Gaeb.LpoTable.Select("", "lpo_nummer")[3]["l_lpo_langtext"].ToString());
+            Assert.Equal("GAEBDAXML", Assert.Single(clL_Gaeb.InfoTable.Select())["FileType"]);
+        }
+
+        [Fact]
+        public void Info_WritesTheInfoRowOnly()
+        {
+            Assert.Equal(0, Job.Run("/do=info", "/pid=23", "/gaeb=rohbau.x83"));
+            CGaeb clL_Gaeb = Job.Rows();
+            Assert.Equal("83", Assert.Single(clL_Gaeb.InfoTable.Select())["Kennung"]);
+            Assert.Empty(clL_Gaeb.LvsTable.Rows);
+            Assert.Empty(clL_Gaeb.TitTable.Rows);
+            Assert.Empty(clL_Gaeb.LpoTable.Rows);
+        }
+
+        [Fact]
+        public void Export_WritesAFileThatImportsToTheSameItems()
+        {
+            File.Delete("export.x83");
+            Assert.Equal(0, Job.Run("/do=import", "/pid=24", "/gaeb=rohbau.x83"));
+            string[] aL_Items = Items(Job.Rows());
+            Assert.Equal(0, Job.Run("/do=export", "/pid=24", "/art=XML3.2", "/gaeb=export.x83"));
+            Assert.Contains("http://www.gaeb.de/GAEB_DA_XML/DA83/3.2", File.ReadAllText("export.x83"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=25", "/gaeb=export.x83"));
+            Assert.Equal(aL_Items, Items(Job.Rows()));
+        }
+
+        [Fact]
+        public void ErrorExits()
+        {
+            File.WriteAllText("kein_gaeb.txt", "Das ist keine GAEB-Datei.");
+            Assert.Equal(CGlobal.ERR_GAEB, Job.Run("/do=import", "/pid=26", "/gaeb=fehlt.x83"));
+            Assert.Equal(CGlobal.ERR_GAEB_NOGAEBCONTENT, Job.Run("/do=import", "/pid=26", "/gaeb=kein_gaeb.txt"));
+            Assert.Equal(CGlobal.ERR_NOPID, Job.Run("/do=inittable"));
+
+            // Without /ini the ODBC data source CRGUP is used, which this machine does not have.
+            string[] aL_Args = Job.Options("/silent", "/do=inittable", "/pid=26");
+            new Form1(aL_Args).Dispose();
+            Assert.Equal(CGlobal.ERR_DSN, CGlobal.Error);
+        }
+
+        [Fact]
+        public void Window_AsksForThePidThenRunsTheJob()
+        {
+            string[] aL_Args = Job.Options("/do=inittable", "/ini=sql.ini");
+            bool bL_Asked = false;
+            using (Form1 frmL_Main = new Form1(aL_Args))
+            using (Timer clL_Timer = new Timer { Interval = 100 })
+            {
+                clL_Timer.Tick += (sender, e) =>
+                {
+                    Dlg_Parameter dlgL_Pid = Application.OpenForms.OfType<Dlg_Parameter>().FirstOrDefault();
+                    if (dlgL_Pid != null)
+                    {
+                        bL_Asked = true;
+                        dlgL_Pid.Controls.Find("txtPID", true)[0].Text = "27";
+                        ((Button)dlgL_Pid.Controls.Find("pb_Change", true)[0]).PerformClick();
+                    }
+                    else if (bL_Asked)
+                        frmL_Main.Close();
+                };
+                clL_Timer.Start();
+                Application.Run(frmL_Main);
+            }
+            Assert.True(bL_Asked);
+            Assert.Equal(0, CGlobal.Error);
+            Assert.Equal("27", COptionen.stcG_Optionen.sPid);
+            Assert.Empty(Job.Rows().LvsTable.Rows);
+        }
+    }
+}
