@@ -76,7 +76,7 @@ namespace GaebToolBoxV330
             if (!File.Exists(file)) Error(true, 3, "DATEI", "Datei nicht gefunden: " + file);
             else if (gGetFileType(file) != "GAEBDAXML ")
                 Error(true, 2, "FORMAT", "Keine GAEB DA XML Datei (GAEB 90 und GAEB 2000 werden nicht gelesen): " + file);
-            else Load(() => XDocument.Load(file, LoadOptions.SetLineInfo));
+            else Load(() => XDocument.Load(file, LoadOptions.SetLineInfo | LoadOptions.PreserveWhitespace));
             Pos(100);
         }
 
@@ -84,7 +84,7 @@ namespace GaebToolBoxV330
         public void gReadFromString(string xml)
         {
             gFlush();
-            Load(() => XDocument.Parse(xml, LoadOptions.SetLineInfo));
+            Load(() => XDocument.Parse(xml, LoadOptions.SetLineInfo | LoadOptions.PreserveWhitespace));
         }
 
         void Load(Func<XDocument> load)
@@ -93,6 +93,9 @@ namespace GaebToolBoxV330
             try { d = load(); }
             catch (XmlException e) { Error(true, 1, "XML", "Die Datei ist kein gültiges XML: " + e.Message, e.LineNumber, e.LinePosition); return; }
             Pos(50);
+            // Blanks in a text (a span holding one) stay; the layout between elements goes.
+            foreach (XText t in d.DescendantNodes().OfType<XText>().Where(t => t.Value.Trim().Length == 0 && t.Value.Contains("\n")).ToList())
+                t.Remove();
             if (d.Root.Name.LocalName != "GAEB" || !(IsGaebNs(d.Root.Name.NamespaceName) || d.Root.Name.Namespace == XNamespace.None))
             {
                 Error(true, 2, "FORMAT", "Kein GAEB DA XML Dokument: " + d.Root.Name);

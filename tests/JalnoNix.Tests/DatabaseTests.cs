@@ -14,10 +14,7 @@ namespace JalnoNix.Tests
     {
         private static void Options(string sP_Pid)
         {
-            COptionen.stcG_Optionen.Init();
-            Assert.True(COptionen.Fkt_Optionen(new[] { "JalnoNix.exe", "/ini=sql.ini", "/pid=" + sP_Pid, "/protdir=." }), COptionen.Error);
-            if (CGlobal.clLog == null)
-                CGlobal.Init();
+            Job.Options("/ini=sql.ini", "/pid=" + sP_Pid);
         }
 
         private static CGaeb NewDatabase(string sP_Pid)

@@ -20,6 +20,8 @@ namespace JalnoNix.Tests
             Assert.True(COptionen.Fkt_Optionen(aL_Args), COptionen.Error);
             CRtfMerge.getInstance().AssemblyAvailable = true;
             CGlobal.Error = CGlobal.ERR_NONE;
+            if (CGlobal.clLog == null)
+                CGlobal.Init();
             return aL_Args;
         }
 

@@ -14,8 +14,8 @@ namespace JalnoNix.Tests
     public class RtfTextTests : IDisposable
     {
         // Relative lower-case names: COptionen splits the arguments at '/' and lowers /gaeb.
-        private readonly string sG_In = "rtf_in.x83";
-        private readonly string sG_Out = "rtf_out.x83";
+        private readonly string sG_In = "rtf_" + Guid.NewGuid().ToString("N") + ".x83";
+        private readonly string sG_Out = "rtf_" + Guid.NewGuid().ToString("N") + ".x83";
 
         public void Dispose() { File.Delete(sG_In); File.Delete(sG_Out); }
 
@@ -46,31 +46,13 @@ namespace JalnoNix.Tests
   </Award>
 </GAEB>";
 
-        private static void Job(params string[] aP_Args)
-        {
-            string[] aL_Args = new[] { "JalnoNix.exe", "/pid=1", "/silent", "/ini=sql.ini", "/protdir=." }.Concat(aP_Args).ToArray();
-            COptionen.stcG_Optionen.Init();
-            Assert.True(COptionen.Fkt_Optionen(aL_Args), COptionen.Error);
-            CRtfMerge.getInstance().AssemblyAvailable = true;   // as Program.Main sets it: RTF on
-            CGlobal.Error = CGlobal.ERR_NONE;
-            new Gaeb.Form1(aL_Args).Dispose();
-            Assert.Equal(CGlobal.ERR_NONE, CGlobal.Error);
-        }
-
-        private static CGaeb Rows()
-        {
-            CGaeb clL_Gaeb = new CGaeb();
-            Assert.True(clL_Gaeb.FillDataset(), clL_Gaeb.Error);
-            return clL_Gaeb;
-        }
-
         [Fact]
         public void ImportAndExport_LongTextWithBoldUmlautAndBidderComplement_RoundTrips()
         {
             File.WriteAllText(sG_In, sG_Lv);
-            Job("/do=import", "/gaeb=" + sG_In);
+            Assert.Equal(0, Job.Run("/pid=5", "/do=import", "/gaeb=" + sG_In));
 
-            CGaeb g = Rows();
+            CGaeb g = Job.Rows();
             string sL_Rtf = Assert.Single(g.LpoTable.Select())["l_lpo_langtext"].ToString();
             Assert.StartsWith(@"{\rtf1", sL_Rtf);
             Assert.Contains(@"T\'fcr liefern, {\b feuerhemmend}\par", sL_Rtf);
@@ -82,7 +64,7 @@ namespace JalnoNix.Tests
             Assert.Equal(".....", r["l_texterg_body"]);
             Assert.Equal(" oder gleichwertig", r["c_texterg_tail"]);
 
-            Job("/do=export", "/art=XML3.2", "/gaeb=" + sG_Out);
+            Assert.Equal(0, Job.Run("/pid=5", "/do=export", "/art=XML3.2", "/gaeb=" + sG_Out));
 
             XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA83/3.2";
             XElement clText = XDocument.Load(sG_Out).Descendants(ns + "DetailTxt").Single().Element(ns + "Text");
@@ -104,9 +86,9 @@ namespace JalnoNix.Tests
         {
             File.WriteAllText(sG_In, sG_Lv.Replace("<DetailTxt><Text>", "<DetailTxt><Text><p><span style=\"font-style:italic; text-decoration:underline;\">Vor</span><br/><span>satz</span></p></Text>" +
                 "<TextComplement Kind=\"Owner\" MarkLbl=\"2\"><ComplBody><p><span>a</span></p><p><span>b</span></p></ComplBody></TextComplement><Text>"));
-            Job("/do=import", "/font=Courier New;12", "/gaeb=" + sG_In);
+            Assert.Equal(0, Job.Run("/pid=5", "/do=import", "/font=Courier New;12", "/gaeb=" + sG_In));
 
-            CGaeb g = Rows();
+            CGaeb g = Job.Rows();
             string sL_Rtf = Assert.Single(g.LpoTable.Select())["l_lpo_langtext"].ToString();
             Assert.Contains(@"{\fonttbl{\f0\fnil\fcharset0 Courier New;}}\pard\plain\f0\fs24 {\i\ul Vor}\line satz\par\pard\plain\f0\fs24 {\field{\*\fldinst{ MERGEFIELD TA2 \\b """ + Environment.NewLine + @""" ", sL_Rtf);
             Assert.Contains(@"{\fldrslt{" + Environment.NewLine + @"a\par b" + Environment.NewLine + @"}}}\par\pard\plain\f0\fs24 T\'fcr liefern", sL_Rtf);
@@ -116,7 +98,7 @@ namespace JalnoNix.Tests
             Assert.Equal("a\r\nb", aL_Rows[0]["l_texterg_body"]);
             Assert.Equal("", aL_Rows[0]["c_texterg_caption"]);
 
-            Job("/do=export", "/art=XML3.2", "/gaeb=" + sG_Out);
+            Assert.Equal(0, Job.Run("/pid=5", "/do=export", "/art=XML3.2", "/gaeb=" + sG_Out));
 
             XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA83/3.2";
             XElement tc = XDocument.Load(sG_Out).Descendants(ns + "TextComplement").First();
@@ -131,16 +113,16 @@ namespace JalnoNix.Tests
         public void Export_EditorRtfOfForewordAndItem_GivesParagraphsBreaksStylesAndCharacters()
         {
             File.WriteAllText(sG_In, sG_Lv);
-            Job("/do=import", "/gaeb=" + sG_In);
+            Assert.Equal(0, Job.Run("/pid=5", "/do=import", "/gaeb=" + sG_In));
             // As the editor saves them: the foreword of the title and the item's long text, no complements left.
             string sL_Rtf = @"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\fswiss\fcharset0 Arial;}{\f1\froman Times;}}{\colortbl ;\red255\green0\blue0;}" +
                 @"{\*\generator Editor;}{\info{\title x}}\viewkind4\uc1\pard\plain\f0\fs20 Ma\'dfe {\i kursiv} \ul unter\ulnone\line 5 \u8364? netto\par" + Environment.NewLine +
                 @"\pard\plain\f1\fs20\b Fett\b0  \{x\}\par}";
-            CTableView v = new CTableView("1");
+            CTableView v = new CTableView("5");
             Assert.Equal(0, v.Create("DELETE FROM te_gaeb WHERE c_gaeb_table = 'pe_texterg'"));
             Assert.Equal(0, v.Create(string.Format("UPDATE te_gaeb SET l_gaeb_1 = '{0}', i_gaeb_2 = {1} WHERE c_gaeb_table IN ('pe_lpo', 'pe_tit')", sL_Rtf.Replace("'", "''"), sL_Rtf.Length)));
 
-            Job("/do=export", "/art=XML3.2", "/gaeb=" + sG_Out);
+            Assert.Equal(0, Job.Run("/pid=5", "/do=export", "/art=XML3.2", "/gaeb=" + sG_Out));
 
             XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA83/3.2";
             XDocument d = XDocument.Load(sG_Out, LoadOptions.PreserveWhitespace);   // keeps the span holding one blank
