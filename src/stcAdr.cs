@@ -120,6 +120,7 @@ namespace JalnoNix
             sG_Name1 = "";
             sG_Name2 = "";
             sG_Plz = "";
+            sG_Tel = "";
             sG_Strasse = "";
             sG_SteuerId = "";
             sG_TypAdresse = "";

@@ -95,6 +95,27 @@ namespace JalnoNix.Tests
         }
 
         [Fact]
+        public void QuantityTakeoff_ImportsWithoutErrorsAndExportsAsPhase31()
+        {
+            File.WriteAllText("aufmass.x31", @"<?xml version=""1.0"" encoding=""utf-8""?>
+<GAEB xmlns=""http://www.gaeb.de/GAEB_DA_XML/DA31/3.2""><GAEBInfo><Version>3.2</Version><ProgSystem>Test</ProgSystem></GAEBInfo>
+  <QtyDeterm><DP>31</DP><QtyDetermInfo><MethodDescription>REB23003-2009</MethodDescription><OrdDescr>Aufmass</OrdDescr></QtyDetermInfo>
+    <BoQ><BoQBkdn><Type>BoQLevel</Type><Length>2</Length></BoQBkdn><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn>
+      <BoQBody><BoQCtgy RNoPart=""01""><BoQBody><Itemlist><Item RNoPart=""0010""><QtyDeterm>
+        <QDetermItem><QTakeoff Row=""  01    12.50*4.00""/></QDetermItem><QDetermItem><QTakeoff Row=""  02    3.00*2.00""/></QDetermItem>
+      </QtyDeterm></Item></Itemlist></BoQBody></BoQCtgy></BoQBody></BoQ></QtyDeterm></GAEB>");
+            Assert.Equal(0, Job.Run("/do=import", "/pid=28", "/gaeb=aufmass.x31"));
+            CGaeb clL_Gaeb = Job.Rows();
+            Assert.Empty(clL_Gaeb.ErrorTable.Rows);
+            Assert.Equal(2, clL_Gaeb.X31Table.Rows.Count);
+
+            Assert.Equal(0, Job.Run("/do=export", "/pid=28", "/phase=31", "/art=XML3.2", "/gaeb=export.x31"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=29", "/gaeb=export.x31"));
+            Assert.Equal(new[] { "01.0010   01    12.50*4.00", "01.0010   02    3.00*2.00" },
+                Job.Rows().X31Table.Select("", "c_x31_zeile").Select(r => r["c_lpo_ordnung"] + " " + r["c_x31_zeile"]));
+        }
+
+        [Fact]
         public void ErrorExits()
         {
             File.WriteAllText("kein_gaeb.txt", "Das ist keine GAEB-Datei.");
