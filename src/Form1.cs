@@ -49,13 +49,13 @@ namespace Gaeb
             CGlobal.clLog.WriteAlways("Form1", string.Format("Job {0} PID {1} Datei {2}", COptionen.stcG_Optionen.sDo, COptionen.stcG_Optionen.sPid, COptionen.stcG_Optionen.sGaebfile));
             try
             {
-                if (COptionen.stcG_Optionen.sPid == "" && !Fkt_AskPid())
-                    nL_Error = CGlobal.ERR_NOPID;
-                else if (!(COptionen.stcG_Optionen.bInitTable || COptionen.stcG_Optionen.bExport || COptionen.stcG_Optionen.bImport || COptionen.stcG_Optionen.bInfo))
+                if (!(COptionen.stcG_Optionen.bInitTable || COptionen.stcG_Optionen.bExport || COptionen.stcG_Optionen.bImport || COptionen.stcG_Optionen.bInfo))
                 {
                     txtInfo.Text = CGlobal.SYNTAX;
                     CGlobal.clLog.WriteAlways("Form1", CGlobal.SYNTAX);
                 }
+                else if (COptionen.stcG_Optionen.sPid == "" && !Fkt_AskPid())
+                    nL_Error = CGlobal.ERR_NOPID;
                 else
                 {
                     if (!COptionen.stcG_Optionen.bSilent)
