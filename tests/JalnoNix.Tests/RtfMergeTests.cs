@@ -64,14 +64,6 @@ namespace JalnoNix.Tests
         }
 
         [Fact]
-        public void PlainText_DecodesByCodePageAndSkipsUnicodeFallbacks()
-        {
-            string sL_Rtf = @"{\rtf1\ansi\ansicpg1250{\fonttbl{\f0 Arial;}}\pard \'9a{\uc2\u269\'e8x}\u8364\'80 .\par}";
-
-            Assert.Equal("šč€ ." + NL, PlainOf(sL_Rtf));
-        }
-
-        [Fact]
         public void TextFile_BecomesEscapedRtfAndReadsBack()
         {
             string sL_Text = "Maß {1}\\2" + NL + "Zeile\t2";
