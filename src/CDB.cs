@@ -76,7 +76,7 @@ namespace JalnoNix
         public int CheckDsn()
         {
             // 0 means connected. 2 means the ODBC error check returned "IM002". 1 means any other
-            // ODBC failure.
+            // failure to connect, on ODBC or on the native provider.
             int nErrno = 0;
             try
             {
@@ -91,8 +91,8 @@ namespace JalnoNix
                 }
                 else
                 {
-                    // On the native path, exceptions from opening are caught inside this block.
-                    // The ODBC error codes above therefore apply only to the ODBC branch.
+                    // On the native path, exceptions from opening are caught inside this block and
+                    // give 1; the ODBC code 2 applies only to the ODBC branch.
                     using (SQLBaseConnection cPfDBConnection = new SQLBaseConnection())
                     {
                         try
@@ -107,6 +107,7 @@ namespace JalnoNix
                         }
                         catch (Exception)
                         {
+                            nErrno = 1;
                         }
                         finally
                         {                            

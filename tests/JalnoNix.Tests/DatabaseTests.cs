@@ -137,5 +137,13 @@ namespace JalnoNix.Tests
             Assert.NotEqual(601, nL_Ret);
             Assert.Contains("no column named c_nix", v.Error);
         }
+
+        [Fact]
+        public void Export_FromADatabaseThatDoesNotOpen_FailsAtTheConnectCheck()
+        {
+            Directory.CreateDirectory("NODB");
+
+            Assert.Equal(CGlobal.ERR_INIT, Job.Run("/do=export", "/pid=7", "/db=nodb", "/art=XML3.2", "/gaeb=nodb.x83"));
+        }
     }
 }
