@@ -530,14 +530,14 @@ namespace JalnoNix
                         foreach (stcOdbcColumn cdColumn in stcP_Column)
                         {
                             myCommand.Parameters.Add(cdColumn.Name, cdColumn.Typ);
-                            // Only NChar, Char and NVarChar with a non-zero Length are cut. With
-                            // Length 250, a 300-character value keeps its first 250 characters.
-                            // Other types, VarChar included, pass unchanged.
+                            // Only NChar, Char, NVarChar and VarChar with a non-zero Length are cut.
+                            // With Length 250, a 300-character value keeps its first 250
+                            // characters; null is sent as "". Other types pass unchanged.
                             if (cdColumn.Length != 0 &&
                                 (cdColumn.Typ == OdbcType.NChar || cdColumn.Typ == OdbcType.Char ||
-                                 cdColumn.Typ == OdbcType.NVarChar))
+                                 cdColumn.Typ == OdbcType.NVarChar || cdColumn.Typ == OdbcType.VarChar))
                             {
-                                string sValue = cdColumn.Value.ToString();
+                                string sValue = Convert.ToString(cdColumn.Value);
                                 myCommand.Parameters[n++].Value = (sValue.Length > cdColumn.Length
                                     ? sValue.Substring(0, cdColumn.Length)
                                     : sValue);
@@ -596,7 +596,7 @@ namespace JalnoNix
                         myCommand.Parameters.Add(myParameter);
                         if (cdColumn.Length != 0 && (cdColumn.Typ == DbType.String || cdColumn.Typ == DbType.AnsiString))
                         {
-                            string sValue = cdColumn.Value.ToString();
+                            string sValue = Convert.ToString(cdColumn.Value);
                             myCommand.Parameters[cdColumn.Name].Value = (sValue.Length > cdColumn.Length ? sValue.Substring(0, cdColumn.Length) : sValue);
                         }
                         else if (cdColumn.Length > 0 && cdColumn.Typ == DbType.Binary)
@@ -870,8 +870,8 @@ namespace JalnoNix
         //***************************************************************************
         private DbType OdbcType2DbType(OdbcType odbcType)
         {
-            // Types not listed map to AnsiString. Numeric maps to Int32, Timestamp to Time and Bit
-            // to Byte, so the native provider receives those DbTypes.
+            // Types not listed map to AnsiString. Numeric maps to Decimal, Timestamp to DateTime and
+            // Bit to Byte, so the native provider receives those DbTypes.
             DbType dbType = DbType.AnsiString;
             switch (odbcType)
             {
@@ -918,7 +918,7 @@ namespace JalnoNix
                     dbType = DbType.AnsiString;
                     break; 
                 case OdbcType.Numeric:
-                    dbType = DbType.Int32;
+                    dbType = DbType.Decimal;
                     break; 
                 case OdbcType.Real:
                     dbType = DbType.Double;
@@ -933,7 +933,7 @@ namespace JalnoNix
                     dbType = DbType.Time;
                     break; 
                 case OdbcType.Timestamp:
-                    dbType = DbType.Time;
+                    dbType = DbType.DateTime;
                     break; 
                 case OdbcType.TinyInt:
                     dbType = DbType.Int16;

@@ -145,5 +145,24 @@ namespace JalnoNix.Tests
 
             Assert.Equal(CGlobal.ERR_INIT, Job.Run("/do=export", "/pid=7", "/db=nodb", "/art=XML3.2", "/gaeb=nodb.x83"));
         }
+
+        [Fact]
+        public void Insert_BindsNullTextsAndDecimals()
+        {
+            CGaeb g = NewDatabase("7");
+            stcTexterg stcL_Texterg = new stcTexterg();
+            stcL_Texterg.Init();
+            stcL_Texterg.Caption = null;
+            Assert.True(g.InsertTextErg(stcL_Texterg), g.Error);
+
+            CDbColumn clL_Columns = new CDbColumn();
+            clL_Columns.Add("c_gaeb_table", System.Data.Odbc.OdbcType.NVarChar, "pe_tit");
+            clL_Columns.Add("r_gaeb_1", System.Data.Odbc.OdbcType.Numeric, 2.5m);
+            Assert.Equal("", new CDB().Execute(clL_Columns, "INSERT INTO te_gaeb7 (" + clL_Columns.InsertColumnList + ") VALUES (" + clL_Columns.InsertPlaceholder + ")"));
+            Assert.True(g.FillDataset());
+
+            Assert.Equal("", Assert.Single(g.TextergTable.Select())["c_texterg_caption"]);
+            Assert.Equal(2.5, Convert.ToDouble(Assert.Single(g.TitTable.Select())["r_tit_sonstp"]));
+        }
     }
 }
