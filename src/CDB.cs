@@ -409,8 +409,8 @@ namespace JalnoNix
                     catch (Exception ex)
                     {
                         // Exceptions whose message contains SUCCESS_WITH_INFO count as success.
-                        // They are logged and not rethrown, and the method returns "". Commit is
-                        // skipped if the exception came before it.
+                        // They are logged and not rethrown, and the method returns "". An open
+                        // transaction is committed here, so the statement's work is kept.
                         if (!ex.Message.Contains("SUCCESS_WITH_INFO"))
                         {
                             sError = "Execute: " + ex.Message.ToString();
@@ -421,7 +421,11 @@ namespace JalnoNix
                             throw new Exception(ex.Message);
                         }
                         else
+                        {
                             CGlobal.clLog.WriteException("Execute", ex, "SUCCESS_WITH_INFO");
+                            if (cdTransaction != null && cdTransaction.Connection != null)
+                                cdTransaction.Commit();
+                        }
                     }
                     finally
                     {
