@@ -422,7 +422,7 @@ namespace JalnoNix
                         clList.Add("r_gaeb_14", System.Data.Odbc.OdbcType.Double, stcP_Lpo.MitPreis);
                         clList.Add("r_gaeb_15", System.Data.Odbc.OdbcType.Double, stcP_Lpo.MaxPreis);
 
-                        bResult = (clDb.Execute(clList, "INSERT INTO " + sG_Table + " (" + clList.InsertColumnList + ") " +
+                        bResult &= (clDb.Execute(clList, "INSERT INTO " + sG_Table + " (" + clList.InsertColumnList + ") " +
                                                                                 "VALUES (" + clList.InsertPlaceholder + ")") == "");
                     }
                 }

@@ -523,9 +523,9 @@ namespace JalnoNix
                         clDbColumn.Add("r_gaeb_15", OdbcType.Double, stcP_Lpo.MaxPreis);
 
                         // An exception stops the loop. Rows already written for earlier entries
-                        // stay in the table.
+                        // stay in the table. A failed entry keeps the result false.
                         String s_InsertStmt = "INSERT INTO " + sG_Table + " (" + clDbColumn.InsertColumnList + ") VALUES (" + clDbColumn.InsertPlaceholder + ")";
-                        bl_Ret = clDb.Execute(clDbColumn, s_InsertStmt) == "";
+                        bl_Ret &= clDb.Execute(clDbColumn, s_InsertStmt) == "";
                     }
 
                 }
