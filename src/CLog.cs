@@ -260,7 +260,7 @@ namespace JalnoNix
         {
             try
             {
-                StreamWriter sw;
+                StreamWriter sw = null;
                 DateTime dt = DateTime.Now;
                 string sl_Zeit = "";
                 // p√ºfe , ob Dateiname gef√ºllt ist
@@ -304,6 +304,8 @@ namespace JalnoNix
                     {
                         // A write failure only ends up in Error; nothing else reports it.
                         this.Error = "_WriteLog" + e.Message;
+                        if (sw != null)
+                            sw.Dispose();
                     }
                 }
             }
@@ -323,9 +325,8 @@ namespace JalnoNix
     
             try
             {
-                // The guard is reset only when InsertError returns normally; if it throws, the
-                // catch below leaves it set and every later database insert is skipped for the
-                // rest of the process.
+                // The guard keeps a failing insert from logging into itself; the catch below
+                // resets it too, so one failed insert does not stop all later ones.
                 if (WriteDBExceptionActive == false)
                 {
                     WriteDBExceptionActive = true;
@@ -350,7 +351,7 @@ namespace JalnoNix
             {
                 // wenn beim Schreiben in die DB ein Fehler auftritt
                 // also auch hier keine Fehlerprotokollierung
-                //nichts machen
+                WriteDBExceptionActive = false;
             }
         }
         #endregion

@@ -357,8 +357,8 @@ namespace JalnoNix
                     else
                         clL_Log.WriteAlways("Fkt_Optionen", "empty argument");
                 }
-                //Protokolldatei wird im Protokollverzeichnis abgegeben
-                sl_LogFiledir = string.Format("{0}\\{1}.log", sl_LogDir, Path.GetFileNameWithoutExtension(clL_Log.LogFilename));
+                //Protokolldatei wird im Protokollverzeichnis abgegeben (ohne protdir im Temp-Verzeichnis)
+                sl_LogFiledir = string.Format("{0}\\{1}.log", string.IsNullOrEmpty(stcG_Optionen.sProtdir) ? Path.GetTempPath() : stcG_Optionen.sProtdir, Path.GetFileNameWithoutExtension(clL_Log.LogFilename));
                 // Copies what has been logged so far into the new file, overwriting it, before
                 // logging is redirected there below.
                 if (!string.IsNullOrEmpty(stcG_Optionen.sProtdir) && File.Exists(clL_Log.LogFiledir))
@@ -471,15 +471,15 @@ namespace JalnoNix
                 string[] sl_split = sl_return.Split('=');
                 if (sl_split.Length > 0)
                 {
-                    // An argument without '=' makes this index throw; the caller then gets the
-                    // unsplit argument, and Error and ErrorId 110 are set without stopping the
-                    // parse.
+                    // An argument without '=' makes this index throw; the caller then gets an
+                    // empty value, and Error and ErrorId 110 are set without stopping the parse.
                     sl_return = sl_split[1].TrimStart();
                     sl_return.TrimEnd();
                 }
             }
             catch (Exception ex)
             {
+                sl_return = "";
                 Error = ex.Message;
                 ErrorId = 110;
             }

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace JalnoNix.Tests
+{
+    /// <summary>Options, log and the helpers of CGlobal, as the jobs use them.</summary>
+    public class OptionsTests
+    {
+        [Fact]
+        public void WithoutProtdir_TheLogCopyGoesToTheTempFolder()
+        {
+            string sL_Copy = Path.Combine(Path.GetTempPath(), "MyGAEB.log");
+            File.Delete(sL_Copy);
+            COptionen.stcG_Optionen.Init();
+            Assert.True(COptionen.Fkt_Optionen(new[] { "JalnoNix.exe", "/silent", "/do=inittable", "/pid=31" }), COptionen.Error);
+            Assert.True(File.Exists(sL_Copy));
+        }
+
+        [Fact]
+        public void Log_WritesErrorRowsAgainAfterAFailedInsert()
+        {
+            Assert.Equal(0, Job.Run("/do=inittable", "/pid=32"));
+            // Without /ini the ODBC data source CRGUP is used, which this machine does not have.
+            Job.Options("/silent", "/pid=32");
+            CGlobal.clLog.WriteException("OptionsTests", new Exception("ohne Datenbank"), "erster Eintrag");
+            Job.Options("/silent", "/ini=sql.ini", "/pid=32");
+            CGlobal.clLog.WriteException("OptionsTests", new Exception("mit Datenbank"), "zweiter Eintrag");
+            Assert.Contains(Job.Rows().ErrorTable.Select(), r => r["langtext"].ToString() == "OptionsTests zweiter Eintrag");
+        }
+    }
+}
