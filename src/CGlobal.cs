@@ -268,8 +268,8 @@ namespace JalnoNix
         }
 
         /// <summary>
-        /// Address line length for the chosen format: 60 for "90", 40 for "2000" and "XML", and 0
-        /// for any other value, such as "XML3.1".
+        /// Address line length for the chosen format: 60 for "90", 40 for "2000" and "XML3.0" to
+        /// "XML3.3", and 0 for any other value.
         /// </summary>
         public static int AdressLength
         {
@@ -285,6 +285,10 @@ namespace JalnoNix
                         nL_Return = 40;
                         break;
                     case "XML":
+                    case "XML3.0":
+                    case "XML3.1":
+                    case "XML3.2":
+                    case "XML3.3":
                         nL_Return = 40;
                         break;
                 }
@@ -359,8 +363,9 @@ namespace JalnoNix
         }
 
         /// <summary>
-        /// Turns a dotted mask into a pattern of digit-or-blank fields, one per level. Example:
-        /// "TT.PPPPI" gives "[0-9 ]{1,2}.[0-9 ]{1,4}", with bP_Index true and nP_IndexLength 1.
+        /// Turns a dotted mask into a pattern of digit-or-blank fields, one per title level; the
+        /// item level ('P') is left out, since Fkt_X31InsertTitel matches the title with it.
+        /// Example: "TT.PPPPI" gives "[0-9 ]{1,2}", with bP_Index true and nP_IndexLength 1.
         /// </summary>
         public static string FktGetRegExLvsOrdnung(string sP_LvsOrdnung, ref bool bP_Index, ref int nP_IndexLength)
         {
@@ -430,8 +435,6 @@ namespace JalnoNix
                     clP_GaebToolBox.gSetOptions("disableGaebXml30");
                     clP_GaebToolBox.gSetOptions("disableGaebXml31");
 
-                    // sArt values here are "XML3.0" to "XML3.3", while AdressLength only knows
-                    // "XML".
                     if (COptionen.stcG_Optionen.sArt == "90")
                     {
                         clP_GaebToolBox.gSetOptions("enableGaeb90");
@@ -467,8 +470,8 @@ namespace JalnoNix
         }
 
         /// <summary>
-        /// Longer text comes back one character shorter than nP_Length. Example: 10 characters with
-        /// length 5 give 4. A null text comes back as null.
+        /// Longer text is cut to nP_Length characters. Example: 10 characters with length 5 give
+        /// 5. A null text comes back as null.
         /// </summary>
         public static string Fkt_CutString(string sP_Text, int nP_Length)
         {
@@ -476,7 +479,7 @@ namespace JalnoNix
             try
             {
                 if (sL_Return.Length > nP_Length)
-                    sL_Return = sP_Text.Substring(0, nP_Length - 1);
+                    sL_Return = sP_Text.Substring(0, nP_Length);
             }
             catch (Exception)
             {

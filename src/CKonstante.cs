@@ -36,10 +36,9 @@ namespace JalnoNix
         public const string tgYearMonth = "yyyy-MM";
         public const string tgDate = "yyyy-MM-dd";
         /// <summary>
-        /// Unlike tgDate, this is a .NET format string with four 'h' characters; that formats as a
-        /// 12-hour hour.
+        /// 24-hour time, as GAEB XML expects it.
         /// </summary>
-        public const string tgTime = "hhhh:mm:ss";
+        public const string tgTime = "HH:mm:ss";
         public const string gaebVersion = "XXXX-XXXX-XXXX-XXXX-XXXX";
         public const string konverterVersion = "211709";
 

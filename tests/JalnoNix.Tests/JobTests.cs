@@ -90,6 +90,7 @@ namespace JalnoNix.Tests
             string[] aL_Items = Items(Job.Rows());
             Assert.Equal(0, Job.Run("/do=export", "/pid=24", "/art=XML3.2", "/gaeb=export.x83"));
             Assert.Contains("http://www.gaeb.de/GAEB_DA_XML/DA83/3.2", File.ReadAllText("export.x83"));
+            Assert.Contains("<Name>Rohbauar</Name>", File.ReadAllText("export.x83"));
             Assert.Equal(0, Job.Run("/do=import", "/pid=25", "/gaeb=export.x83"));
             Assert.Equal(aL_Items, Items(Job.Rows()));
         }
