@@ -151,11 +151,10 @@ public class CConvert
     {
         string sString = "";
         string sFormat = "{0}";
-        // "0,0" groups thousands in the current culture and always shows at least two digits.
-        // 1234567 gives "1,234,567" under en-US, and 5 gives "05". Zero skips the pattern and
-        // prints "0".
+        // "#,0" groups thousands in the current culture. 1234567 gives "1,234,567" under en-US,
+        // and 5 gives "5". Zero skips the pattern and prints "0".
         if (nP_Value != 0)
-            sFormat = "{0:0,0}";
+            sFormat = "{0:#,0}";
 
         sString = String.Format(sFormat, nP_Value);
         return sString;

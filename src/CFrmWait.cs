@@ -7,8 +7,8 @@ using System.Data.Odbc;
 namespace JalnoNix
 {
     /// <summary>
-    /// Holds one wait window shared by Show and Hide. Calling Show again replaces the reference to
-    /// the previous window.
+    /// Holds one wait window shared by Show and Hide. Calling Show again closes the previous
+    /// window first.
     /// </summary>
     class CFrmWait
     {
@@ -19,6 +19,8 @@ namespace JalnoNix
         /// </summary>
         public static void Show()
         {
+            if (clFrmWait != null)
+                clFrmWait.Close();
             clFrmWait = new FrmWait();
             clFrmWait.Show();
             clFrmWait.BringToFront();
