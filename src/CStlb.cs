@@ -106,7 +106,7 @@ namespace JalnoNix
 
         /// <summary>
         /// Only non-empty source fields are copied, so the others keep their earlier values. The ID
-        /// part is appended only when ReadStlbID returns true. Exceptions are logged, not rethrown.
+        /// part is appended only when ReadStlbID returns true. Exceptions are logged and give false.
         /// </summary>
         public bool ReadStlbCtlg(GaebToolBoxV330.GX_STLBBau clStlbBau)
         {
@@ -137,6 +137,7 @@ namespace JalnoNix
             catch (Exception exception)
             {
                 clLog.WriteException("CStlb", exception, CLog.LogMode.All);
+                bRetVal = false;
             }
             return bRetVal;
         }
@@ -200,11 +201,12 @@ namespace JalnoNix
                     var namespaces = from a in xdoc.Root.Attributes()
                                      where a.IsNamespaceDeclaration
                                      group XNamespace.Get(a.Value) by a.Name.Namespace == XNamespace.None ? String.Empty : a.Name.LocalName;
-                    // The last namespace declaration on the root wins. With none, ns stays the
-                    // empty namespace and the element names match unqualified.
+                    // The declaration of the root element's own namespace is taken, not a further
+                    // one such as xmlns:xsi. With none, ns stays the empty namespace and the
+                    // element names match unqualified.
                     foreach (var v in namespaces)
                     {
-                        ns = v.First();
+                        if (v.First() == xdoc.Root.Name.Namespace) ns = v.First();
                     }
                     // For STLB XML
                     var vstlbCtlg =
@@ -231,7 +233,7 @@ namespace JalnoNix
                     }
                     // For STLB-Bau XML
                     var vstlbId =
-                        from element in xdoc.Descendants(ns + "STLBBauId")
+                        from element in xdoc.Descendants(ns + "STLBBauID")
                         select new
                         {
                             sArtChrIdent = element.Element(ns + "ArtChrIdent") != null ? element.Element(ns + "ArtChrIdent").Value : null,

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Data.Odbc;
 using System.Linq;
 using System.Windows.Forms;
 using Gaeb;
@@ -92,6 +93,22 @@ namespace JalnoNix.Tests
             Assert.Contains("http://www.gaeb.de/GAEB_DA_XML/DA83/3.2", File.ReadAllText("export.x83"));
             Assert.Equal(0, Job.Run("/do=import", "/pid=25", "/gaeb=export.x83"));
             Assert.Equal(aL_Items, Items(Job.Rows()));
+        }
+
+        [Fact]
+        public void Export_StlbItemKeepsItsCatalogueAndIds()
+        {
+            Assert.Equal(0, Job.Run("/do=import", "/pid=30", "/gaeb=rohbau.x83"));
+            CDbColumn clL_Stlb = new CDbColumn();
+            clL_Stlb.Add("l_gaeb_2", OdbcType.Text, @"<STLBBau xmlns=""http://www.gaeb.de/GAEB_DA_XML/200407"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"">" +
+                "<STLBBauCtlg><CtlgName>STLB-Bau 012</CtlgName><Group>3</Group></STLBBauCtlg>" +
+                "<STLBBauID><ArtChrIdent>11</ArtChrIdent><ArtChIdx>2</ArtChIdx><ChVIdent>3</ChVIdent></STLBBauID></STLBBau>");
+            Assert.Equal("", new CDB().Execute(clL_Stlb, "UPDATE te_gaeb30 SET c_gaeb_14 = 'S', l_gaeb_2 = :l_gaeb_2 WHERE c_gaeb_table = 'pe_lpo' AND c_gaeb_1 = '01.0010'"));
+
+            Assert.Equal(0, Job.Run("/do=export", "/pid=30", "/art=XML3.2", "/gaeb=stlb.x83"));
+            string sL_Xml = File.ReadAllText("stlb.x83");
+            Assert.Contains("<CtlgName>STLB-Bau 012</CtlgName>", sL_Xml);
+            Assert.Contains("<ArtChrIdent>11</ArtChrIdent>", sL_Xml);
         }
 
         [Fact]
