@@ -36,12 +36,12 @@ namespace JalnoNix
         public string CreateElementCtlg()
         {
             string sC = string.Format("<STLBBauCtlg>", new object[0]);
-            sC = sC + string.Format("<CtlgName>{0}</CtlgName >", this.CtlgName);
+            sC = sC + string.Format("<CtlgName>{0}</CtlgName >", System.Security.SecurityElement.Escape(this.CtlgName));
             if (!string.IsNullOrEmpty(this.VersDate))
             {
                 sC = sC + string.Format("<VersDate>{0}</VersDate>", this.VersDate);
             }
-            sC = sC + string.Format("<WCtg>{0}</WCtg>", this.Wctg);
+            sC = sC + string.Format("<WCtg>{0}</WCtg>", System.Security.SecurityElement.Escape(this.Wctg));
             if (this.Group != 0)
             {
                 sC = sC + string.Format("<Group>{0}</Group>", this.Group);
@@ -64,7 +64,7 @@ namespace JalnoNix
                 sID = sID + string.Format("<ChVIdent>{0}</ChVIdent>", var.ChVIdent);
                 if (!string.IsNullOrEmpty(var.OutlTextPart))
                 {
-                    sID = sID + string.Format("<OutlTextPart>{0}</OutlTextPart>", var.OutlTextPart);
+                    sID = sID + string.Format("<OutlTextPart>{0}</OutlTextPart>", System.Security.SecurityElement.Escape(var.OutlTextPart));
                 }
                 sID = sID + string.Format("</STLBBauID>", new object[0]);
             }
