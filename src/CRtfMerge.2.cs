@@ -102,11 +102,10 @@ namespace JalnoNix {
         /// <returns></returns>
         public string ReadRtf()
         {
-            // Saves only the current selection; callers select the whole text first (as AddRtfText
-            // does) to get the full document.
+            // Saves the whole document: after a load or insert the selection is empty.
             Init();
             string outStr = "";
-            ((TextControl)internTextControl).Selection.Save(out outStr, StringStreamType.RichTextFormat);
+            ((TextControl)internTextControl).Save(out outStr, StringStreamType.RichTextFormat);
 
             return outStr;
         }
@@ -140,9 +139,8 @@ namespace JalnoNix {
         /// <returns>text length</returns>
         public int AddText(string sP_Text)
         {
-            // Replaces the current selection with the text, then Select() with no arguments
-            // selects everything, so the returned length is the length of the whole document, not
-            // of sP_Text.
+            // Replaces the current selection with the text. Select() only focuses the control;
+            // the returned length is the length of the whole document, not of sP_Text.
             Init();
             ((TextControl)internTextControl).Selection.Text = sP_Text;
             ((TextControl)internTextControl).Select();
@@ -157,14 +155,13 @@ namespace JalnoNix {
         /// <returns>rtf content</returns>
         public string AddRtfText(string sP_Text)
         {
-            // Going through the control turns plain line breaks into RTF paragraph marks; since
-            // Select() covers the whole document, the returned RTF holds all content, not just
-            // sP_Text.
+            // Going through the control turns plain line breaks into RTF paragraph marks; the
+            // whole document is saved, so the returned RTF holds all content, not just sP_Text.
             string outStr = "";
             Init();
             ((TextControl)internTextControl).Selection.Text = sP_Text;
             ((TextControl)internTextControl).Select();
-            ((TextControl)internTextControl).Selection.Save(out outStr, StringStreamType.RichTextFormat);
+            ((TextControl)internTextControl).Save(out outStr, StringStreamType.RichTextFormat);
 
             return outStr;
         }
@@ -263,6 +260,7 @@ namespace JalnoNix {
         /// <param name="bP_Visible"></param>
         public void Visible(bool bP_Visible)
         {
+            Init();
             ((TextControl)internTextControl).Visible = bP_Visible;
         }
 

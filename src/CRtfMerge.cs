@@ -72,13 +72,14 @@ namespace JalnoNix
         }
 
         /// <summary>
-        /// Saves only the current selection, whereas ReadPlainText saves the whole document.
+        /// Saves the whole document, as ReadPlainText does: after a load or insert the selection
+        /// is empty.
         /// </summary>
         public string ReadRtf()
         {
             Init();
             string txt = "";
-            ((TextControl)internTextControl).Selection.Save(out txt, StringStreamType.RichTextFormat);
+            ((TextControl)internTextControl).Save(out txt, StringStreamType.RichTextFormat);
             return txt;
         }
 
@@ -116,7 +117,7 @@ namespace JalnoNix
             Init();
             ((TextControl)internTextControl).Selection.Text = sP_Text;
             ((TextControl)internTextControl).Select();
-            ((TextControl)internTextControl).Selection.Save(out txt, StringStreamType.RichTextFormat);
+            ((TextControl)internTextControl).Save(out txt, StringStreamType.RichTextFormat);
             return txt;
         }
 
@@ -176,11 +177,9 @@ namespace JalnoNix
             return b_Ret_Val;
         }
 
-        /// <summary>
-        /// Only the other members run Init, so one of them must have been called before this.
-        /// </summary>
         public void Visible(bool bP_Visible) 
         { 
+            Init();
             ((TextControl)internTextControl).Visible=bP_Visible;
         }
     }
