@@ -262,7 +262,8 @@ namespace JalnoNix
                                 clQtyDetermInfo.OrdDescr = hL_LvsRow["c_lvs_bezeich"].ToString();
 
                                 bL_RetVal = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
-                                bL_RetVal = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                                if (bL_RetVal)
+                                    bL_RetVal = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
                             }
                             else
                             {
@@ -285,7 +286,7 @@ namespace JalnoNix
                                 bL_RetVal = FktCreateBoQbkdn(clBoQ, G_Object.ClassID_BoQQD, hL_LvsRow);
 
                                 GX_BoQBodyQD clBody = clBoQ.create_BoQBody();
-                                if (clBody != null)
+                                if (clBody != null && bL_RetVal)
                                 {
                                     // The regex that extracts the category part of each X31
                                     // ordering number is derived from the mask. The same call also
@@ -425,7 +426,7 @@ namespace JalnoNix
                         if (!sL_Ordnung.Equals(sL_OldOrdnung))
                         {
                             if (!string.IsNullOrEmpty(sL_OldIndex))
-                                bL_RetVal = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_Level1, sL_OldIndex), "c_lpo_ordnung"), sL_Text, sL_OldIndex);
+                                bL_RetVal = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_Ordnung, sL_OldIndex), "c_lpo_ordnung"), sL_Text, sL_OldIndex);
                             else
                             {
                                 bL_RetVal = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%'", sL_Ordnung), "c_lpo_ordnung"), sL_Text, sL_OldIndex);

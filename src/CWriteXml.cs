@@ -275,7 +275,8 @@ namespace JalnoNix
                                 //Teilnehmer (ERSTELLER)
                                 bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
                                 //Teilnehmer (PRUEFER)
-                                bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                                if (bL_Ret)
+                                    bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
                             }
                             else
                             {
@@ -300,7 +301,7 @@ namespace JalnoNix
                                 bL_Ret = FktCreateBoQbkdn(clBoQQD, GaebToolBoxV330.G_Object.ClassID_BoQQD, clRow);
                                 //BoQQD BoqBody anlegen
                                 GaebToolBoxV330.GX_BoQBodyQD clBoQBody = clBoQQD.create_BoQBody();
-                                if (clBoQBody != null)
+                                if (clBoQBody != null && bL_Ret)
                                 {
                                     //X31-Daten anlegen
                                     bL_Ret = Fkt_X31InsertTitel("", clBoQBody, 0, CGlobal.FktGetRegExLvsOrdnung(sG_LvsOrdnung, ref bG_Index, ref nG_IndexLength));
@@ -460,7 +461,7 @@ namespace JalnoNix
                             {
                                 //Item anlegen
                                 if (!string.IsNullOrEmpty(sL_OldIndex))
-                                    bL_Ret = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_Titel, sL_OldIndex), "c_lpo_ordnung"), sL_Ordnung, sL_OldIndex);
+                                    bL_Ret = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_LpoOrdnung, sL_OldIndex), "c_lpo_ordnung"), sL_Ordnung, sL_OldIndex);
                                 else
                                 {
                                     bL_Ret = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%'", sL_LpoOrdnung), "c_lpo_ordnung"), sL_Ordnung, "");
@@ -522,10 +523,11 @@ namespace JalnoNix
                 if (clItem != null)
                 {
                     clItem.att_ID = "ID" + nG_Index++.ToString();
-                    // The item number comes from the first row: its last segment after the dot,
-                    // minus the index length. Example: "01.02.0010A" with index "A" gives RNoPart
-                    // "0010". At least one row is needed; with none the indexer throws and the
-                    // catch returns false.
+                    // Without an index the item number is the last segment after the dot of the
+                    // first row. With an index it is sP_Ordnung, which the caller has already cut
+                    // free of the index and a dot in front of it. Example: "01.02.0010A" and
+                    // "01.02.0010.A" with index "A" both give RNoPart "0010". At least one row is
+                    // needed; with none the indexer throws and the catch returns false.
                     string sL_Ordnung = hL_X31Rows[0]["C_LPO_ORDNUNG"].ToString();
                     if (sL_Ordnung.Contains("."))
                     {
@@ -534,7 +536,7 @@ namespace JalnoNix
                     if (string.IsNullOrEmpty(sP_Index))
                         clItem.att_RNoPart = sL_Ordnung;
                     else
-                        clItem.att_RNoPart = sL_Ordnung.Substring(0, sL_Ordnung.Length - sP_Index.Length);
+                        clItem.att_RNoPart = sP_Ordnung;
                     if (!string.IsNullOrEmpty(sP_Index))
                     {
                         clItem.att_RNoIndex = sP_Index;

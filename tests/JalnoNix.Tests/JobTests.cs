@@ -49,6 +49,20 @@ namespace JalnoNix.Tests
             return clP_Gaeb.LpoTable.Select("", "lpo_nummer").Select(r => r["c_lpo_ordnung"] + " " + r["c_lpo_ktext01"] + " " + r["c_lpo_einheit"] + " " + r["r_lpo_blankmenge"]).ToArray();
         }
 
+        /// <summary>A quantity take-off (phase 31) with the given breakdown and body.</summary>
+        private static string X31(string sP_Bkdn, string sP_Body)
+        {
+            return @"<?xml version=""1.0"" encoding=""utf-8""?>
+<GAEB xmlns=""http://www.gaeb.de/GAEB_DA_XML/DA31/3.2""><GAEBInfo><Version>3.2</Version><ProgSystem>Test</ProgSystem></GAEBInfo>
+  <QtyDeterm><DP>31</DP><QtyDetermInfo><MethodDescription>REB23003-2009</MethodDescription><OrdDescr>Aufmass</OrdDescr></QtyDetermInfo>
+    <BoQ>" + sP_Bkdn + "<BoQBody>" + sP_Body + "</BoQBody></BoQ></QtyDeterm></GAEB>";
+        }
+
+        private static string X31Item(string sP_RNoPart, string sP_RNoIndex, string sP_Row)
+        {
+            return string.Format("<Item RNoPart=\"{0}\" RNoIndex=\"{1}\"><QtyDeterm><QDetermItem><QTakeoff Row=\"{2}\"/></QDetermItem></QtyDeterm></Item>", sP_RNoPart, sP_RNoIndex, sP_Row);
+        }
+
         [Fact]
         public void InitTable_CreatesTableAndEmptyViews()
         {
@@ -112,6 +126,18 @@ namespace JalnoNix.Tests
             Assert.Equal(0, Job.Run("/do=export", "/pid=28", "/phase=31", "/art=XML3.2", "/gaeb=export.x31"));
             Assert.Equal(0, Job.Run("/do=import", "/pid=29", "/gaeb=export.x31"));
             Assert.Equal(new[] { "01.0010   01    12.50*4.00", "01.0010   02    3.00*2.00" },
+                Job.Rows().X31Table.Select("", "c_x31_zeile").Select(r => r["c_lpo_ordnung"] + " " + r["c_x31_zeile"]));
+        }
+
+        [Fact]
+        public void QuantityTakeoff_IndexItemsOfOneTitleKeepTheirNumberAndRows()
+        {
+            File.WriteAllText("index.x31", X31("<BoQBkdn><Type>BoQLevel</Type><Length>2</Length></BoQBkdn><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn><BoQBkdn><Type>Index</Type><Length>1</Length></BoQBkdn>",
+                "<BoQCtgy RNoPart=\"01\"><BoQBody><Itemlist>" + X31Item("0010", "A", "  01    12.50*4.00") + X31Item("0020", "A", "  02    3.00*2.00") + "</Itemlist></BoQBody></BoQCtgy>"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=32", "/gaeb=index.x31"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=32", "/phase=31", "/art=XML3.2", "/gaeb=index_export.x31"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=33", "/gaeb=index_export.x31"));
+            Assert.Equal(new[] { "01.0010.A   01    12.50*4.00", "01.0020.A   02    3.00*2.00" },
                 Job.Rows().X31Table.Select("", "c_x31_zeile").Select(r => r["c_lpo_ordnung"] + " " + r["c_x31_zeile"]));
         }
 
