@@ -78,10 +78,8 @@ namespace JalnoNix
                 // Existing error records are deleted before the dataset is filled, so the later
                 // error read starts empty.
                 clGaeb.Fkt_Init(CGaeb.InitLevel.Delete_Error);
-                // The flag is set before FillDataset, so it is true even if FillDataset throws.
-                bG_TableCreated = true;
-
-                clGaeb.FillDataset();
+                // The flag tells whether FillDataset read the data.
+                bG_TableCreated = clGaeb.FillDataset();
 
                 clG_GaebToolBox = new GX_GAEB();
                 clG_GaebToolBox.gSetSerialNumber("GAEBTOOLBOX-SERIAL-PLACEHOLDER");
@@ -151,9 +149,11 @@ namespace JalnoNix
             }
             catch (Exception exc)
             {
-                // Exceptions are only logged. The return value stays at whatever was assigned
-                // before the exception, usually 0.
+                // A failed write, read-back or check returns 1 with bP_ErrorTyp set, as a failed
+                // Init does.
                 clLog.WriteException("Start", exc, string.Format("Exception {0} {1}", exc.Message, exc.StackTrace));                
+                nL_RetVal = 1;
+                bP_ErrorTyp = true;
             }
             return nL_RetVal;            
         }
@@ -1246,16 +1246,19 @@ namespace JalnoNix
                                         // CGlobal.PspLpo selects the item source: "pe_psp" reads
                                         // PspTable, anything else reads LpoTable.
                                         if(CGlobal.PspLpo=="pe_psp")
-                                            InsertPsp(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist); 
-                                        else
-                                            InsertLpo(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist);
+                                        {
+                                            if (!InsertPsp(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                                bL_RetVal = false;
+                                        }
+                                        else if (!InsertLpo(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                            bL_RetVal = false;
                                     }
                                     else
                                     {
-                                        // The recursion result is not checked. A failure in a
-                                        // subtree shows only in Error and the log, while the
-                                        // caller still receives true.
-                                        InsertTit(hL_Row["c_tit_ordnung"].ToString(), clBody, nP_Ebene + 1);
+                                        // A failure in a subtree makes this level fail too; the
+                                        // remaining titles are still written.
+                                        if (!InsertTit(hL_Row["c_tit_ordnung"].ToString(), clBody, nP_Ebene + 1))
+                                            bL_RetVal = false;
                                     }
                                 }
 
@@ -1269,7 +1272,7 @@ namespace JalnoNix
                     // If there are no title rows, every item goes into one item list directly
                     // under the top body. An empty prefix makes the LIKE filter match all rows.
                     GX_Itemlist clItemlist = clP_Body.create_Itemlist();
-                    InsertLpo("", clItemlist);
+                    bL_RetVal = InsertLpo("", clItemlist);
                 }
             }
             catch (Exception e)

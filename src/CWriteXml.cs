@@ -88,9 +88,8 @@ namespace JalnoNix
                 clLog = CGlobal.clLog;
                 clGaeb = new CGaeb();
                 clGaeb.Fkt_Init(CGaeb.InitLevel.Delete_Error);
-                bG_TableCreated = true;
                 // Read Data for Generation of GAEB-File
-                clGaeb.FillDataset();
+                bG_TableCreated = clGaeb.FillDataset();
 
                 clG_GaebToolBox = new GaebToolBoxV330.GX_GAEB();
                 clG_GaebToolBox.gSetSerialNumber("<GAEB_TOOLBOX_SERIAL>");
@@ -119,9 +118,9 @@ namespace JalnoNix
         public int Start(ref bool bP_ErrorTyp)
         {
             // Returns 0 when the file was written and the check found nothing. Returns 1, with
-            // bP_ErrorTyp true, when building the tree failed. Otherwise returns the value from
-            // CGaebError.Fkt_LeseFehler. With an empty filename the tree is built, but nothing is
-            // written or checked.
+            // bP_ErrorTyp true, when building the tree failed or writing, reading back or checking
+            // the file threw. Otherwise returns the value from CGaebError.Fkt_LeseFehler. With an
+            // empty filename the tree is built, but nothing is written or checked.
             int nL_Ret = 0;
             bP_ErrorTyp = false;
             try
@@ -166,6 +165,8 @@ namespace JalnoNix
             catch (System.Exception ex)
             {
                 clLog.WriteException("Start", ex, string.Format("Exception {0} {1}", ex.Message, ex.StackTrace));
+                nL_Ret = 1;
+                bP_ErrorTyp = true;
             }
             return nL_Ret;
         }
@@ -1627,15 +1628,19 @@ namespace JalnoNix
                                     {
                                         GaebToolBoxV330.GX_Itemlist clItemlist = clBoQBody.create_Itemlist();
                                         if (CGlobal.PspLpo == "pe_psp")
-                                            InsertPsp(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist);
-                                        else
-                                            InsertLpo(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist);
+                                        {
+                                            if (!InsertPsp(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                                bL_Ret = false;
+                                        }
+                                        else if (!InsertLpo(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                            bL_Ret = false;
                                     }
                                     else
                                     {
-                                        // The result of the recursive call is not checked.
-                                        // Failures inside show up only through Error and the log.
-                                        InsertTit(clRow["c_tit_ordnung"].ToString(), clBoQBody, nP_Ebene + 1);
+                                        // A failure in the sub-titles makes this level fail too;
+                                        // the remaining titles are still written.
+                                        if (!InsertTit(clRow["c_tit_ordnung"].ToString(), clBoQBody, nP_Ebene + 1))
+                                            bL_Ret = false;
                                     }
                                 }
                             }
@@ -1647,7 +1652,7 @@ namespace JalnoNix
                     // Without any title rows, all positions go into one item list directly under
                     // the first body. The empty prefix makes the LIKE filter match every row.
                     GaebToolBoxV330.GX_Itemlist clItemlist = clP_Body.create_Itemlist();
-                    InsertLpo("", clItemlist);
+                    bL_Ret = InsertLpo("", clItemlist);
                 }
             }
             catch (Exception ex)

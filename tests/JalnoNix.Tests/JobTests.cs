@@ -149,6 +149,15 @@ namespace JalnoNix.Tests
             Assert.Equal(CGlobal.ERR_GAEB_NOGAEBCONTENT, Job.Run("/do=import", "/pid=26", "/gaeb=kein_gaeb.txt"));
             Assert.Equal(CGlobal.ERR_NOPID, Job.Run("/do=inittable"));
 
+            // Export: a missing folder, phase 84 without PSP rows, a take-off with two lot levels.
+            Assert.Equal(0, Job.Run("/do=import", "/pid=26", "/gaeb=rohbau.x83"));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=export", "/pid=26", "/art=XML3.2", "/gaeb=fehlt\\export.x83"));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=export", "/pid=26", "/phase=84", "/art=XML3.2", "/gaeb=export.x84"));
+            File.WriteAllText("lose.x31", X31("<BoQBkdn><Type>Lot</Type><Length>1</Length></BoQBkdn><BoQBkdn><Type>BoQLevel</Type><Length>2</Length></BoQBkdn><BoQBkdn><Type>Lot</Type><Length>1</Length></BoQBkdn><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn>",
+                "<BoQCtgy RNoPart=\"1\"><BoQBody><BoQCtgy RNoPart=\"01\"><BoQBody><BoQCtgy RNoPart=\"2\"><BoQBody><Itemlist>" + X31Item("0010", "", "  01    1.00") + "</Itemlist></BoQBody></BoQCtgy></BoQBody></BoQCtgy></BoQBody></BoQCtgy>"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=26", "/gaeb=lose.x31"));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=export", "/pid=26", "/phase=31", "/art=XML3.2", "/gaeb=lose_export.x31"));
+
             // Without /ini the ODBC data source CRGUP is used, which this machine does not have.
             string[] aL_Args = Job.Options("/silent", "/do=inittable", "/pid=26");
             new Form1(aL_Args).Dispose();
