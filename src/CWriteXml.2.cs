@@ -1510,7 +1510,9 @@ namespace JalnoNix
                                 }
                                 else
                                 {
-                                    clSubDescr.UP = CGlobal.Fkt_FmtString(CGlobal.PspLpo == "pe_psp" ? "r_psp_epreis" : hL_Row["r_lpo_preis"].ToString(), 3);
+                                    // The row is an LPO row in PSP mode too, so its price is
+                                    // r_lpo_preis, as for the item above.
+                                    clSubDescr.UP = CGlobal.Fkt_FmtString(hL_Row["r_lpo_preis"].ToString(), 3);
                                 }
                             }
 
@@ -2133,10 +2135,9 @@ namespace JalnoNix
                                     else
                                     {
                                         clItem_.Description().gTextCompleteAndOutlineText(nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? GetPlainText(ConvertObjectToString(lpoTableInfoRow[0]["L_LPO_LANGTEXT"])) : null, sL_Outline);
-                                        // The quantity is only set on the plain-text path. In RTF
-                                        // output the PSP item keeps no quantity.
-                                        clItem_.Qty = CGlobal.Fkt_FmtString(lpoTableInfoRow[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                     }
+                                    clItem_.QU = lpoTableInfoRow[0]["C_LPO_EINHEIT"].ToString();
+                                    clItem_.Qty = CGlobal.Fkt_FmtString(lpoTableInfoRow[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                 }
                             }
                         }

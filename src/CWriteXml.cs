@@ -1765,9 +1765,12 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_Item clItem = null;
                         GaebToolBoxV330.GX_SubDescr clUnterzeile = null;
                         string sL_Art = clRow["c_lpo_art"].ToString();
+                        // Sub-rows become a SubDescr under the last main row; the sort places them
+                        // after it.
                         if (sL_Art.Contains("U"))
                             clUnterzeile = clGuItem.create_SubDescr();
-                        clItem = clP_Itemlist.create_Item();
+                        else
+                            clItem = clP_Itemlist.create_Item();
                         if (clItem != null || clUnterzeile != null)
                         {
                             clLog.Write("InsertLpo", clRow["C_LPO_ORDNUNG"].ToString());
@@ -1866,7 +1869,9 @@ namespace JalnoNix
                                 }
                                 else
                                 {
-                                    clUnterzeile.UP = CGlobal.Fkt_FmtString(CGlobal.PspLpo == "pe_psp" ? "r_psp_epreis" : clRow["r_lpo_preis"].ToString(), 3);
+                                    // The row is an LPO row in PSP mode too, so its price is
+                                    // r_lpo_preis, as for the item above.
+                                    clUnterzeile.UP = CGlobal.Fkt_FmtString(clRow["r_lpo_preis"].ToString(), 3);
                                 }
                             }
                             //Summenzeile-Hauptposition, bzw. Einzelpos. mit Summenzeile
@@ -2554,8 +2559,9 @@ namespace JalnoNix
                                     else
                                     {
                                         clItem.Description().gTextCompleteAndOutlineText(nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? GetPlainText(ConvertObjectToString(foundChildRows[0]["L_LPO_LANGTEXT"])) : null, sL_Text);
-                                        clItem.Qty = CGlobal.Fkt_FmtString(foundChildRows[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                     }
+                                    clItem.QU = foundChildRows[0]["C_LPO_EINHEIT"].ToString();
+                                    clItem.Qty = CGlobal.Fkt_FmtString(foundChildRows[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                 }
                             }
                         }

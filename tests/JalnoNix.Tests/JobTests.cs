@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Gaeb;
 using Xunit;
 
@@ -106,6 +107,40 @@ namespace JalnoNix.Tests
             Assert.Contains("http://www.gaeb.de/GAEB_DA_XML/DA83/3.2", File.ReadAllText("export.x83"));
             Assert.Equal(0, Job.Run("/do=import", "/pid=25", "/gaeb=export.x83"));
             Assert.Equal(aL_Items, Items(Job.Rows()));
+        }
+
+        [Fact]
+        public void Export_SubRowBecomesSubDescriptionOfItsItemWithItsPrice()
+        {
+            // No titles: in phase 84 (PSP) the positions then go through the LPO rows as well.
+            File.WriteAllText("unterzeile.x83", @"<?xml version=""1.0"" encoding=""utf-8""?>
+<GAEB xmlns=""http://www.gaeb.de/GAEB_DA_XML/DA83/3.2""><GAEBInfo><Version>3.2</Version><ProgSystem>Test</ProgSystem></GAEBInfo>
+  <Award><DP>83</DP><BoQ ID=""B1""><BoQInfo><Name>LV</Name><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn></BoQInfo><BoQBody><Itemlist>
+    <Item ID=""I1"" RNoPart=""0010""><Qty>2</Qty><QU>St</QU><Description><CompleteText><OutlineText><OutlTxt><TextOutlTxt><p>Tür</p></TextOutlTxt></OutlTxt></OutlineText></CompleteText></Description>
+      <SubDescr><SubDNo>1</SubDNo><Qty>5</Qty><QU>m</QU><UP>12.5</UP><Description><CompleteText><OutlineText><OutlTxt><TextOutlTxt><p>Zarge</p></TextOutlTxt></OutlTxt></OutlineText></CompleteText></Description></SubDescr></Item>
+    <Item ID=""I2"" RNoPart=""0020""><Qty>3</Qty><QU>m2</QU><Description><CompleteText><OutlineText><OutlTxt><TextOutlTxt><p>Wand</p></TextOutlTxt></OutlTxt></OutlineText></CompleteText></Description></Item>
+  </Itemlist></BoQBody></BoQ></Award></GAEB>");
+            Assert.Equal(0, Job.Run("/do=import", "/pid=30", "/gaeb=unterzeile.x83"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=30", "/phase=84", "/art=XML3.2", "/gaeb=unterzeile.x84"));
+
+            XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA84/3.2";
+            XElement[] aL_Items = XDocument.Load("unterzeile.x84").Descendants(ns + "Item").ToArray();
+            Assert.Equal(new[] { "0010", "0020" }, aL_Items.Select(i => (string)i.Attribute("RNoPart")));
+            XElement clSub = Assert.Single(aL_Items[0].Elements(ns + "SubDescr"));
+            Assert.Equal(new[] { "1", "5", "m", "12.5" }, new[] { "SubDNo", "Qty", "QU", "UP" }.Select(n => (string)clSub.Element(ns + n)));
+        }
+
+        [Fact]
+        public void Export_PspItemsKeepQuantityAndUnit()
+        {
+            // Phase 85 stores PSP and LPO rows; phase 84 writes its items from the PSP rows.
+            File.WriteAllText("rohbau.x85", File.ReadAllText("rohbau.x83").Replace("DA83", "DA85").Replace("<DP>83</DP>", "<DP>85</DP>"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=31", "/gaeb=rohbau.x85"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=31", "/phase=84", "/art=XML3.2", "/gaeb=psp.x84"));
+
+            XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA84/3.2";
+            Assert.Equal(new[] { "250 m2", "180.5 m3", "42 m3", "310 m2", "1 psch" },
+                XDocument.Load("psp.x84").Descendants(ns + "Item").Select(i => (string)i.Element(ns + "Qty") + " " + (string)i.Element(ns + "QU")));
         }
 
         [Fact]
