@@ -2169,18 +2169,26 @@ namespace JalnoNix
 
                 string tmpFile = System.IO.Path.GetTempFileName();
 
-                WriteAllText(tmpFile, sP_Langtext);
-
-                // The "{\rtf1" prefix decides whether the temporary file is loaded as RTF or as
-                // plain text.
-                if (sP_Langtext.StartsWith(@"{\rtf1"))
+                try
                 {
-                    CRtfMerge.getInstance().AddRtfFile(tmpFile);
-                }
-                else
-                    CRtfMerge.getInstance().AddTextFile(tmpFile);
+                    WriteAllText(tmpFile, sP_Langtext);
 
-                return CRtfMerge.getInstance().ReadPlainText();
+                    // The "{\rtf1" prefix decides whether the temporary file is loaded as RTF or
+                    // as plain text.
+                    if (sP_Langtext.StartsWith(@"{\rtf1"))
+                    {
+                        CRtfMerge.getInstance().AddRtfFile(tmpFile);
+                    }
+                    else
+                        CRtfMerge.getInstance().AddTextFile(tmpFile);
+
+                    return CRtfMerge.getInstance().ReadPlainText();
+                }
+                finally
+                {
+                    // The temporary file is deleted in any case.
+                    System.IO.File.Delete(tmpFile);
+                }
             }
             else
                 return sP_Langtext;

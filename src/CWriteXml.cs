@@ -2584,17 +2584,25 @@ namespace JalnoNix
 
         private string GetPlainText(string sP_Langtext)
         {
-            // Without the RTF assembly the text comes back unchanged, RTF codes included.
+            // Without the RTF assembly the text comes back unchanged, RTF codes included. The
+            // temp file is deleted in any case.
             if (CRtfMerge.getInstance().AssemblyAvailable)
             {
                 CRtfMerge.getInstance().Clear();
                 string sL_Name = System.IO.Path.GetTempFileName();
-                WriteAllText(sL_Name, sP_Langtext);
-                if (sP_Langtext.StartsWith("{\\rtf1"))
-                    CRtfMerge.getInstance().AddRtfFile(sL_Name);
-                else
-                    CRtfMerge.getInstance().AddTextFile(sL_Name);
-                return CRtfMerge.getInstance().ReadPlainText();
+                try
+                {
+                    WriteAllText(sL_Name, sP_Langtext);
+                    if (sP_Langtext.StartsWith("{\\rtf1"))
+                        CRtfMerge.getInstance().AddRtfFile(sL_Name);
+                    else
+                        CRtfMerge.getInstance().AddTextFile(sL_Name);
+                    return CRtfMerge.getInstance().ReadPlainText();
+                }
+                finally
+                {
+                    File.Delete(sL_Name);
+                }
             }
             else
                 return sP_Langtext;

@@ -110,6 +110,20 @@ namespace JalnoNix.Tests
         }
 
         [Fact]
+        public void ExportAsPlainText_LeavesNoTempFileBehind()
+        {
+            string sL_Mark = Guid.NewGuid().ToString("N");
+            File.WriteAllText(sG_In, sG_Lv.Replace("feuerhemmend", sL_Mark));
+            Assert.Equal(0, Job.Run("/pid=5", "/do=import", "/gaeb=" + sG_In));
+            Assert.Equal(0, Job.Run("/pid=5", "/do=export", "/nortfk", "/art=XML3.2", "/gaeb=" + sG_Out));
+
+            Assert.Contains(sL_Mark, File.ReadAllText(sG_Out));
+            // Other programs use the temp folder too: only a file holding this text counts.
+            Func<string, bool> fL_HasMark = f => { try { return File.ReadAllText(f).Contains(sL_Mark); } catch (IOException) { return false; } };
+            Assert.DoesNotContain(Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp"), f => fL_HasMark(f));
+        }
+
+        [Fact]
         public void Export_EditorRtfOfForewordAndItem_GivesParagraphsBreaksStylesAndCharacters()
         {
             File.WriteAllText(sG_In, sG_Lv);
