@@ -122,7 +122,7 @@ namespace JalnoNix
                             clInvAddress.Fax = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_fax"].ToString(), 80);
 
                         if ((hL_InvAdress["c_adr_btx"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_btx"].ToString())))
-                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), 80);
+                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), 256);
 
                         if ((hL_InvAdress["c_adr_ustidnr"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_ustidnr"].ToString())))
                             clInvAddress.VATID = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ustidnr"].ToString(), 80);

@@ -1528,7 +1528,7 @@ namespace JalnoNix
                 if (clItem.TimeQu_isEmpty() == false) TimeQU = clItem.TimeQu;
 
                 clRefRNo.SetData(clItem.RefBaseItem());
-                clRefPerfNo.SetData(clItem.RefBaseItem());
+                clRefPerfNo.SetData(clItem.RefPerfNo());
 
                 clDescription.SetData(clItem.Description());
 

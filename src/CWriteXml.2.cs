@@ -195,7 +195,7 @@ namespace JalnoNix
                     clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, 60);
                     clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM");
                     clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "hhhh:mm:ss");
+                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "HH:mm:ss");
 
                     // Phase "31" (quantity determination) uses a separate tree built from the X31
                     // tables. Every other phase builds an award with BoQ, titles and items.
