@@ -78,10 +78,8 @@ namespace JalnoNix
                 // Existing error records are deleted before the dataset is filled, so the later
                 // error read starts empty.
                 clGaeb.Fkt_Init(CGaeb.InitLevel.Delete_Error);
-                // The flag is set before FillDataset, so it is true even if FillDataset throws.
-                bG_TableCreated = true;
-
-                clGaeb.FillDataset();
+                // The flag tells whether FillDataset read the data.
+                bG_TableCreated = clGaeb.FillDataset();
 
                 clG_GaebToolBox = new GX_GAEB();
                 clG_GaebToolBox.gSetSerialNumber("GAEBTOOLBOX-SERIAL-PLACEHOLDER");
@@ -151,9 +149,11 @@ namespace JalnoNix
             }
             catch (Exception exc)
             {
-                // Exceptions are only logged. The return value stays at whatever was assigned
-                // before the exception, usually 0.
+                // A failed write, read-back or check returns 1 with bP_ErrorTyp set, as a failed
+                // Init does.
                 clLog.WriteException("Start", exc, string.Format("Exception {0} {1}", exc.Message, exc.StackTrace));                
+                nL_RetVal = 1;
+                bP_ErrorTyp = true;
             }
             return nL_RetVal;            
         }
@@ -195,7 +195,7 @@ namespace JalnoNix
                     clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, 60);
                     clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM");
                     clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "hhhh:mm:ss");
+                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "HH:mm:ss");
 
                     // Phase "31" (quantity determination) uses a separate tree built from the X31
                     // tables. Every other phase builds an award with BoQ, titles and items.
@@ -262,7 +262,8 @@ namespace JalnoNix
                                 clQtyDetermInfo.OrdDescr = hL_LvsRow["c_lvs_bezeich"].ToString();
 
                                 bL_RetVal = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
-                                bL_RetVal = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                                if (bL_RetVal)
+                                    bL_RetVal = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
                             }
                             else
                             {
@@ -285,7 +286,7 @@ namespace JalnoNix
                                 bL_RetVal = FktCreateBoQbkdn(clBoQ, G_Object.ClassID_BoQQD, hL_LvsRow);
 
                                 GX_BoQBodyQD clBody = clBoQ.create_BoQBody();
-                                if (clBody != null)
+                                if (clBody != null && bL_RetVal)
                                 {
                                     // The regex that extracts the category part of each X31
                                     // ordering number is derived from the mask. The same call also
@@ -425,7 +426,7 @@ namespace JalnoNix
                         if (!sL_Ordnung.Equals(sL_OldOrdnung))
                         {
                             if (!string.IsNullOrEmpty(sL_OldIndex))
-                                bL_RetVal = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_Level1, sL_OldIndex), "c_lpo_ordnung"), sL_Text, sL_OldIndex);
+                                bL_RetVal = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_Ordnung, sL_OldIndex), "c_lpo_ordnung"), sL_Text, sL_OldIndex);
                             else
                             {
                                 bL_RetVal = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%'", sL_Ordnung), "c_lpo_ordnung"), sL_Text, sL_OldIndex);
@@ -1245,16 +1246,19 @@ namespace JalnoNix
                                         // CGlobal.PspLpo selects the item source: "pe_psp" reads
                                         // PspTable, anything else reads LpoTable.
                                         if(CGlobal.PspLpo=="pe_psp")
-                                            InsertPsp(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist); 
-                                        else
-                                            InsertLpo(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist);
+                                        {
+                                            if (!InsertPsp(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                                bL_RetVal = false;
+                                        }
+                                        else if (!InsertLpo(hL_Row["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                            bL_RetVal = false;
                                     }
                                     else
                                     {
-                                        // The recursion result is not checked. A failure in a
-                                        // subtree shows only in Error and the log, while the
-                                        // caller still receives true.
-                                        InsertTit(hL_Row["c_tit_ordnung"].ToString(), clBody, nP_Ebene + 1);
+                                        // A failure in a subtree makes this level fail too; the
+                                        // remaining titles are still written.
+                                        if (!InsertTit(hL_Row["c_tit_ordnung"].ToString(), clBody, nP_Ebene + 1))
+                                            bL_RetVal = false;
                                     }
                                 }
 
@@ -1268,7 +1272,7 @@ namespace JalnoNix
                     // If there are no title rows, every item goes into one item list directly
                     // under the top body. An empty prefix makes the LIKE filter match all rows.
                     GX_Itemlist clItemlist = clP_Body.create_Itemlist();
-                    InsertLpo("", clItemlist);
+                    bL_RetVal = InsertLpo("", clItemlist);
                 }
             }
             catch (Exception e)
@@ -1506,7 +1510,9 @@ namespace JalnoNix
                                 }
                                 else
                                 {
-                                    clSubDescr.UP = CGlobal.Fkt_FmtString(CGlobal.PspLpo == "pe_psp" ? "r_psp_epreis" : hL_Row["r_lpo_preis"].ToString(), 3);
+                                    // The row is an LPO row in PSP mode too, so its price is
+                                    // r_lpo_preis, as for the item above.
+                                    clSubDescr.UP = CGlobal.Fkt_FmtString(hL_Row["r_lpo_preis"].ToString(), 3);
                                 }
                             }
 
@@ -2129,10 +2135,9 @@ namespace JalnoNix
                                     else
                                     {
                                         clItem_.Description().gTextCompleteAndOutlineText(nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? GetPlainText(ConvertObjectToString(lpoTableInfoRow[0]["L_LPO_LANGTEXT"])) : null, sL_Outline);
-                                        // The quantity is only set on the plain-text path. In RTF
-                                        // output the PSP item keeps no quantity.
-                                        clItem_.Qty = CGlobal.Fkt_FmtString(lpoTableInfoRow[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                     }
+                                    clItem_.QU = lpoTableInfoRow[0]["C_LPO_EINHEIT"].ToString();
+                                    clItem_.Qty = CGlobal.Fkt_FmtString(lpoTableInfoRow[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                 }
                             }
                         }
@@ -2164,18 +2169,26 @@ namespace JalnoNix
 
                 string tmpFile = System.IO.Path.GetTempFileName();
 
-                WriteAllText(tmpFile, sP_Langtext);
-
-                // The "{\rtf1" prefix decides whether the temporary file is loaded as RTF or as
-                // plain text.
-                if (sP_Langtext.StartsWith(@"{\rtf1"))
+                try
                 {
-                    CRtfMerge.getInstance().AddRtfFile(tmpFile);
-                }
-                else
-                    CRtfMerge.getInstance().AddTextFile(tmpFile);
+                    WriteAllText(tmpFile, sP_Langtext);
 
-                return CRtfMerge.getInstance().ReadPlainText();
+                    // The "{\rtf1" prefix decides whether the temporary file is loaded as RTF or
+                    // as plain text.
+                    if (sP_Langtext.StartsWith(@"{\rtf1"))
+                    {
+                        CRtfMerge.getInstance().AddRtfFile(tmpFile);
+                    }
+                    else
+                        CRtfMerge.getInstance().AddTextFile(tmpFile);
+
+                    return CRtfMerge.getInstance().ReadPlainText();
+                }
+                finally
+                {
+                    // The temporary file is deleted in any case.
+                    System.IO.File.Delete(tmpFile);
+                }
             }
             else
                 return sP_Langtext;

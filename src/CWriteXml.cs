@@ -88,9 +88,8 @@ namespace JalnoNix
                 clLog = CGlobal.clLog;
                 clGaeb = new CGaeb();
                 clGaeb.Fkt_Init(CGaeb.InitLevel.Delete_Error);
-                bG_TableCreated = true;
                 // Read Data for Generation of GAEB-File
-                clGaeb.FillDataset();
+                bG_TableCreated = clGaeb.FillDataset();
 
                 clG_GaebToolBox = new GaebToolBoxV330.GX_GAEB();
                 clG_GaebToolBox.gSetSerialNumber("<GAEB_TOOLBOX_SERIAL>");
@@ -119,9 +118,9 @@ namespace JalnoNix
         public int Start(ref bool bP_ErrorTyp)
         {
             // Returns 0 when the file was written and the check found nothing. Returns 1, with
-            // bP_ErrorTyp true, when building the tree failed. Otherwise returns the value from
-            // CGaebError.Fkt_LeseFehler. With an empty filename the tree is built, but nothing is
-            // written or checked.
+            // bP_ErrorTyp true, when building the tree failed or writing, reading back or checking
+            // the file threw. Otherwise returns the value from CGaebError.Fkt_LeseFehler. With an
+            // empty filename the tree is built, but nothing is written or checked.
             int nL_Ret = 0;
             bP_ErrorTyp = false;
             try
@@ -166,6 +165,8 @@ namespace JalnoNix
             catch (System.Exception ex)
             {
                 clLog.WriteException("Start", ex, string.Format("Exception {0} {1}", ex.Message, ex.StackTrace));
+                nL_Ret = 1;
+                bP_ErrorTyp = true;
             }
             return nL_Ret;
         }
@@ -275,7 +276,8 @@ namespace JalnoNix
                                 //Teilnehmer (ERSTELLER)
                                 bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
                                 //Teilnehmer (PRUEFER)
-                                bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                                if (bL_Ret)
+                                    bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
                             }
                             else
                             {
@@ -300,7 +302,7 @@ namespace JalnoNix
                                 bL_Ret = FktCreateBoQbkdn(clBoQQD, GaebToolBoxV330.G_Object.ClassID_BoQQD, clRow);
                                 //BoQQD BoqBody anlegen
                                 GaebToolBoxV330.GX_BoQBodyQD clBoQBody = clBoQQD.create_BoQBody();
-                                if (clBoQBody != null)
+                                if (clBoQBody != null && bL_Ret)
                                 {
                                     //X31-Daten anlegen
                                     bL_Ret = Fkt_X31InsertTitel("", clBoQBody, 0, CGlobal.FktGetRegExLvsOrdnung(sG_LvsOrdnung, ref bG_Index, ref nG_IndexLength));
@@ -460,7 +462,7 @@ namespace JalnoNix
                             {
                                 //Item anlegen
                                 if (!string.IsNullOrEmpty(sL_OldIndex))
-                                    bL_Ret = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_Titel, sL_OldIndex), "c_lpo_ordnung"), sL_Ordnung, sL_OldIndex);
+                                    bL_Ret = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%' AND c_lpo_ordnung like '%{1}'", sL_LpoOrdnung, sL_OldIndex), "c_lpo_ordnung"), sL_Ordnung, sL_OldIndex);
                                 else
                                 {
                                     bL_Ret = Fkt_X31CreateItem(clItemlist, clGaeb.X31Table.Select(string.Format("c_lpo_ordnung like '{0}%'", sL_LpoOrdnung), "c_lpo_ordnung"), sL_Ordnung, "");
@@ -522,10 +524,11 @@ namespace JalnoNix
                 if (clItem != null)
                 {
                     clItem.att_ID = "ID" + nG_Index++.ToString();
-                    // The item number comes from the first row: its last segment after the dot,
-                    // minus the index length. Example: "01.02.0010A" with index "A" gives RNoPart
-                    // "0010". At least one row is needed; with none the indexer throws and the
-                    // catch returns false.
+                    // Without an index the item number is the last segment after the dot of the
+                    // first row. With an index it is sP_Ordnung, which the caller has already cut
+                    // free of the index and a dot in front of it. Example: "01.02.0010A" and
+                    // "01.02.0010.A" with index "A" both give RNoPart "0010". At least one row is
+                    // needed; with none the indexer throws and the catch returns false.
                     string sL_Ordnung = hL_X31Rows[0]["C_LPO_ORDNUNG"].ToString();
                     if (sL_Ordnung.Contains("."))
                     {
@@ -534,7 +537,7 @@ namespace JalnoNix
                     if (string.IsNullOrEmpty(sP_Index))
                         clItem.att_RNoPart = sL_Ordnung;
                     else
-                        clItem.att_RNoPart = sL_Ordnung.Substring(0, sL_Ordnung.Length - sP_Index.Length);
+                        clItem.att_RNoPart = sP_Ordnung;
                     if (!string.IsNullOrEmpty(sP_Index))
                     {
                         clItem.att_RNoIndex = sP_Index;
@@ -1625,15 +1628,19 @@ namespace JalnoNix
                                     {
                                         GaebToolBoxV330.GX_Itemlist clItemlist = clBoQBody.create_Itemlist();
                                         if (CGlobal.PspLpo == "pe_psp")
-                                            InsertPsp(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist);
-                                        else
-                                            InsertLpo(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist);
+                                        {
+                                            if (!InsertPsp(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                                bL_Ret = false;
+                                        }
+                                        else if (!InsertLpo(clRow["C_TIT_ORDNUNG"].ToString(), clItemlist))
+                                            bL_Ret = false;
                                     }
                                     else
                                     {
-                                        // The result of the recursive call is not checked.
-                                        // Failures inside show up only through Error and the log.
-                                        InsertTit(clRow["c_tit_ordnung"].ToString(), clBoQBody, nP_Ebene + 1);
+                                        // A failure in the sub-titles makes this level fail too;
+                                        // the remaining titles are still written.
+                                        if (!InsertTit(clRow["c_tit_ordnung"].ToString(), clBoQBody, nP_Ebene + 1))
+                                            bL_Ret = false;
                                     }
                                 }
                             }
@@ -1645,7 +1652,7 @@ namespace JalnoNix
                     // Without any title rows, all positions go into one item list directly under
                     // the first body. The empty prefix makes the LIKE filter match every row.
                     GaebToolBoxV330.GX_Itemlist clItemlist = clP_Body.create_Itemlist();
-                    InsertLpo("", clItemlist);
+                    bL_Ret = InsertLpo("", clItemlist);
                 }
             }
             catch (Exception ex)
@@ -1758,9 +1765,12 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_Item clItem = null;
                         GaebToolBoxV330.GX_SubDescr clUnterzeile = null;
                         string sL_Art = clRow["c_lpo_art"].ToString();
+                        // Sub-rows become a SubDescr under the last main row; the sort places them
+                        // after it.
                         if (sL_Art.Contains("U"))
                             clUnterzeile = clGuItem.create_SubDescr();
-                        clItem = clP_Itemlist.create_Item();
+                        else
+                            clItem = clP_Itemlist.create_Item();
                         if (clItem != null || clUnterzeile != null)
                         {
                             clLog.Write("InsertLpo", clRow["C_LPO_ORDNUNG"].ToString());
@@ -1859,7 +1869,9 @@ namespace JalnoNix
                                 }
                                 else
                                 {
-                                    clUnterzeile.UP = CGlobal.Fkt_FmtString(CGlobal.PspLpo == "pe_psp" ? "r_psp_epreis" : clRow["r_lpo_preis"].ToString(), 3);
+                                    // The row is an LPO row in PSP mode too, so its price is
+                                    // r_lpo_preis, as for the item above.
+                                    clUnterzeile.UP = CGlobal.Fkt_FmtString(clRow["r_lpo_preis"].ToString(), 3);
                                 }
                             }
                             //Summenzeile-Hauptposition, bzw. Einzelpos. mit Summenzeile
@@ -2547,8 +2559,9 @@ namespace JalnoNix
                                     else
                                     {
                                         clItem.Description().gTextCompleteAndOutlineText(nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? GetPlainText(ConvertObjectToString(foundChildRows[0]["L_LPO_LANGTEXT"])) : null, sL_Text);
-                                        clItem.Qty = CGlobal.Fkt_FmtString(foundChildRows[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                     }
+                                    clItem.QU = foundChildRows[0]["C_LPO_EINHEIT"].ToString();
+                                    clItem.Qty = CGlobal.Fkt_FmtString(foundChildRows[0]["R_LPO_BLANKMENGE"].ToString(), 3);
                                 }
                             }
                         }
@@ -2571,17 +2584,25 @@ namespace JalnoNix
 
         private string GetPlainText(string sP_Langtext)
         {
-            // Without the RTF assembly the text comes back unchanged, RTF codes included.
+            // Without the RTF assembly the text comes back unchanged, RTF codes included. The
+            // temp file is deleted in any case.
             if (CRtfMerge.getInstance().AssemblyAvailable)
             {
                 CRtfMerge.getInstance().Clear();
                 string sL_Name = System.IO.Path.GetTempFileName();
-                WriteAllText(sL_Name, sP_Langtext);
-                if (sP_Langtext.StartsWith("{\\rtf1"))
-                    CRtfMerge.getInstance().AddRtfFile(sL_Name);
-                else
-                    CRtfMerge.getInstance().AddTextFile(sL_Name);
-                return CRtfMerge.getInstance().ReadPlainText();
+                try
+                {
+                    WriteAllText(sL_Name, sP_Langtext);
+                    if (sP_Langtext.StartsWith("{\\rtf1"))
+                        CRtfMerge.getInstance().AddRtfFile(sL_Name);
+                    else
+                        CRtfMerge.getInstance().AddTextFile(sL_Name);
+                    return CRtfMerge.getInstance().ReadPlainText();
+                }
+                finally
+                {
+                    File.Delete(sL_Name);
+                }
             }
             else
                 return sP_Langtext;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Data.Odbc;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Gaeb;
 using Xunit;
 
@@ -48,6 +49,20 @@ namespace JalnoNix.Tests
         private static string[] Items(CGaeb clP_Gaeb)
         {
             return clP_Gaeb.LpoTable.Select("", "lpo_nummer").Select(r => r["c_lpo_ordnung"] + " " + r["c_lpo_ktext01"] + " " + r["c_lpo_einheit"] + " " + r["r_lpo_blankmenge"]).ToArray();
+        }
+
+        /// <summary>A quantity take-off (phase 31) with the given breakdown and body.</summary>
+        private static string X31(string sP_Bkdn, string sP_Body)
+        {
+            return @"<?xml version=""1.0"" encoding=""utf-8""?>
+<GAEB xmlns=""http://www.gaeb.de/GAEB_DA_XML/DA31/3.2""><GAEBInfo><Version>3.2</Version><ProgSystem>Test</ProgSystem></GAEBInfo>
+  <QtyDeterm><DP>31</DP><QtyDetermInfo><MethodDescription>REB23003-2009</MethodDescription><OrdDescr>Aufmass</OrdDescr></QtyDetermInfo>
+    <BoQ>" + sP_Bkdn + "<BoQBody>" + sP_Body + "</BoQBody></BoQ></QtyDeterm></GAEB>";
+        }
+
+        private static string X31Item(string sP_RNoPart, string sP_RNoIndex, string sP_Row)
+        {
+            return string.Format("<Item RNoPart=\"{0}\" RNoIndex=\"{1}\"><QtyDeterm><QDetermItem><QTakeoff Row=\"{2}\"/></QDetermItem></QtyDeterm></Item>", sP_RNoPart, sP_RNoIndex, sP_Row);
         }
 
         [Fact]
@@ -99,17 +114,51 @@ namespace JalnoNix.Tests
         [Fact]
         public void Export_StlbItemKeepsItsCatalogueAndIds()
         {
-            Assert.Equal(0, Job.Run("/do=import", "/pid=30", "/gaeb=rohbau.x83"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=40", "/gaeb=rohbau.x83"));
             CDbColumn clL_Stlb = new CDbColumn();
             clL_Stlb.Add("l_gaeb_2", OdbcType.Text, @"<STLBBau xmlns=""http://www.gaeb.de/GAEB_DA_XML/200407"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"">" +
                 "<STLBBauCtlg><CtlgName>STLB-Bau 012</CtlgName><Group>3</Group></STLBBauCtlg>" +
                 "<STLBBauID><ArtChrIdent>11</ArtChrIdent><ArtChIdx>2</ArtChIdx><ChVIdent>3</ChVIdent></STLBBauID></STLBBau>");
-            Assert.Equal("", new CDB().Execute(clL_Stlb, "UPDATE te_gaeb30 SET c_gaeb_14 = 'S', l_gaeb_2 = :l_gaeb_2 WHERE c_gaeb_table = 'pe_lpo' AND c_gaeb_1 = '01.0010'"));
+            Assert.Equal("", new CDB().Execute(clL_Stlb, "UPDATE te_gaeb40 SET c_gaeb_14 = 'S', l_gaeb_2 = :l_gaeb_2 WHERE c_gaeb_table = 'pe_lpo' AND c_gaeb_1 = '01.0010'"));
 
-            Assert.Equal(0, Job.Run("/do=export", "/pid=30", "/art=XML3.2", "/gaeb=stlb.x83"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=40", "/art=XML3.2", "/gaeb=stlb.x83"));
             string sL_Xml = File.ReadAllText("stlb.x83");
             Assert.Contains("<CtlgName>STLB-Bau 012</CtlgName>", sL_Xml);
             Assert.Contains("<ArtChrIdent>11</ArtChrIdent>", sL_Xml);
+        }
+
+        [Fact]
+        public void Export_SubRowBecomesSubDescriptionOfItsItemWithItsPrice()
+        {
+            // No titles: in phase 84 (PSP) the positions then go through the LPO rows as well.
+            File.WriteAllText("unterzeile.x83", @"<?xml version=""1.0"" encoding=""utf-8""?>
+<GAEB xmlns=""http://www.gaeb.de/GAEB_DA_XML/DA83/3.2""><GAEBInfo><Version>3.2</Version><ProgSystem>Test</ProgSystem></GAEBInfo>
+  <Award><DP>83</DP><BoQ ID=""B1""><BoQInfo><Name>LV</Name><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn></BoQInfo><BoQBody><Itemlist>
+    <Item ID=""I1"" RNoPart=""0010""><Qty>2</Qty><QU>St</QU><Description><CompleteText><OutlineText><OutlTxt><TextOutlTxt><p>Tür</p></TextOutlTxt></OutlTxt></OutlineText></CompleteText></Description>
+      <SubDescr><SubDNo>1</SubDNo><Qty>5</Qty><QU>m</QU><UP>12.5</UP><Description><CompleteText><OutlineText><OutlTxt><TextOutlTxt><p>Zarge</p></TextOutlTxt></OutlTxt></OutlineText></CompleteText></Description></SubDescr></Item>
+    <Item ID=""I2"" RNoPart=""0020""><Qty>3</Qty><QU>m2</QU><Description><CompleteText><OutlineText><OutlTxt><TextOutlTxt><p>Wand</p></TextOutlTxt></OutlTxt></OutlineText></CompleteText></Description></Item>
+  </Itemlist></BoQBody></BoQ></Award></GAEB>");
+            Assert.Equal(0, Job.Run("/do=import", "/pid=30", "/gaeb=unterzeile.x83"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=30", "/phase=84", "/art=XML3.2", "/gaeb=unterzeile.x84"));
+
+            XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA84/3.2";
+            XElement[] aL_Items = XDocument.Load("unterzeile.x84").Descendants(ns + "Item").ToArray();
+            Assert.Equal(new[] { "0010", "0020" }, aL_Items.Select(i => (string)i.Attribute("RNoPart")));
+            XElement clSub = Assert.Single(aL_Items[0].Elements(ns + "SubDescr"));
+            Assert.Equal(new[] { "1", "5", "m", "12.5" }, new[] { "SubDNo", "Qty", "QU", "UP" }.Select(n => (string)clSub.Element(ns + n)));
+        }
+
+        [Fact]
+        public void Export_PspItemsKeepQuantityAndUnit()
+        {
+            // Phase 85 stores PSP and LPO rows; phase 84 writes its items from the PSP rows.
+            File.WriteAllText("rohbau.x85", File.ReadAllText("rohbau.x83").Replace("DA83", "DA85").Replace("<DP>83</DP>", "<DP>85</DP>"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=31", "/gaeb=rohbau.x85"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=31", "/phase=84", "/art=XML3.2", "/gaeb=psp.x84"));
+
+            XNamespace ns = "http://www.gaeb.de/GAEB_DA_XML/DA84/3.2";
+            Assert.Equal(new[] { "250 m2", "180.5 m3", "42 m3", "310 m2", "1 psch" },
+                XDocument.Load("psp.x84").Descendants(ns + "Item").Select(i => (string)i.Element(ns + "Qty") + " " + (string)i.Element(ns + "QU")));
         }
 
         [Fact]
@@ -134,12 +183,33 @@ namespace JalnoNix.Tests
         }
 
         [Fact]
+        public void QuantityTakeoff_IndexItemsOfOneTitleKeepTheirNumberAndRows()
+        {
+            File.WriteAllText("index.x31", X31("<BoQBkdn><Type>BoQLevel</Type><Length>2</Length></BoQBkdn><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn><BoQBkdn><Type>Index</Type><Length>1</Length></BoQBkdn>",
+                "<BoQCtgy RNoPart=\"01\"><BoQBody><Itemlist>" + X31Item("0010", "A", "  01    12.50*4.00") + X31Item("0020", "A", "  02    3.00*2.00") + "</Itemlist></BoQBody></BoQCtgy>"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=32", "/gaeb=index.x31"));
+            Assert.Equal(0, Job.Run("/do=export", "/pid=32", "/phase=31", "/art=XML3.2", "/gaeb=index_export.x31"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=33", "/gaeb=index_export.x31"));
+            Assert.Equal(new[] { "01.0010.A   01    12.50*4.00", "01.0020.A   02    3.00*2.00" },
+                Job.Rows().X31Table.Select("", "c_x31_zeile").Select(r => r["c_lpo_ordnung"] + " " + r["c_x31_zeile"]));
+        }
+
+        [Fact]
         public void ErrorExits()
         {
             File.WriteAllText("kein_gaeb.txt", "Das ist keine GAEB-Datei.");
             Assert.Equal(CGlobal.ERR_GAEB, Job.Run("/do=import", "/pid=26", "/gaeb=fehlt.x83"));
             Assert.Equal(CGlobal.ERR_GAEB_NOGAEBCONTENT, Job.Run("/do=import", "/pid=26", "/gaeb=kein_gaeb.txt"));
             Assert.Equal(CGlobal.ERR_NOPID, Job.Run("/do=inittable"));
+
+            // Export: a missing folder, phase 84 without PSP rows, a take-off with two lot levels.
+            Assert.Equal(0, Job.Run("/do=import", "/pid=26", "/gaeb=rohbau.x83"));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=export", "/pid=26", "/art=XML3.2", "/gaeb=fehlt\\export.x83"));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=export", "/pid=26", "/phase=84", "/art=XML3.2", "/gaeb=export.x84"));
+            File.WriteAllText("lose.x31", X31("<BoQBkdn><Type>Lot</Type><Length>1</Length></BoQBkdn><BoQBkdn><Type>BoQLevel</Type><Length>2</Length></BoQBkdn><BoQBkdn><Type>Lot</Type><Length>1</Length></BoQBkdn><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn>",
+                "<BoQCtgy RNoPart=\"1\"><BoQBody><BoQCtgy RNoPart=\"01\"><BoQBody><BoQCtgy RNoPart=\"2\"><BoQBody><Itemlist>" + X31Item("0010", "", "  01    1.00") + "</Itemlist></BoQBody></BoQCtgy></BoQBody></BoQCtgy></BoQBody></BoQCtgy>"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=26", "/gaeb=lose.x31"));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=export", "/pid=26", "/phase=31", "/art=XML3.2", "/gaeb=lose_export.x31"));
 
             // Without /ini the ODBC data source CRGUP is used, which this machine does not have.
             string[] aL_Args = Job.Options("/silent", "/do=inittable", "/pid=26");

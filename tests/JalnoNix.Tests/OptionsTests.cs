@@ -14,18 +14,18 @@ namespace JalnoNix.Tests
             string sL_Copy = Path.Combine(Path.GetTempPath(), "MyGAEB.log");
             File.Delete(sL_Copy);
             COptionen.stcG_Optionen.Init();
-            Assert.True(COptionen.Fkt_Optionen(new[] { "JalnoNix.exe", "/silent", "/do=inittable", "/pid=31" }), COptionen.Error);
+            Assert.True(COptionen.Fkt_Optionen(new[] { "JalnoNix.exe", "/silent", "/do=inittable", "/pid=41" }), COptionen.Error);
             Assert.True(File.Exists(sL_Copy));
         }
 
         [Fact]
         public void Log_WritesErrorRowsAgainAfterAFailedInsert()
         {
-            Assert.Equal(0, Job.Run("/do=inittable", "/pid=32"));
+            Assert.Equal(0, Job.Run("/do=inittable", "/pid=42"));
             // Without /ini the ODBC data source CRGUP is used, which this machine does not have.
-            Job.Options("/silent", "/pid=32");
+            Job.Options("/silent", "/pid=42");
             CGlobal.clLog.WriteException("OptionsTests", new Exception("ohne Datenbank"), "erster Eintrag");
-            Job.Options("/silent", "/ini=sql.ini", "/pid=32");
+            Job.Options("/silent", "/ini=sql.ini", "/pid=42");
             CGlobal.clLog.WriteException("OptionsTests", new Exception("mit Datenbank"), "zweiter Eintrag");
             Assert.Contains(Job.Rows().ErrorTable.Select(), r => r["langtext"].ToString() == "OptionsTests zweiter Eintrag");
         }
