@@ -190,7 +190,7 @@ namespace JalnoNix
                         clL_Log.WriteAlways("Fkt_Optionen vor Tolower", string.Format("sL_NextArgument »{0}«", Fkt_MaskPassword(sl_NextArgument)));
                         // Prefix matching is done on the lowered copy; values read from sl_Arg are
                         // therefore lower case, while "ini", "gaeb", "progname" and "font" keep
-                        // their spacing and "progname" and "font" also keep their case.
+                        // their spacing and "progname", "font" and "pwd" also keep their case.
                         string sl_Arg = sl_NextArgument.ToLower();
                         clL_Log.WriteAlways("Fkt_Optionen nach Tolower", string.Format("sL_Argument «{0}»", Fkt_MaskPassword(sl_Arg)));
                         // First match wins, so the order of these tests matters: "protdir" must
@@ -248,7 +248,7 @@ namespace JalnoNix
                         }
                         else if (sl_Arg.StartsWith("pwd")) // Password der ODBC Verbindung
                         {
-                            stcG_Optionen.sPwd = Fkt_GetArgument(sl_Arg);
+                            stcG_Optionen.sPwd = Fkt_GetArgument(sl_NextArgument);
                         }
                         else if (sl_Arg.StartsWith("db") && !sl_Arg.StartsWith("dbmsserver"))
                         {//Datenbankname
@@ -358,7 +358,7 @@ namespace JalnoNix
                         clL_Log.WriteAlways("Fkt_Optionen", "empty argument");
                 }
                 //Protokolldatei wird im Protokollverzeichnis abgegeben (ohne protdir im Temp-Verzeichnis)
-                sl_LogFiledir = string.Format("{0}\\{1}.log", string.IsNullOrEmpty(stcG_Optionen.sProtdir) ? Path.GetTempPath() : stcG_Optionen.sProtdir, Path.GetFileNameWithoutExtension(clL_Log.LogFilename));
+                sl_LogFiledir = string.Format("{0}\\{1}.log", string.IsNullOrEmpty(sl_LogDir) ? Path.GetTempPath() : sl_LogDir, Path.GetFileNameWithoutExtension(clL_Log.LogFilename));
                 // Copies what has been logged so far into the new file, overwriting it, before
                 // logging is redirected there below.
                 if (!string.IsNullOrEmpty(stcG_Optionen.sProtdir) && File.Exists(clL_Log.LogFiledir))

@@ -9,13 +9,14 @@ namespace JalnoNix.Tests
     public class OptionsTests
     {
         [Fact]
-        public void WithoutProtdir_TheLogCopyGoesToTheTempFolder()
+        public void WithoutProtdir_TheLogCopyGoesToTheTempFolder_PasswordKeepsItsCase()
         {
             string sL_Copy = Path.Combine(Path.GetTempPath(), "MyGAEB.log");
             File.Delete(sL_Copy);
             COptionen.stcG_Optionen.Init();
-            Assert.True(COptionen.Fkt_Optionen(new[] { "JalnoNix.exe", "/silent", "/do=inittable", "/pid=41" }), COptionen.Error);
+            Assert.True(COptionen.Fkt_Optionen(new[] { "JalnoNix.exe", "/silent", "/do=inittable", "/pid=41", "/pwd=GeHeim" }), COptionen.Error);
             Assert.True(File.Exists(sL_Copy));
+            Assert.Equal("GeHeim", COptionen.stcG_Optionen.sPwd);
         }
 
         [Fact]
