@@ -281,7 +281,7 @@ namespace JalnoNix
                                 nG_Index = 1;
                                 clBoQ.att_ID = "ID" + nG_Index++;
 
-                                sG_LvsOrdnung = CGlobal.Fkt_CheckLvsOrnung(hL_LvsRow["C_LVS_ORDNUNG"].ToString());
+                                sG_LvsOrdnung = CGlobal.Fkt_CheckLvsOrdnung(hL_LvsRow["C_LVS_ORDNUNG"].ToString());
                                 
                                 bL_RetVal = FktCreateBoQbkdn(clBoQ, G_Object.ClassID_BoQQD, hL_LvsRow);
 
@@ -841,11 +841,11 @@ namespace JalnoNix
                                         clLog.Write("InsertLvs", string.Format("Summe Total = {0}", dG_SumTotal));
                                     }
 
-                                    // The mask is normalised by Fkt_CheckLvsOrnung before the
+                                    // The mask is normalised by Fkt_CheckLvsOrdnung before the
                                     // breakdown and title patterns are built from it.
                                     sG_LvsOrdnung = hL_LvsRow["C_LVS_ORDNUNG"].ToString();
 
-                                    sG_LvsOrdnung = CGlobal.Fkt_CheckLvsOrnung(sG_LvsOrdnung);
+                                    sG_LvsOrdnung = CGlobal.Fkt_CheckLvsOrdnung(sG_LvsOrdnung);
                                     
                                     bL_RetVal = FktCreateBoQbkdn(clBoqInfo, G_Object.ClassID_BoQInfo, hL_LvsRow);
                                 }
