@@ -44,10 +44,9 @@ namespace JalnoNix
 
         private String sG_Remark = "";
         /// <summary>
-        /// This field is static, so an error flag from an earlier import in the same process
-        /// carries over until Start assigns it.
+        /// Error flag of this reader; each import starts with a new reader and so without error.
         /// </summary>
-        private static bool bG_Errorflag;
+        private bool bG_Errorflag;
 
         private String sG_DefaultFont = "Arial";
         private String sG_DefaultFontSize ="10";
@@ -683,7 +682,7 @@ namespace JalnoNix
                     foreach (G_Object child in nodesL)
                     {
                         // After the first error the remaining siblings at this level are skipped.
-                        // Since the flag is static, this also holds in every caller.
+                        // The flag stays set, so this also holds in every caller.
                         if (bG_Errorflag)
                         {
                             break;

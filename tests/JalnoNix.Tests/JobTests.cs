@@ -95,6 +95,15 @@ namespace JalnoNix.Tests
         }
 
         [Fact]
+        public void Import_AfterAFailedImport_ReadsTheNextFileWhole()
+        {
+            File.WriteAllText("kaputt.x83", File.ReadAllText("rohbau.x83").Substring(0, 600));
+            Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=import", "/pid=30", "/gaeb=kaputt.x83"));
+            Assert.Equal(0, Job.Run("/do=import", "/pid=30", "/gaeb=rohbau.x83"));
+            Assert.Equal(5, Items(Job.Rows()).Length);
+        }
+
+        [Fact]
         public void QuantityTakeoff_ImportsWithoutErrorsAndExportsAsPhase31()
         {
             File.WriteAllText("aufmass.x31", @"<?xml version=""1.0"" encoding=""utf-8""?>
