@@ -1688,6 +1688,12 @@ namespace JalnoNix
                                         }
                                         else
                                         {
+                                            // The splits are gathered from the item's own children
+                                            // here. SchreibeApp then writes them with the current
+                                            // position number, so this must run before the
+                                            // sub-descriptions increment nG_LpoNummer.
+                                            CollectSplitObjects(child2);
+                                            SchreibeApp();
                                             System.Collections.Generic.List<G_Object> nodesL2 = ((G_Object)child2).Nodes;
                                             if (nodesL2 != null)
                                             {
@@ -1710,12 +1716,6 @@ namespace JalnoNix
                                             else
                                             {
                                             }
-                                            // The splits are gathered from the item's own children
-                                            // here. SchreibeApp then writes them with the current
-                                            // position number, so this must run before
-                                            // nG_LpoNummer is incremented.
-                                            CollectSplitObjects(child2);
-                                            SchreibeApp();
                                         }
                                     }
                                 }
@@ -2317,9 +2317,12 @@ namespace JalnoNix
                     GX_FText clL_FText;
                     if (clDetailTxt != null)
                     {
-                        // The RTF of the detail text is the starting point. Each FText node is
-                        // then merged onto it, or appended as plain text.
+                        // The RTF of the detail text is the starting point. The FText nodes are
+                        // merged in the shared buffer, emptied first since it holds texts of
+                        // earlier positions (in RTF their merge replaces the starting point), or
+                        // appended as plain text.
                         stcL_Lpo.Langtext = clDetailTxt.gRtf;
+                        CRtfMerge.getInstance().Clear();
                         System.Collections.Generic.List<G_Object> nodesL3 = clDetailTxt.Nodes;
                         if ( nodesL3 != null)
                         {
@@ -2361,7 +2364,7 @@ namespace JalnoNix
                                     // A node that is neither FText nor FTextTC is treated as a
                                     // text complement. Its bookmarks are replaced by merge fields
                                     // in the long text.
-                                    stcL_Lpo.Langtext = Fkt_Textergaenzung(child3, stcL_Tit.TitNummer,
+                                    Fkt_Textergaenzung(child3, stcL_Tit.TitNummer,
                                         nG_LpoNummer, listBookmark);
                                     foreach (CBookmark item in listBookmark)
                                     {
@@ -2440,6 +2443,7 @@ namespace JalnoNix
                     if (clDetailTxt != null)
                     {
                         stcL_Tit.Langtext = clDetailTxt.gRtf;
+                        CRtfMerge.getInstance().Clear();
                         System.Collections.Generic.List<G_Object> nodesL3 = clDetailTxt.Nodes;
                         if (nodesL3 != null)
                         {
@@ -2478,7 +2482,7 @@ namespace JalnoNix
                                 else
                                 {
                                     System.Collections.Generic.List<CBookmark> listBookmark = new System.Collections.Generic.List<CBookmark>();
-                                    stcL_Tit.Langtext = Fkt_Textergaenzung(child3, stcL_Tit.TitNummer, 0, listBookmark);
+                                    Fkt_Textergaenzung(child3, stcL_Tit.TitNummer, 0, listBookmark);
                                     foreach (CBookmark item in listBookmark)
                                     {
                                         stcL_Tit.Langtext = Fkt_ReplaceToMergefield(stcL_Tit.Langtext, item);

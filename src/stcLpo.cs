@@ -394,10 +394,6 @@ namespace JalnoNix
                   get { return dG_LohnKst; }
               }
 
-        /// <summary>
-        /// InitUPos resets neither FreKst nor LohnKst, so both carry over from the previous
-        /// position.
-        /// </summary>
         public double FreKst
         {
             set { dG_FreKst = value; }
@@ -450,6 +446,8 @@ namespace JalnoNix
                 Fre2Kst = 0.0;
                 Fre3Kst = 0.0;
                 SonstKst= 0.0;
+                LohnKst = 0.0;
+                FreKst = 0.0;
                 Lngtxtknz = "";
             }
 

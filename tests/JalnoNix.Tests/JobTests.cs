@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -101,6 +102,34 @@ namespace JalnoNix.Tests
             Assert.Equal(CGlobal.ERR_GAEB_ERROR, Job.Run("/do=import", "/pid=30", "/gaeb=kaputt.x83"));
             Assert.Equal(0, Job.Run("/do=import", "/pid=30", "/gaeb=rohbau.x83"));
             Assert.Equal(5, Items(Job.Rows()).Length);
+        }
+
+        [Fact]
+        public void Import_ItemWithCostSharesSplitAndSubDescriptions_KeepsEachRowItsOwnValues()
+        {
+            File.WriteAllText("unterpos.x83", @"<?xml version=""1.0"" encoding=""utf-8""?>
+<GAEB xmlns=""http://www.gaeb.de/GAEB_DA_XML/DA83/3.2""><GAEBInfo><Version>3.2</Version><ProgSystem>Test</ProgSystem></GAEBInfo>
+  <Award><DP>83</DP><BoQ ID=""B1""><BoQInfo><Name>LV</Name>
+    <BoQBkdn><Type>BoQLevel</Type><Length>2</Length></BoQBkdn><BoQBkdn><Type>Item</Type><Length>4</Length></BoQBkdn>
+    <NoUPComps>2</NoUPComps><LblUPComp1>Lohnkst</LblUPComp1><LblUPComp2>Matkst</LblUPComp2>
+    <Ctlg><CtlgID>K1</CtlgID><CtlgType>locality</CtlgType><CtlgName>Raum</CtlgName></Ctlg></BoQInfo>
+    <BoQBody><BoQCtgy RNoPart=""01""><BoQBody><Itemlist><Item RNoPart=""0010""><Qty>2</Qty><QU>St</QU><UPComp1>10</UPComp1><UPComp2>5</UPComp2>
+      <QtySplit><Qty>2</Qty><CtlgAssign><CtlgID>K1</CtlgID></CtlgAssign></QtySplit>
+      <SubDescr><SubDNo>1</SubDNo><Qty>1</Qty><QU>St</QU><Description><CompleteText><DetailTxt><Text><p>Teil eins</p></Text>
+        <TextComplement Kind=""Bidder"" MarkLbl=""1""><ComplBody><p>...</p></ComplBody></TextComplement></DetailTxt></CompleteText></Description></SubDescr>
+      <SubDescr><SubDNo>2</SubDNo><Qty>1</Qty><QU>St</QU><Description><CompleteText><DetailTxt><Text><p>Teil zwei</p></Text></DetailTxt></CompleteText></Description></SubDescr>
+    </Item></Itemlist></BoQBody></BoQCtgy></BoQBody></BoQ></Award></GAEB>");
+            Assert.Equal(0, Job.Run("/do=import", "/pid=31", "/gaeb=unterpos.x83"));
+            CGaeb clL_Gaeb = Job.Rows();
+            DataRow[] aL_Rows = clL_Gaeb.LpoTable.Select("", "lpo_nummer, i_lpo_uposlfd");
+            Assert.Equal(new[] { "", "U", "U" }, aL_Rows.Select(r => r["c_lpo_art"].ToString()));
+            // The split belongs to the item, the labour share to the item alone.
+            Assert.Equal(aL_Rows[0]["lpo_nummer"], Assert.Single(clL_Gaeb.AppTable.Select())["lpo_nummer"]);
+            Assert.Equal(new[] { 10.0, 0.0, 0.0 }, aL_Rows.Select(r => Convert.ToDouble(r["r_lpo_lohnkst"])));
+            // Each sub-description has its own long text, also next to a text complement.
+            Assert.Contains("Teil eins", aL_Rows[1]["l_lpo_langtext"].ToString());
+            Assert.Contains("Teil zwei", aL_Rows[2]["l_lpo_langtext"].ToString());
+            Assert.DoesNotContain("Teil eins", aL_Rows[2]["l_lpo_langtext"].ToString());
         }
 
         [Fact]
