@@ -907,8 +907,9 @@ namespace JalnoNix
 
                                                 string sL_Rtf = "";
                                                 string sL_Comma = "\\par\\par\\b Weitere Hinweistexte zu den Positionen \\par\\par\\b0 ";
-                                                // Nodes before the first item are skipped; those are
-                                                // the leading remarks, which are handled above.
+                                                // Nodes before the first item or performance
+                                                // description are skipped; those are the leading
+                                                // remarks, which are handled above.
                                                 // After that, a remark closes a run of items. The
                                                 // run is labelled "Position <first>" or "Position
                                                 // <first> bis <last>". For example, items 01.0010 to
@@ -917,7 +918,7 @@ namespace JalnoNix
                                                 foreach (G_Object child3 in nodesL3)
                                                 {
                                                     if (!bL_BodyStartFound)
-                                                        bL_BodyStartFound = child3 is GX_Item;
+                                                        bL_BodyStartFound = child3 is GX_Item || child3 is GX_PerfDescr;
                                                     if (!bL_BodyStartFound)
                                                         continue;
 
@@ -1000,7 +1001,11 @@ namespace JalnoNix
                                                             // Each performance description is added under the
                                                             // heading "Ausführungsbeschreibung <PerfNo>
                                                             // (<PerfLbl>)". The merge buffer is cleared only
-                                                            // when the title long text is still empty.
+                                                            // when the title long text is still empty; else it
+                                                            // is first loaded with the title long text, which
+                                                            // the remark block put together outside of it.
+                                                            if (!string.IsNullOrEmpty(stcL_Tit.Langtext))
+                                                                stcL_Tit.Langtext = RtfLangtext("", stcL_Tit.Langtext);
                                                             stcL_Tit.Langtext = RtfLangtextAddString(string.IsNullOrEmpty(stcL_Tit.Langtext),
                                                                     string.Format("{0}Ausführungsbeschreibung {1} ({2}){3}",
                                                                     string.IsNullOrEmpty(stcL_Tit.Langtext)
@@ -1031,10 +1036,9 @@ namespace JalnoNix
                                                 if (!string.IsNullOrEmpty(sL_Rtf))
                                                 {
                                                     // If the title has no long text yet, the result is
-                                                    // the hint block with a closing brace but without an
-                                                    // opening {\rtf header.
+                                                    // the RTF of the hint texts collected in sL_Rtf.
                                                     if (string.IsNullOrEmpty(stcL_Tit.Langtext))
-                                                        stcL_Tit.Langtext = sL_Comma + "}";
+                                                        stcL_Tit.Langtext = sL_Rtf;
                                                     else
                                                         stcL_Tit.Langtext = stcL_Tit.Langtext.Substring(0, stcL_Tit.Langtext.Length - 1) + sL_Comma + "}";
                                                 }
@@ -1654,9 +1658,9 @@ namespace JalnoNix
                                             // Text complements below the description are stored
                                             // with the current title and position numbers. Their
                                             // bookmarks in the DetailTxt RTF are replaced by merge
-                                            // fields.
+                                            // fields. A reference text added above stays in front.
                                             stcL_Lpo.Langtext = Fkt_CollectTextergänzungUnterNode(child3, 
-                                                clDetailTxt.gRtf, stcL_Tit.TitNummer, nG_LpoNummer);
+                                                (string.IsNullOrEmpty(stcL_Lpo.Langtext) ? clDetailTxt.gRtf : RtfLangtext(stcL_Lpo.Langtext, clDetailTxt.gRtf)), stcL_Tit.TitNummer, nG_LpoNummer);
                                         }
 
                                         Fkt_GetKurztext(clC);

@@ -110,6 +110,34 @@ namespace JalnoNix.Tests
         }
 
         [Fact]
+        public void Import_ReferenceTextsPerformanceDescriptionAndHints_KeepEveryText()
+        {
+            string sL_Text = "<Description><CompleteText><DetailTxt><Text><p>{0}</p></Text></DetailTxt></CompleteText></Description>";
+            File.WriteAllText(sG_In, sG_Lv.Replace("<Itemlist>", "<Remark>" + string.Format(sL_Text, "Vorbemerkung") + "</Remark><Itemlist>" +
+                "<PerfDescr ID=\"P1\"><PerfNo>1</PerfNo><PerfLbl>Beton</PerfLbl>" + string.Format(sL_Text, "C25/30") + "</PerfDescr>" +
+                "<Item ID=\"I2\" RNoPart=\"0020\"><Qty>1</Qty><QU>m3</QU><RefPerfNo IDRef=\"P1\"/>" + string.Format(sL_Text, "Wand") + "</Item>" +
+                "<Item ID=\"I3\" RNoPart=\"0030\"><Qty>1</Qty><QU>m3</QU><RefDescr>Ref</RefDescr>" + string.Format(sL_Text, "Decke") + "</Item>")
+                .Replace("</BoQCtgy>", "</BoQCtgy><BoQCtgy ID=\"C2\" RNoPart=\"02\"><BoQBody><Itemlist><Item RNoPart=\"0010\"><Qty>1</Qty></Item>" +
+                "<Remark><Description/></Remark><Item RNoPart=\"0020\"><Qty>1</Qty></Item><Remark>" + string.Format(sL_Text, "Hinweis") + "</Remark></Itemlist></BoQBody></BoQCtgy>"));
+            Assert.Equal(0, Job.Run("/pid=5", "/do=import", "/gaeb=" + sG_In));
+
+            CGaeb g = Job.Rows();
+            string[] aL_Items = g.LpoTable.Select("", "lpo_nummer").Select(r => r["l_lpo_langtext"].ToString()).ToArray();
+            Assert.Contains("hrungsbeschreibung 1 (Beton)", aL_Items[0]);
+            Assert.Contains("Wand", aL_Items[0]);
+            Assert.Contains("Bezugsbeschreibung", aL_Items[1]);
+            Assert.Contains("Decke", aL_Items[1]);
+            string[] aL_Titles = g.TitTable.Select("", "tit_nummer").Select(r => r["l_tit_tvor"].ToString()).ToArray();
+            Assert.Contains("Vorbemerkung", aL_Titles[0]);
+            Assert.Contains("hrungsbeschreibung 1 (Beton)", aL_Titles[0]);
+            Assert.Contains("C25/30", aL_Titles[0]);
+            // A title whose only text is the hint after its items.
+            Assert.StartsWith(@"{\rtf1", aL_Titles[1]);
+            Assert.Contains("Position 02.0020", aL_Titles[1]);
+            Assert.Contains("Hinweis", aL_Titles[1]);
+        }
+
+        [Fact]
         public void Export_EditorRtfOfForewordAndItem_GivesParagraphsBreaksStylesAndCharacters()
         {
             File.WriteAllText(sG_In, sG_Lv);
