@@ -85,9 +85,7 @@ namespace JalnoNix
             set
             {
                 bG_Empty = false; 
-                // Name1 and Name2 append to the old text instead of replacing it, so only Init's
-                // "" resets them when the field is already empty.
-                sG_Name1 += value;
+                sG_Name1 = value;
             }
         }
         public string Name2
@@ -96,7 +94,7 @@ namespace JalnoNix
             set
             {
                 bG_Empty = false; 
-                sG_Name2 += value; 
+                sG_Name2 = value; 
             }
         }
         public string Plz
@@ -210,8 +208,8 @@ namespace JalnoNix
             }
         }
         /// <summary>
-        /// Tel is not reset here. The amounts are set through their fields so the empty flag is not
-        /// cleared; Init ends with the flag true.
+        /// The amounts are set through their fields so the empty flag is not cleared; Init ends
+        /// with the flag true.
         /// </summary>
         public void Init()
         {
@@ -223,6 +221,7 @@ namespace JalnoNix
             Name1 = "";
             Name2 = "";
             Plz = "";
+            Tel = "";
             Strasse = "";
             SteuerId = "";
             dG_Netto = 0;

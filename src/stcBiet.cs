@@ -73,15 +73,14 @@ namespace JalnoNix
         public string Name1
         {
             get { return sG_Name1; }
-            // Name1 and Name2 append to the current value. Unlike the address record, there is no
-            // 40-character cap here.
-            set { bG_Empty = false; sG_Name1 += value; }
+            // Unlike the address record, there is no 40-character cap here.
+            set { bG_Empty = false; sG_Name1 = value; }
         }
 
         public string Name2
         {
             get { return sG_Name2; }
-            set { bG_Empty = false; sG_Name2 += value; }
+            set { bG_Empty = false; sG_Name2 = value; }
         }
 
         public string Plz
@@ -172,6 +171,7 @@ namespace JalnoNix
             Name1 = "";
             Name2 = "";
             Plz = "";
+            Tel = "";
             Strasse = "";
             SteuerId = "";
             dG_Netto = 0;

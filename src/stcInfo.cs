@@ -302,9 +302,8 @@ namespace JalnoNix
                             Ordnung += sLevel;
                         }
                     }
-                    // Advances the level even for Lot and Item, so a later BoQLevel gets a higher
-                    // digit than it would in stcLvs.
-                    nG_Ebenen = nG_Ebenen + 1;
+                    // Lots do not advance the level number, as in stcLvs.
+                    if (clP_Object.Type != "Lot") nG_Ebenen = nG_Ebenen + 1;
                 }
 
             }
