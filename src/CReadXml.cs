@@ -3192,9 +3192,9 @@ namespace JalnoNix
                 {
                     foreach (G_Object child in nodesL)
                     {
-                        // Only children named "OZ" are used. If several exist, the last one
+                        // Only children named sName are used. If several exist, the last one
                         // decides the result.
-                        if (child.gName() == "OZ") 
+                        if (child.gName() == sName) 
                         {
                             string sGaeb90OZ = child.gValue;
                             if(!String.IsNullOrEmpty(sGaeb90OZ) && stcL_Lvs.CountP > 0)

@@ -148,7 +148,6 @@ namespace JalnoNix
         /// </summory>
         public void Init()
         {
-            // Tel and Error are not reset here and carry over from the previous address.
             sG_Table = "se_adr";
             sG_Ort = "";
             sG_Ansprechpartner = "";
@@ -157,9 +156,11 @@ namespace JalnoNix
             sG_Name1 = "";
             sG_Name2 = "";
             sG_Plz = "";
+            sG_Tel = "";
             sG_Strasse = "";
             sG_SteuerId = "";
             sG_TypAdresse = "";
+            sG_Error = "";
         }
 
     }

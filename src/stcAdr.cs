@@ -124,6 +124,7 @@ namespace JalnoNix
             sG_Strasse = "";
             sG_SteuerId = "";
             sG_TypAdresse = "";
+            sG_Error = "";
         }
     }
 }
