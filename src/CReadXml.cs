@@ -2250,6 +2250,8 @@ namespace JalnoNix
                 // Sub-position fields are reset before reading, so values from the previous
                 // sub-description are not carried over.
                 stcL_Lpo.InitUPos();
+                // Every sub-description uses its own position number, the one after the item's.
+                ++nG_LpoNummer;
                 if (!clChild.SubDNo_isEmpty())
                 {
                     stcL_Lpo.UPos = clChild.SubDNo;
@@ -2294,8 +2296,6 @@ namespace JalnoNix
                 }
                 clLog.Write("Fkt_LeseAward", "stcL_Lpo.InitUPos()");
                 stcL_Lpo.InitUPos();
-                // Every sub-description uses its own position number.
-                ++nG_LpoNummer;
             }
         }
 

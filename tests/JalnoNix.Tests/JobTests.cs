@@ -123,6 +123,7 @@ namespace JalnoNix.Tests
             CGaeb clL_Gaeb = Job.Rows();
             DataRow[] aL_Rows = clL_Gaeb.LpoTable.Select("", "lpo_nummer, i_lpo_uposlfd");
             Assert.Equal(new[] { "", "U", "U" }, aL_Rows.Select(r => r["c_lpo_art"].ToString()));
+            Assert.Equal(3, aL_Rows.Select(r => r["lpo_nummer"]).Distinct().Count());
             // The split belongs to the item, the labour share to the item alone.
             Assert.Equal(aL_Rows[0]["lpo_nummer"], Assert.Single(clL_Gaeb.AppTable.Select())["lpo_nummer"]);
             Assert.Equal(new[] { 10.0, 0.0, 0.0 }, aL_Rows.Select(r => Convert.ToDouble(r["r_lpo_lohnkst"])));
