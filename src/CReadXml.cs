@@ -44,10 +44,9 @@ namespace JalnoNix
 
         private String sG_Remark = "";
         /// <summary>
-        /// This field is static, so an error flag from an earlier import in the same process
-        /// carries over until Start assigns it.
+        /// Error flag of this reader; each import starts with a new reader and so without error.
         /// </summary>
-        private static bool bG_Errorflag;
+        private bool bG_Errorflag;
 
         private String sG_DefaultFont = "Arial";
         private String sG_DefaultFontSize ="10";
@@ -683,7 +682,7 @@ namespace JalnoNix
                     foreach (G_Object child in nodesL)
                     {
                         // After the first error the remaining siblings at this level are skipped.
-                        // Since the flag is static, this also holds in every caller.
+                        // The flag stays set, so this also holds in every caller.
                         if (bG_Errorflag)
                         {
                             break;
@@ -908,8 +907,9 @@ namespace JalnoNix
 
                                                 string sL_Rtf = "";
                                                 string sL_Comma = "\\par\\par\\b Weitere Hinweistexte zu den Positionen \\par\\par\\b0 ";
-                                                // Nodes before the first item are skipped; those are
-                                                // the leading remarks, which are handled above.
+                                                // Nodes before the first item or performance
+                                                // description are skipped; those are the leading
+                                                // remarks, which are handled above.
                                                 // After that, a remark closes a run of items. The
                                                 // run is labelled "Position <first>" or "Position
                                                 // <first> bis <last>". For example, items 01.0010 to
@@ -918,7 +918,7 @@ namespace JalnoNix
                                                 foreach (G_Object child3 in nodesL3)
                                                 {
                                                     if (!bL_BodyStartFound)
-                                                        bL_BodyStartFound = child3 is GX_Item;
+                                                        bL_BodyStartFound = child3 is GX_Item || child3 is GX_PerfDescr;
                                                     if (!bL_BodyStartFound)
                                                         continue;
 
@@ -1001,7 +1001,11 @@ namespace JalnoNix
                                                             // Each performance description is added under the
                                                             // heading "Ausführungsbeschreibung <PerfNo>
                                                             // (<PerfLbl>)". The merge buffer is cleared only
-                                                            // when the title long text is still empty.
+                                                            // when the title long text is still empty; else it
+                                                            // is first loaded with the title long text, which
+                                                            // the remark block put together outside of it.
+                                                            if (!string.IsNullOrEmpty(stcL_Tit.Langtext))
+                                                                stcL_Tit.Langtext = RtfLangtext("", stcL_Tit.Langtext);
                                                             stcL_Tit.Langtext = RtfLangtextAddString(string.IsNullOrEmpty(stcL_Tit.Langtext),
                                                                     string.Format("{0}Ausführungsbeschreibung {1} ({2}){3}",
                                                                     string.IsNullOrEmpty(stcL_Tit.Langtext)
@@ -1032,10 +1036,9 @@ namespace JalnoNix
                                                 if (!string.IsNullOrEmpty(sL_Rtf))
                                                 {
                                                     // If the title has no long text yet, the result is
-                                                    // the hint block with a closing brace but without an
-                                                    // opening {\rtf header.
+                                                    // the RTF of the hint texts collected in sL_Rtf.
                                                     if (string.IsNullOrEmpty(stcL_Tit.Langtext))
-                                                        stcL_Tit.Langtext = sL_Comma + "}";
+                                                        stcL_Tit.Langtext = sL_Rtf;
                                                     else
                                                         stcL_Tit.Langtext = stcL_Tit.Langtext.Substring(0, stcL_Tit.Langtext.Length - 1) + sL_Comma + "}";
                                                 }
@@ -1655,9 +1658,9 @@ namespace JalnoNix
                                             // Text complements below the description are stored
                                             // with the current title and position numbers. Their
                                             // bookmarks in the DetailTxt RTF are replaced by merge
-                                            // fields.
+                                            // fields. A reference text added above stays in front.
                                             stcL_Lpo.Langtext = Fkt_CollectTextergänzungUnterNode(child3, 
-                                                clDetailTxt.gRtf, stcL_Tit.TitNummer, nG_LpoNummer);
+                                                (string.IsNullOrEmpty(stcL_Lpo.Langtext) ? clDetailTxt.gRtf : RtfLangtext(stcL_Lpo.Langtext, clDetailTxt.gRtf)), stcL_Tit.TitNummer, nG_LpoNummer);
                                         }
 
                                         Fkt_GetKurztext(clC);
@@ -1689,6 +1692,12 @@ namespace JalnoNix
                                         }
                                         else
                                         {
+                                            // The splits are gathered from the item's own children
+                                            // here. SchreibeApp then writes them with the current
+                                            // position number, so this must run before the
+                                            // sub-descriptions increment nG_LpoNummer.
+                                            CollectSplitObjects(child2);
+                                            SchreibeApp();
                                             System.Collections.Generic.List<G_Object> nodesL2 = ((G_Object)child2).Nodes;
                                             if (nodesL2 != null)
                                             {
@@ -1711,12 +1720,6 @@ namespace JalnoNix
                                             else
                                             {
                                             }
-                                            // The splits are gathered from the item's own children
-                                            // here. SchreibeApp then writes them with the current
-                                            // position number, so this must run before
-                                            // nG_LpoNummer is incremented.
-                                            CollectSplitObjects(child2);
-                                            SchreibeApp();
                                         }
                                     }
                                 }
@@ -2247,6 +2250,8 @@ namespace JalnoNix
                 // Sub-position fields are reset before reading, so values from the previous
                 // sub-description are not carried over.
                 stcL_Lpo.InitUPos();
+                // Every sub-description uses its own position number, the one after the item's.
+                ++nG_LpoNummer;
                 if (!clChild.SubDNo_isEmpty())
                 {
                     stcL_Lpo.UPos = clChild.SubDNo;
@@ -2291,8 +2296,6 @@ namespace JalnoNix
                 }
                 clLog.Write("Fkt_LeseAward", "stcL_Lpo.InitUPos()");
                 stcL_Lpo.InitUPos();
-                // Every sub-description uses its own position number.
-                ++nG_LpoNummer;
             }
         }
 
@@ -2318,9 +2321,12 @@ namespace JalnoNix
                     GX_FText clL_FText;
                     if (clDetailTxt != null)
                     {
-                        // The RTF of the detail text is the starting point. Each FText node is
-                        // then merged onto it, or appended as plain text.
+                        // The RTF of the detail text is the starting point. The FText nodes are
+                        // merged in the shared buffer, emptied first since it holds texts of
+                        // earlier positions (in RTF their merge replaces the starting point), or
+                        // appended as plain text.
                         stcL_Lpo.Langtext = clDetailTxt.gRtf;
+                        CRtfMerge.getInstance().Clear();
                         System.Collections.Generic.List<G_Object> nodesL3 = clDetailTxt.Nodes;
                         if ( nodesL3 != null)
                         {
@@ -2362,7 +2368,7 @@ namespace JalnoNix
                                     // A node that is neither FText nor FTextTC is treated as a
                                     // text complement. Its bookmarks are replaced by merge fields
                                     // in the long text.
-                                    stcL_Lpo.Langtext = Fkt_Textergaenzung(child3, stcL_Tit.TitNummer,
+                                    Fkt_Textergaenzung(child3, stcL_Tit.TitNummer,
                                         nG_LpoNummer, listBookmark);
                                     foreach (CBookmark item in listBookmark)
                                     {
@@ -2441,6 +2447,7 @@ namespace JalnoNix
                     if (clDetailTxt != null)
                     {
                         stcL_Tit.Langtext = clDetailTxt.gRtf;
+                        CRtfMerge.getInstance().Clear();
                         System.Collections.Generic.List<G_Object> nodesL3 = clDetailTxt.Nodes;
                         if (nodesL3 != null)
                         {
@@ -2479,7 +2486,7 @@ namespace JalnoNix
                                 else
                                 {
                                     System.Collections.Generic.List<CBookmark> listBookmark = new System.Collections.Generic.List<CBookmark>();
-                                    stcL_Tit.Langtext = Fkt_Textergaenzung(child3, stcL_Tit.TitNummer, 0, listBookmark);
+                                    Fkt_Textergaenzung(child3, stcL_Tit.TitNummer, 0, listBookmark);
                                     foreach (CBookmark item in listBookmark)
                                     {
                                         stcL_Tit.Langtext = Fkt_ReplaceToMergefield(stcL_Tit.Langtext, item);
@@ -3185,9 +3192,9 @@ namespace JalnoNix
                 {
                     foreach (G_Object child in nodesL)
                     {
-                        // Only children named "OZ" are used. If several exist, the last one
+                        // Only children named sName are used. If several exist, the last one
                         // decides the result.
-                        if (child.gName() == "OZ") 
+                        if (child.gName() == sName) 
                         {
                             string sGaeb90OZ = child.gValue;
                             if(!String.IsNullOrEmpty(sGaeb90OZ) && stcL_Lvs.CountP > 0)
