@@ -814,12 +814,12 @@ namespace JalnoNix
             if (sP_ColumnName.ToLower().StartsWith("c_"))
             {
                 int nLength = ((clP_Value as string) ?? "").Length;
-                if (nLength > 250)
+                if (nLength > CKonstante.NUM_CHARLEN)
                 {
-                    CGlobal.clLog.WriteAlways("Add", string.Format("Value auf {0} Zeichen abgeschnitten {1}", 250, clP_Value));
+                    CGlobal.clLog.WriteAlways("Add", string.Format("Value auf {0} Zeichen abgeschnitten {1}", CKonstante.NUM_CHARLEN, clP_Value));
                 }
             }
-            Add(sP_ColumnName, clType, clP_Value, sP_ColumnName.ToLower().StartsWith("c_") ? 250 : 0);
+            Add(sP_ColumnName, clType, clP_Value, sP_ColumnName.ToLower().StartsWith("c_") ? CKonstante.NUM_CHARLEN : 0);
         }
         public void Add(string sP_ColumnName, OdbcType clType, object  clP_Value, int nP_Length)
         {
