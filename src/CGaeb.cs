@@ -1547,10 +1547,10 @@ namespace JalnoNix
             {
                 // When no recipient table was loaded, an empty table is returned, the same as for
                 // the creator.
-                DataTable cldt_InvCreator = new DataTable();
+                DataTable cldt_InvRecipient = new DataTable();
                 if (stcG_Inv_Recipient.Tables.Contains("sv_gaeb_inv_recipient"))
-                    cldt_InvCreator = stcG_Inv_Recipient.Tables["sv_gaeb_inv_recipient"];
-                return cldt_InvCreator;
+                    cldt_InvRecipient = stcG_Inv_Recipient.Tables["sv_gaeb_inv_recipient"];
+                return cldt_InvRecipient;
             }
         }
         /// <summary>
