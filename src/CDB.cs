@@ -268,8 +268,8 @@ namespace JalnoNix
                     }
                     catch (Exception ex)
                     {
-                        string sError = "_FillDataSet: " + ex.Message.ToString();
-                        CGlobal.clLog.WriteException("_FillDataSet", ex, ex.Message.ToString() + " - " + sP_Sql);
+                        string sError = "_FillDataSet: " + ex.Message;
+                        CGlobal.clLog.WriteException("_FillDataSet", ex, ex.Message + " - " + sP_Sql);
                         // The caller gets only the prefixed message. The SQL text goes to the log.
                         throw new Exception(sError);
                     }
@@ -325,12 +325,12 @@ namespace JalnoNix
                 }
                 catch (SQLBaseException ex)
                 {
-                    string sError = "_FillDataSet: " + ex.Message.ToString();
+                    string sError = "_FillDataSet: " + ex.Message;
                     throw new Exception(sError);
                 }
                 catch (System.Exception ex)
                 {
-                    string sError = "_FillDataSet: " + ex.Message.ToString();
+                    string sError = "_FillDataSet: " + ex.Message;
                     throw new Exception(sError);
                 }
                 finally
@@ -395,7 +395,7 @@ namespace JalnoNix
                     }
                     catch (OdbcException exodbc)
                     {
-                        sError = "Execute-ODBC: " + exodbc.Message.ToString();
+                        sError = "Execute-ODBC: " + exodbc.Message;
                         // Failures of DROP TABLE statements are logged with
                         // CLog.LogMode.NoDbInsert; other failures use the default log mode.
                         if (sP_Sql.ToUpper().Contains("DROP TABLE"))
@@ -413,11 +413,11 @@ namespace JalnoNix
                         // transaction is committed here, so the statement's work is kept.
                         if (!ex.Message.Contains("SUCCESS_WITH_INFO"))
                         {
-                            sError = "Execute: " + ex.Message.ToString();
+                            sError = "Execute: " + ex.Message;
                             if (sP_Sql.ToUpper().Contains("DROP TABLE"))
-                                CGlobal.clLog.WriteException("Execute", ex, ex.Message.ToString() + " - " + sP_Sql, CLog.LogMode.NoDbInsert);
+                                CGlobal.clLog.WriteException("Execute", ex, ex.Message + " - " + sP_Sql, CLog.LogMode.NoDbInsert);
                             else
-                                CGlobal.clLog.WriteException("Execute", ex, ex.Message.ToString() + " - " + sP_Sql);
+                                CGlobal.clLog.WriteException("Execute", ex, ex.Message + " - " + sP_Sql);
                             throw new Exception(ex.Message);
                         }
                         else
@@ -467,7 +467,7 @@ namespace JalnoNix
                     if (cPfDBConnection.State == ConnectionState.Open)
                         cPfDBConnection.Close();
                     sError = exbase.ErrorCode.ToString();
-                    CGlobal.clLog.WriteException("Execute", exbase, exbase.Message.ToString() + " - " + sP_Sql);
+                    CGlobal.clLog.WriteException("Execute", exbase, exbase.Message + " - " + sP_Sql);
                     throw new Exception(exbase.Message, exbase);                  
                 }
                 finally
@@ -558,8 +558,8 @@ namespace JalnoNix
                 }
                 catch (Exception ex)
                 {
-                    sError = "Execute: " + ex.Message.ToString();
-                    CGlobal.clLog.WriteException("Execute", ex, ex.Message.ToString() + " - " + sP_Sql);
+                    sError = "Execute: " + ex.Message;
+                    CGlobal.clLog.WriteException("Execute", ex, ex.Message + " - " + sP_Sql);
                     throw new Exception(ex.Message);
                 }
             }
@@ -624,12 +624,12 @@ namespace JalnoNix
             {
                 sError = string.Format("Execute: ErrorCode {1}{0}ErrorPosition {2}{0}ErrorMessage {3}{0}", Environment.NewLine, exbase.ErrorCode, exbase.ErrorPosition, exbase.ErrorMessage);
                 CGlobal.clLog.WriteException("Execute _ exbase", exbase, sError);
-                CGlobal.clLog.WriteException("Execute", exbase, exbase.Message.ToString() + " - " + exbase.StackTrace + " - " + sP_Sql);
+                CGlobal.clLog.WriteException("Execute", exbase, exbase.Message + " - " + exbase.StackTrace + " - " + sP_Sql);
             }
             catch (Exception ex)
             {
-                sError = "Execute: " + ex.Message.ToString();
-                CGlobal.clLog.WriteException("Execute _ ex", ex, ex.Message.ToString() + " - " + sP_Sql);
+                sError = "Execute: " + ex.Message;
+                CGlobal.clLog.WriteException("Execute _ ex", ex, ex.Message + " - " + sP_Sql);
                 throw new Exception(ex.Message);                
             }
             finally
