@@ -149,9 +149,7 @@ namespace JalnoNix
           // Every match in the whole statement is replaced, not just the object names, so a column
           // name containing "te_gaeb" or "sv_gaeb" would be renamed as well. The new table name
           // contains no "sv_gaeb", so the second pass leaves it alone.
-          string sT_Tmp = sP_Statement.Replace("te_gaeb", sG_Tablename);
-          sT_Tmp        = sT_Tmp.Replace("sv_gaeb", sG_Viewname);
-          return sT_Tmp;
+          return sP_Statement.Replace("te_gaeb", sG_Tablename).Replace("sv_gaeb", sG_Viewname);
         }
         //-----------------------------------------------------------------------------
         public bool CreateAll()
