@@ -885,7 +885,7 @@ namespace JalnoNix
                 return nResult;
             }
         }
-        public int StcX31
+        public int StcX31Anzahl
         {
             get
             {

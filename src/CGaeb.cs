@@ -1247,7 +1247,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl der X31-Datensätze
         /// </summary>
-        public int StcX31
+        public int StcX31Anzahl
         {
             get
             {
@@ -1262,7 +1262,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl Invoice Header
         /// </summary>
-        public int StcInv_Header
+        public int StcInvHeaderAnzahl
         {
             get
             {
@@ -1275,7 +1275,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl Invoice Creator
         /// </summary>
-        public int StcInv_Creator
+        public int StcInvCreatorAnzahl
         {
             get
             {
@@ -1288,7 +1288,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl Invoice Recipient
         /// </summary>
-        public int StcInv_Recipient
+        public int StcInvRecipientAnzahl
         {
             get
             {
@@ -1301,7 +1301,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl Invoice Term
         /// </summary>
-        public int StcInv_Term
+        public int StcInvTermAnzahl
         {
             get
             {
@@ -1314,7 +1314,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl Invoice Share
         /// </summary>
-        public int StcInv_Share
+        public int StcInvShareAnzahl
         {
             get
             {
@@ -1327,7 +1327,7 @@ namespace JalnoNix
         /// <summary>
         /// Property mit Anzahl Invoice Payment
         /// </summary>
-        public int StcInv_Payment
+        public int StcInvPaymentAnzahl
         {
             get
             {
