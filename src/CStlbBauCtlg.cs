@@ -35,7 +35,7 @@ namespace JalnoNix
         /// </summary>
         public string CreateElementCtlg()
         {
-            string sC = string.Format("<STLBBauCtlg>", new object[0]);
+            string sC = "<STLBBauCtlg>";
             sC = sC + string.Format("<CtlgName>{0}</CtlgName >", System.Security.SecurityElement.Escape(this.CtlgName));
             if (!string.IsNullOrEmpty(this.VersDate))
             {
@@ -46,7 +46,7 @@ namespace JalnoNix
             {
                 sC = sC + string.Format("<Group>{0}</Group>", this.Group);
             }
-            return (sC + string.Format("</STLBBauCtlg>", new object[0]));
+            return (sC + "</STLBBauCtlg>");
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace JalnoNix
             string sID = "";
             foreach (CStlbBauID var in this.clArrStlbBauID)
             {
-                sID = sID + string.Format("<STLBBauID>", new object[0]);
+                sID = sID + "<STLBBauID>";
                 sID = sID + string.Format("<ArtChrIdent>{0}</ArtChrIdent >", var.ArtChrIdent);
                 sID = sID + string.Format("<ArtChIdx>{0}</ArtChIdx>", var.ArtChIdx);
                 sID = sID + string.Format("<ChVIdent>{0}</ChVIdent>", var.ChVIdent);
@@ -66,7 +66,7 @@ namespace JalnoNix
                 {
                     sID = sID + string.Format("<OutlTextPart>{0}</OutlTextPart>", System.Security.SecurityElement.Escape(var.OutlTextPart));
                 }
-                sID = sID + string.Format("</STLBBauID>", new object[0]);
+                sID = sID + "</STLBBauID>";
             }
             return sID;
         }
