@@ -56,15 +56,15 @@ namespace JalnoNix
         public string CreateElementID()
         {
             string sID = "";
-            foreach (CStlbBauID var in this.clArrStlbBauID)
+            foreach (CStlbBauID clStlbBauID in this.clArrStlbBauID)
             {
                 sID = sID + "<STLBBauID>";
-                sID = sID + string.Format("<ArtChrIdent>{0}</ArtChrIdent >", var.ArtChrIdent);
-                sID = sID + string.Format("<ArtChIdx>{0}</ArtChIdx>", var.ArtChIdx);
-                sID = sID + string.Format("<ChVIdent>{0}</ChVIdent>", var.ChVIdent);
-                if (!string.IsNullOrEmpty(var.OutlTextPart))
+                sID = sID + string.Format("<ArtChrIdent>{0}</ArtChrIdent >", clStlbBauID.ArtChrIdent);
+                sID = sID + string.Format("<ArtChIdx>{0}</ArtChIdx>", clStlbBauID.ArtChIdx);
+                sID = sID + string.Format("<ChVIdent>{0}</ChVIdent>", clStlbBauID.ChVIdent);
+                if (!string.IsNullOrEmpty(clStlbBauID.OutlTextPart))
                 {
-                    sID = sID + string.Format("<OutlTextPart>{0}</OutlTextPart>", System.Security.SecurityElement.Escape(var.OutlTextPart));
+                    sID = sID + string.Format("<OutlTextPart>{0}</OutlTextPart>", System.Security.SecurityElement.Escape(clStlbBauID.OutlTextPart));
                 }
                 sID = sID + "</STLBBauID>";
             }
