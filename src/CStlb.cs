@@ -115,14 +115,14 @@ namespace JalnoNix
             {
                 if (clStlbBau != null)
                 {
-                    GaebToolBoxV330.GX_STLBBauCtlg clStlbBauCtlg1 = clStlbBau.STLBBauCtlg();
-                    if (clStlbBauCtlg1 != null)
+                    GaebToolBoxV330.GX_STLBBauCtlg clGxStlbBauCtlg = clStlbBau.STLBBauCtlg();
+                    if (clGxStlbBauCtlg != null)
                     {
-                        if (!clStlbBauCtlg1.CtlgName_isEmpty()) clStlbBauCtlg.CtlgName = clStlbBauCtlg1.CtlgName;
-                        if (!clStlbBauCtlg1.VersDate_isEmpty()) clStlbBauCtlg.VersDate = clStlbBauCtlg1.VersDate;
-                        if (!clStlbBauCtlg1.WCtg_isEmpty()) clStlbBauCtlg.Wctg = clStlbBauCtlg1.WCtg;
-                        if (!clStlbBauCtlg1.Group_isEmpty()) clStlbBauCtlg.Group = clStlbBauCtlg1.Group;
-                        if (!clStlbBauCtlg1.CostGrp_isEmpty()) clStlbBauCtlg.CostGrp = clStlbBauCtlg1.CostGrp;
+                        if (!clGxStlbBauCtlg.CtlgName_isEmpty()) clStlbBauCtlg.CtlgName = clGxStlbBauCtlg.CtlgName;
+                        if (!clGxStlbBauCtlg.VersDate_isEmpty()) clStlbBauCtlg.VersDate = clGxStlbBauCtlg.VersDate;
+                        if (!clGxStlbBauCtlg.WCtg_isEmpty()) clStlbBauCtlg.Wctg = clGxStlbBauCtlg.WCtg;
+                        if (!clGxStlbBauCtlg.Group_isEmpty()) clStlbBauCtlg.Group = clGxStlbBauCtlg.Group;
+                        if (!clGxStlbBauCtlg.CostGrp_isEmpty()) clStlbBauCtlg.CostGrp = clGxStlbBauCtlg.CostGrp;
 
                         xmlCatalog = "<STLBBau>";
                         xmlCatalog += clStlbBauCtlg.CreateElementCtlg();
@@ -156,19 +156,19 @@ namespace JalnoNix
                     List<GaebToolBoxV330.G_Object> clArrNode = clStlbBau.Nodes;
                     if (clArrNode != null)
                     {
-                        foreach (GaebToolBoxV330.G_Object objctSelect in clArrNode)
+                        foreach (GaebToolBoxV330.G_Object clChild in clArrNode)
                         {
-                            if (objctSelect is GaebToolBoxV330.GX_STLBBauID)
+                            if (clChild is GaebToolBoxV330.GX_STLBBauID)
                             {
-                                GaebToolBoxV330.GX_STLBBauID clX = (GaebToolBoxV330.GX_STLBBauID)objctSelect;
-                                if (clX != null)
+                                GaebToolBoxV330.GX_STLBBauID clGxStlbBauID = (GaebToolBoxV330.GX_STLBBauID)clChild;
+                                if (clGxStlbBauID != null)
                                 {
                                     CStlbBauID clStlbBauID = new CStlbBauID();
-                                    if (!clX.ArtChrIdent_isEmpty()) clStlbBauID.ArtChrIdent = clX.ArtChrIdent;
-                                    if (!clX.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clX.ArtChIdx;
-                                    if (!clX.ChVIdent_isEmpty()) clStlbBauID.ChVIdent = clX.ChVIdent;
-                                    if (!clX.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clX.ArtChIdx;
-                                    if (!clX.OutlTextPart_isEmpty()) clStlbBauID.OutlTextPart = clX.OutlTextPart;
+                                    if (!clGxStlbBauID.ArtChrIdent_isEmpty()) clStlbBauID.ArtChrIdent = clGxStlbBauID.ArtChrIdent;
+                                    if (!clGxStlbBauID.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clGxStlbBauID.ArtChIdx;
+                                    if (!clGxStlbBauID.ChVIdent_isEmpty()) clStlbBauID.ChVIdent = clGxStlbBauID.ChVIdent;
+                                    if (!clGxStlbBauID.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clGxStlbBauID.ArtChIdx;
+                                    if (!clGxStlbBauID.OutlTextPart_isEmpty()) clStlbBauID.OutlTextPart = clGxStlbBauID.OutlTextPart;
                                     clStlbBauCtlg.clArrStlbBauID.Add(clStlbBauID);
                                 }
                             }
