@@ -99,9 +99,7 @@ namespace JalnoNix
                 "</GAEB>", Version, VersDate, Date, Name, Cur, DP, BoQId, LblBoQ, TrimItem());
             // CR and LF become spaces, making the whole document one line. This also changes line
             // breaks inside the item text.
-            string sPost = sLatest.Replace('\r', ' ');
-            sLatest = sPost.Replace('\n', ' ');
-            return sLatest;
+            return sLatest.Replace('\r', ' ').Replace('\n', ' ');
         }
 
         /// <summary>
