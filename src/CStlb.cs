@@ -186,13 +186,13 @@ namespace JalnoNix
         /// Reads catalog and ID values from GAEB XML text. Parse errors and exceptions are logged
         /// and give false.
         /// </summary>
-        public bool ReadGaebStruct(string sP_XmlContext)
+        public bool ReadGaebStruct(string sP_StlbXml)
         {
             bool bRetVal = true;
 
             try
             {
-                XDocument xdoc = XDocument.Parse(sP_XmlContext);
+                XDocument xdoc = XDocument.Parse(sP_StlbXml);
                 if (xdoc != null)
                 {
                     XNamespace ns = "";
@@ -259,7 +259,7 @@ namespace JalnoNix
                 else
                 {
                     clLog.WriteAlways("ReadGaebStruct", "XDocument konnte nicht erzeugt werden");
-                    clLog.WriteAlways("ReadGaebStruct", sP_XmlContext);
+                    clLog.WriteAlways("ReadGaebStruct", sP_StlbXml);
                     bRetVal = false;
                 }
             }
