@@ -30,7 +30,7 @@ namespace TXTextControl
             string s = data.TrimStart();
             if (!s.StartsWith(@"{\rtf")) throw new FormatException("The data is not in RTF format.");
             int end = GroupEnd(s, 0);
-            bool first = tx.HeaderGroups == null;
+            bool first = tx.Header == null;
             int codePage = 1252, deff = 0;
             StringBuilder header = new StringBuilder();
             int i = 1;
@@ -56,7 +56,7 @@ namespace TXTextControl
             }
             if (first)
             {
-                tx.HeaderGroups = header.ToString();
+                tx.Header = header.ToString();
                 tx.CodePage = codePage;
                 tx.DefaultFont = deff;
             }

@@ -22,7 +22,7 @@ namespace TXTextControl
     public class TextControl
     {
         internal readonly List<string> Bodies = new List<string>();
-        internal string HeaderGroups;
+        internal string Header;
         internal int CodePage = 1252;
         internal int DefaultFont;
         private readonly Selection selection;
@@ -46,7 +46,7 @@ namespace TXTextControl
         public void ResetContents()
         {
             Bodies.Clear();
-            HeaderGroups = null;
+            Header = null;
             CodePage = 1252;
             DefaultFont = 0;
         }
@@ -78,7 +78,7 @@ namespace TXTextControl
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(@"{\rtf1\ansi\ansicpg").Append(CodePage).Append(@"\deff").Append(DefaultFont);
-            sb.Append(HeaderGroups ?? @"{\fonttbl{\f0\fswiss Arial;}}");
+            sb.Append(Header ?? @"{\fonttbl{\f0\fswiss Arial;}}");
             foreach (string body in Bodies) sb.Append('{').Append(body).Append('}');
             return sb.Append('}').ToString();
         }
