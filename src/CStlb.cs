@@ -99,9 +99,7 @@ namespace JalnoNix
                 "</GAEB>", Version, VersDate, Date, Name, Cur, DP, BoQId, LblBoQ, TrimItem());
             // CR and LF become spaces, making the whole document one line. This also changes line
             // breaks inside the item text.
-            string sPost = sLatest.Replace('\r', ' ');
-            sLatest = sPost.Replace('\n', ' ');
-            return sLatest;
+            return sLatest.Replace('\r', ' ').Replace('\n', ' ');
         }
 
         /// <summary>
@@ -115,14 +113,14 @@ namespace JalnoNix
             {
                 if (clStlbBau != null)
                 {
-                    GaebToolBoxV330.GX_STLBBauCtlg clStlbBauCtlg1 = clStlbBau.STLBBauCtlg();
-                    if (clStlbBauCtlg1 != null)
+                    GaebToolBoxV330.GX_STLBBauCtlg clGxStlbBauCtlg = clStlbBau.STLBBauCtlg();
+                    if (clGxStlbBauCtlg != null)
                     {
-                        if (!clStlbBauCtlg1.CtlgName_isEmpty()) clStlbBauCtlg.CtlgName = clStlbBauCtlg1.CtlgName;
-                        if (!clStlbBauCtlg1.VersDate_isEmpty()) clStlbBauCtlg.VersDate = clStlbBauCtlg1.VersDate;
-                        if (!clStlbBauCtlg1.WCtg_isEmpty()) clStlbBauCtlg.Wctg = clStlbBauCtlg1.WCtg;
-                        if (!clStlbBauCtlg1.Group_isEmpty()) clStlbBauCtlg.Group = clStlbBauCtlg1.Group;
-                        if (!clStlbBauCtlg1.CostGrp_isEmpty()) clStlbBauCtlg.CostGrp = clStlbBauCtlg1.CostGrp;
+                        if (!clGxStlbBauCtlg.CtlgName_isEmpty()) clStlbBauCtlg.CtlgName = clGxStlbBauCtlg.CtlgName;
+                        if (!clGxStlbBauCtlg.VersDate_isEmpty()) clStlbBauCtlg.VersDate = clGxStlbBauCtlg.VersDate;
+                        if (!clGxStlbBauCtlg.WCtg_isEmpty()) clStlbBauCtlg.Wctg = clGxStlbBauCtlg.WCtg;
+                        if (!clGxStlbBauCtlg.Group_isEmpty()) clStlbBauCtlg.Group = clGxStlbBauCtlg.Group;
+                        if (!clGxStlbBauCtlg.CostGrp_isEmpty()) clStlbBauCtlg.CostGrp = clGxStlbBauCtlg.CostGrp;
 
                         xmlCatalog = "<STLBBau>";
                         xmlCatalog += clStlbBauCtlg.CreateElementCtlg();
@@ -156,19 +154,19 @@ namespace JalnoNix
                     List<GaebToolBoxV330.G_Object> clArrNode = clStlbBau.Nodes;
                     if (clArrNode != null)
                     {
-                        foreach (GaebToolBoxV330.G_Object objctSelect in clArrNode)
+                        foreach (GaebToolBoxV330.G_Object clChild in clArrNode)
                         {
-                            if (objctSelect is GaebToolBoxV330.GX_STLBBauID)
+                            if (clChild is GaebToolBoxV330.GX_STLBBauID)
                             {
-                                GaebToolBoxV330.GX_STLBBauID clX = (GaebToolBoxV330.GX_STLBBauID)objctSelect;
-                                if (clX != null)
+                                GaebToolBoxV330.GX_STLBBauID clGxStlbBauID = (GaebToolBoxV330.GX_STLBBauID)clChild;
+                                if (clGxStlbBauID != null)
                                 {
                                     CStlbBauID clStlbBauID = new CStlbBauID();
-                                    if (!clX.ArtChrIdent_isEmpty()) clStlbBauID.ArtChrIdent = clX.ArtChrIdent;
-                                    if (!clX.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clX.ArtChIdx;
-                                    if (!clX.ChVIdent_isEmpty()) clStlbBauID.ChVIdent = clX.ChVIdent;
-                                    if (!clX.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clX.ArtChIdx;
-                                    if (!clX.OutlTextPart_isEmpty()) clStlbBauID.OutlTextPart = clX.OutlTextPart;
+                                    if (!clGxStlbBauID.ArtChrIdent_isEmpty()) clStlbBauID.ArtChrIdent = clGxStlbBauID.ArtChrIdent;
+                                    if (!clGxStlbBauID.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clGxStlbBauID.ArtChIdx;
+                                    if (!clGxStlbBauID.ChVIdent_isEmpty()) clStlbBauID.ChVIdent = clGxStlbBauID.ChVIdent;
+                                    if (!clGxStlbBauID.ArtChIdx_isEmpty()) clStlbBauID.ArtChIdx = clGxStlbBauID.ArtChIdx;
+                                    if (!clGxStlbBauID.OutlTextPart_isEmpty()) clStlbBauID.OutlTextPart = clGxStlbBauID.OutlTextPart;
                                     clStlbBauCtlg.clArrStlbBauID.Add(clStlbBauID);
                                 }
                             }
@@ -188,13 +186,13 @@ namespace JalnoNix
         /// Reads catalog and ID values from GAEB XML text. Parse errors and exceptions are logged
         /// and give false.
         /// </summary>
-        public bool ReadGaebStruct(string sP_XmlContext)
+        public bool ReadGaebStruct(string sP_StlbXml)
         {
             bool bRetVal = true;
 
             try
             {
-                XDocument xdoc = XDocument.Parse(sP_XmlContext);
+                XDocument xdoc = XDocument.Parse(sP_StlbXml);
                 if (xdoc != null)
                 {
                     XNamespace ns = "";
@@ -261,7 +259,7 @@ namespace JalnoNix
                 else
                 {
                     clLog.WriteAlways("ReadGaebStruct", "XDocument konnte nicht erzeugt werden");
-                    clLog.WriteAlways("ReadGaebStruct", sP_XmlContext);
+                    clLog.WriteAlways("ReadGaebStruct", sP_StlbXml);
                     bRetVal = false;
                 }
             }
