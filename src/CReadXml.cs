@@ -112,7 +112,7 @@ namespace JalnoNix
                     if (stcL_Info.FileType.ToUpper().Equals("UNKNOWN"))
                     {
                         Error = "Keine gültige GAEB-Datei";
-                        nG_ErrNumber = 116;
+                        nG_ErrNumber = CGlobal.ERR_GAEB_NOGAEBCONTENT;
                     }
 
                     // An empty option keeps the default Arial 10. The font is passed to the
@@ -133,7 +133,7 @@ namespace JalnoNix
             }
             catch (Exception e)
             {
-                nG_ErrNumber = 110;
+                nG_ErrNumber = CGlobal.ERR_EXCEPTION;
                 // When the message is exactly "IM002" (ODBC data source not found), it gets its
                 // own error text.
                 if (e.Message == "IM002")
@@ -415,8 +415,8 @@ namespace JalnoNix
 
                         // Both addresses are always inserted. The return value reflects only the
                         // second insert.
-                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
-                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_CREATOR);
+                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_PROFILER);
                     }
                     if(!clQtyDetermination.DP_isEmpty())
                     {
@@ -621,7 +621,7 @@ namespace JalnoNix
             {
                 if (clQtyDetermInfo != null)
                 {
-                    GaebToolBoxV330.GX_Address clAddress = (sP_AdrTyp.Equals("ERSTELLER") ?
+                    GaebToolBoxV330.GX_Address clAddress = (sP_AdrTyp.Equals(CKonstante.ADR_TYP_CREATOR) ?
                         clQtyDetermInfo.Creator() : clQtyDetermInfo.Profiler());
                     if (clAddress != null)
                     {
@@ -3003,11 +3003,7 @@ namespace JalnoNix
                     clLog.WriteException("RtfLangtext", e, string.Format("Fehler beim Hinzufügen des folgenden RtfText in den Editor {0}", sP_AddRtfText));
                     // On failure, a red warning paragraph is appended to the existing text and
                     // returned, so the import continues.
-                    sL_Text = sP_Langtext += @"{\rtf1\ansi {\fonttbl{\f0\fswiss Arial;}}" +
-                        @"{\colortbl;\red255\green0\blue0;\red0\green0\blue255;}" +
-                        @"\cf1\par\pard\plain ACHTUNG (Import - Fehler)\line Die GAEB Datei beinhaltet an" +
-                        @" dieser Stelle einen RTF Text, der nicht eingelesen werden konnte.\line N\'e4here" +
-                        @" Informationen enth\'e4lt die Protokolldatei.\par\pard\plain}";
+                    sL_Text = sP_Langtext += CGlobal.ERR_RTFLOAD;
 
                 }
             }
