@@ -552,7 +552,7 @@ namespace JalnoNix
                             GX_ItemQD clItemQD = child as GX_ItemQD;
                             if (clItemQD != null)
                             {
-                                stcL_X31.Ordnung = ((G_Object)clItemQD).gGetFormattedRNo();
+                                stcL_X31.Ordnung = clItemQD.gGetFormattedRNo();
                                 // For non-DA XML files the "OS" child is used instead of the "OZ"
                                 // child.
                                 stcL_X31.Ordnung = GetGaeb90Item("OS", clItemQD, stcL_X31.Ordnung);
@@ -776,7 +776,7 @@ namespace JalnoNix
                                     stcL_Info.ZuDatum = CTime.Fkt_ToGermanDate(child2.EvalEnd);
                                 }
                                 stcL_Info.WaehrungKuerzel = child2.Cur;
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_Bank)
@@ -793,7 +793,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_BoQ child2 = child as GaebToolBoxV330.GX_BoQ;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_BoQBkdn)
@@ -813,7 +813,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_BoQBody child2 = child as GaebToolBoxV330.GX_BoQBody;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_BoQCtgy)
@@ -831,7 +831,7 @@ namespace JalnoNix
                                 // category adds one before it is used. Init is called before the
                                 // increment, so TitNummer must keep its value across Init.
                                 stcL_Tit.TitNummer++;
-                                stcL_Tit.Ordnung = ((G_Object)child2).gGetFormattedRNo();
+                                stcL_Tit.Ordnung = child2.gGetFormattedRNo();
 
                                 GX_Totals clL_Totals = child2.Totals();
                                 if (clL_Totals != null)
@@ -848,7 +848,7 @@ namespace JalnoNix
                                     GX_MLText clLblTx = child2.LblTx();
                                     if (clLblTx != null)
                                     {
-                                        stcL_Tit.Bezeichnung = ((G_Object)clLblTx).gValueInTree();
+                                        stcL_Tit.Bezeichnung = clLblTx.gValueInTree();
                                     }
                                     else
                                         stcL_Tit.Bezeichnung = "";
@@ -939,7 +939,7 @@ namespace JalnoNix
                                                             GX_Description clL_Description = ((GX_Remark)child3).Description();
                                                             if (clL_Description != null)
                                                             {
-                                                                if (!((G_Object)clL_Description).gIsEmpty())
+                                                                if (!clL_Description.gIsEmpty())
                                                                 {
                                                                     sL_RtfText = clL_Description.gTextCompleteText();
                                                                     sL_RtfText += (sL_RtfText.Length > 0 ? System.Environment.NewLine : "") + clL_Description.gTextOutlineText();
@@ -981,9 +981,9 @@ namespace JalnoNix
                                                         if (child4 != null)
                                                         {
                                                             if (sL_FromPos == "")
-                                                                sL_FromPos = ((G_Object)child4).gGetFormattedRNo();
+                                                                sL_FromPos = child4.gGetFormattedRNo();
                                                             else
-                                                                sL_ToPos = ((G_Object)child4).gGetFormattedRNo();
+                                                                sL_ToPos = child4.gGetFormattedRNo();
                                                         }
                                                     }
                                                     else if (child3 is GX_PerfDescr)
@@ -1074,7 +1074,7 @@ namespace JalnoNix
                             }
                             // Children are read after the title row is written, so positions
                             // inside use this title's number.
-                            Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                            Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                         }
                         else if (child is GaebToolBoxV330.GX_BoQInfo)
                         {
@@ -1090,12 +1090,12 @@ namespace JalnoNix
                                 stcL_Lvs.KstAnz = (child2.NoUPComps_isEmpty() ? 0 : Convert.ToInt32(child2.NoUPComps));
                                 if (stcL_Lvs.KstAnz > 0)
                                 {
-                                    stcL_Lvs.Kst1 = (child2.LblUPComp1() == null ? "-" : ((G_Object)child2.LblUPComp1()).gValue);
-                                    stcL_Lvs.Kst2 = (child2.LblUPComp2() == null ? "-" : ((G_Object)child2.LblUPComp2()).gValue);
-                                    stcL_Lvs.Kst3 = (child2.LblUPComp3() == null ? "-" : ((G_Object)child2.LblUPComp3()).gValue);
-                                    stcL_Lvs.Kst4 = (child2.LblUPComp4() == null ? "-" : ((G_Object)child2.LblUPComp4()).gValue);
-                                    stcL_Lvs.Kst5 = (child2.LblUPComp5() == null ? "-" : ((G_Object)child2.LblUPComp5()).gValue);
-                                    stcL_Lvs.Kst6 = (child2.LblUPComp6() == null ? "-" : ((G_Object)child2.LblUPComp6()).gValue);
+                                    stcL_Lvs.Kst1 = (child2.LblUPComp1() == null ? "-" : child2.LblUPComp1().gValue);
+                                    stcL_Lvs.Kst2 = (child2.LblUPComp2() == null ? "-" : child2.LblUPComp2().gValue);
+                                    stcL_Lvs.Kst3 = (child2.LblUPComp3() == null ? "-" : child2.LblUPComp3().gValue);
+                                    stcL_Lvs.Kst4 = (child2.LblUPComp4() == null ? "-" : child2.LblUPComp4().gValue);
+                                    stcL_Lvs.Kst5 = (child2.LblUPComp5() == null ? "-" : child2.LblUPComp5().gValue);
+                                    stcL_Lvs.Kst6 = (child2.LblUPComp6() == null ? "-" : child2.LblUPComp6().gValue);
 
                                     // Only the first BoQInfo read in the process fills the global
                                     // cost-type list. Later files reuse it unchanged.
@@ -1133,7 +1133,7 @@ namespace JalnoNix
                                             stcL_Biet.Brutto = clL_Totals.TotalGross;
                                     }
                                 }
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_BoQText)
@@ -1142,7 +1142,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_BoQText child2 = child as GaebToolBoxV330.GX_BoQText;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_br)
@@ -1215,7 +1215,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_CompleteText child2 = child as GaebToolBoxV330.GX_CompleteText;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_ContrValCode)
@@ -1243,7 +1243,7 @@ namespace JalnoNix
                                 // Catalogue definitions are collected for the whole award.
                                 // SchreibeApp matches split assignments against them by CtlgID.
                                 tgCtlgGroup.Add(new CtgCtlg(child2.CtlgID, child2.CtlgType, child2.CtlgName));
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_CtlgAssign)
@@ -1256,7 +1256,7 @@ namespace JalnoNix
                                     child2.CtlgID, child2.CtlgCode));
 
                                 string sL_Lokalit = "";
-                                System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL3 = ((G_Object)child2).Nodes;
+                                System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL3 = child2.Nodes;
                                 if (nodesL3 != null)
                                 {
                                     foreach (GaebToolBoxV330.G_Object child3 in nodesL3)
@@ -1292,7 +1292,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_CTR child2 = child as GaebToolBoxV330.GX_CTR;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_DeliveryPlaceInfo)
@@ -1309,7 +1309,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_Description child2 = child as GaebToolBoxV330.GX_Description;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                                 // The description is read first, because it fills the position
                                 // data. When the current position is flagged "H", it is inserted
                                 // here and only its sub-position fields are reset.
@@ -1419,7 +1419,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_Item child2 = child as GaebToolBoxV330.GX_Item;
                             if (child2 != null)
                             {
-                                string sL_Ordnung = ((G_Object)child2).gGetFormattedRNo();
+                                string sL_Ordnung = child2.gGetFormattedRNo();
                                 sL_Ordnung = GetGaeb90Item("OZ", child2, sL_Ordnung);
                                 // When the LV numbering pattern contains "I" (an index level) and
                                 // the item has no RNo index, ". " is appended so that the number
@@ -1698,7 +1698,7 @@ namespace JalnoNix
                                             // sub-descriptions increment nG_LpoNummer.
                                             CollectSplitObjects(child2);
                                             SchreibeApp();
-                                            System.Collections.Generic.List<G_Object> nodesL2 = ((G_Object)child2).Nodes;
+                                            System.Collections.Generic.List<G_Object> nodesL2 = child2.Nodes;
                                             if (nodesL2 != null)
                                             {
                                                 foreach (G_Object child22 in nodesL2)
@@ -1742,12 +1742,12 @@ namespace JalnoNix
                                 // An item list anywhere else is not read.
                                 if (sP_Path.Contains("BoQCtgy"))
                                 {
-                                    Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                    Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                                 }
                                 else
                                 {
                                     if (sP_Path.Contains("BoQBody"))
-                                        Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                        Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                                 }
                             }
                         }
@@ -1877,7 +1877,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_OutlineText child2 = child as GaebToolBoxV330.GX_OutlineText;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_OutlTxt)
@@ -1893,7 +1893,7 @@ namespace JalnoNix
                                 // otherwise it is cleared.
                                 if (text != null && stcL_Lpo.GetOrdnung != "")
                                 {
-                                    stcL_Lpo.KText = ((G_Object)text).gValueInTree();
+                                    stcL_Lpo.KText = text.gValueInTree();
                                 }
                                 else
                                     stcL_Lpo.KText = "";
@@ -1905,7 +1905,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_OWN child2 = child as GaebToolBoxV330.GX_OWN;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_p)
@@ -1986,8 +1986,8 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_QtySplit child2 = child as GaebToolBoxV330.GX_QtySplit;
                             if (child2 != null)
                             {
-                                tgQtySplit.Add(new QtySplit((child2.QtyPcnt_isEmpty() ? (decimal)0 : (decimal)child2.QtyPcnt), (child2.Qty_isEmpty() ? (decimal)0 : (decimal)child2.Qty)));
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                tgQtySplit.Add(new QtySplit((child2.QtyPcnt_isEmpty() ? 0 : (decimal)child2.QtyPcnt), (child2.Qty_isEmpty() ? 0 : (decimal)child2.Qty)));
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_Quotation)
@@ -2043,7 +2043,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_Remark child2 = child as GaebToolBoxV330.GX_Remark;
                             if (child2 != null)
                             {
-                                G_Object pO = ((G_Object)child2).gParentObject();
+                                G_Object pO = child2.gParentObject();
                                 // Remarks are read here only when their parent is a BoQ body. The
                                 // title remark blocks are read separately when the category is
                                 // processed.
@@ -2273,11 +2273,11 @@ namespace JalnoNix
                 if (string.IsNullOrEmpty(stcL_Lpo.Ordnung))
                 {
                     // Ordnung ermitteln
-                    G_Object pO = ((G_Object)clChild).gParentObject();
+                    G_Object pO = clChild.gParentObject();
                     GX_Item hate = pO as GX_Item;
                     if (hate != null)
                     {
-                        stcL_Lpo.Ordnung = ((G_Object)hate).gGetFormattedRNo();
+                        stcL_Lpo.Ordnung = hate.gGetFormattedRNo();
                     }
                 }
                 stcL_Lpo.TitNummer = stcL_Tit.TitNummer;
@@ -2891,7 +2891,7 @@ namespace JalnoNix
         /// </summary>
         private void CollectSplitObjects(GX_Item clChild)
         {
-            System.Collections.Generic.List<G_Object> nodesL = ((G_Object)clChild).Nodes;
+            System.Collections.Generic.List<G_Object> nodesL = clChild.Nodes;
             if (nodesL != null)
             {
                 foreach (G_Object child2 in nodesL)
@@ -2899,8 +2899,8 @@ namespace JalnoNix
                     GX_QtySplit child3 = child2 as GX_QtySplit;
                     if (child3 != null)
                     {
-                        tgQtySplit.Add(new QtySplit((child3.QtyPcnt_isEmpty() ? (decimal)0 : (decimal)child3.QtyPcnt),
-                            (child3.Qty_isEmpty() ? (decimal)0 : (decimal)child3.Qty)));
+                        tgQtySplit.Add(new QtySplit((child3.QtyPcnt_isEmpty() ? 0 : (decimal)child3.QtyPcnt),
+                            (child3.Qty_isEmpty() ? 0 : (decimal)child3.Qty)));
                         CollectCtrlAssign(child3);
                     }
                     else
@@ -2914,7 +2914,7 @@ namespace JalnoNix
         }
         private void CollectCtrlAssign(GX_QtySplit clQtySplit)
         {
-            System.Collections.Generic.List<G_Object> nodesL = ((G_Object)clQtySplit).Nodes;
+            System.Collections.Generic.List<G_Object> nodesL = clQtySplit.Nodes;
             if (nodesL != null)
             {
                 foreach (G_Object child in nodesL)
@@ -2922,7 +2922,7 @@ namespace JalnoNix
                     GX_CtlgAssign child2 = child as GX_CtlgAssign;
                     if (child2 != null)
                     {
-                        System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL2 = ((G_Object)child2).Nodes;
+                        System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL2 = child2.Nodes;
                         if (nodesL2 != null)
                         {
                             string sL_Lokalit = "";
