@@ -2274,10 +2274,10 @@ namespace JalnoNix
                 {
                     // Ordnung ermitteln
                     G_Object pO = clChild.gParentObject();
-                    GX_Item hate = pO as GX_Item;
-                    if (hate != null)
+                    GX_Item clL_Item = pO as GX_Item;
+                    if (clL_Item != null)
                     {
-                        stcL_Lpo.Ordnung = hate.gGetFormattedRNo();
+                        stcL_Lpo.Ordnung = clL_Item.gGetFormattedRNo();
                     }
                 }
                 stcL_Lpo.TitNummer = stcL_Tit.TitNummer;
@@ -2314,10 +2314,10 @@ namespace JalnoNix
             GX_Description descr = clChild.Description();
             if (descr != null)
             {
-                GX_CompleteText test = descr.CompleteText();
-                if (test != null)
+                GX_CompleteText clCompleteText = descr.CompleteText();
+                if (clCompleteText != null)
                 {
-                    GX_BoQText clDetailTxt = test.DetailTxt();
+                    GX_BoQText clDetailTxt = clCompleteText.DetailTxt();
                     GX_FText clL_FText;
                     if (clDetailTxt != null)
                     {
@@ -2382,7 +2382,7 @@ namespace JalnoNix
                         }
 
                     }
-                    GX_OutlineText clOutlineText = test.OutlineText();
+                    GX_OutlineText clOutlineText = clCompleteText.OutlineText();
                     if (clOutlineText != null)
                     {
                         GX_OutlTxt clL_OutlTxt = clOutlineText.OutlTxt();
@@ -2439,10 +2439,10 @@ namespace JalnoNix
             GX_Description descr = clChild.Description();
             if (descr != null)
             {
-                GX_CompleteText test = descr.CompleteText();
-                if (test != null)
+                GX_CompleteText clCompleteText = descr.CompleteText();
+                if (clCompleteText != null)
                 {
-                    GX_BoQText clDetailTxt = test.DetailTxt();
+                    GX_BoQText clDetailTxt = clCompleteText.DetailTxt();
                     GX_FText clL_FText;
                     if (clDetailTxt != null)
                     {
@@ -2649,10 +2649,10 @@ namespace JalnoNix
                             GX_Description descr = child2.Description();
                             if (descr != null)
                             {
-                                GX_CompleteText test = descr.CompleteText();
-                                if (test != null)
+                                GX_CompleteText clCompleteText = descr.CompleteText();
+                                if (clCompleteText != null)
                                 {
-                                    GX_BoQText clDetailTxt = test.DetailTxt();
+                                    GX_BoQText clDetailTxt = clCompleteText.DetailTxt();
                                     GX_FText clL_FText;
                                     if (clDetailTxt != null)
                                     {
