@@ -66,10 +66,10 @@ namespace JalnoNix
         /// </summary>
         /// <param name="clP_GaebToolBox"></param>
         /// <param name="clP_Progress"></param>
-        /// <param name="clG_Label"></param>
+        /// <param name="clP_Label"></param>
         /// <param name="lP_Filelen"></param>
         /// <param name="sP_FileType"></param>
-        public CReadXml(GaebToolBoxV330.GX_GAEB clP_GaebToolBox, ToolStripProgressBar clP_Progress, ToolStripLabel clG_Label, long lP_Filelen, string sP_FileType)
+        public CReadXml(GaebToolBoxV330.GX_GAEB clP_GaebToolBox, ToolStripProgressBar clP_Progress, ToolStripLabel clP_Label, long lP_Filelen, string sP_FileType)
         {
             // Any failure during setup becomes an exception with a readable text. Callers
             // therefore get either a ready reader or an exception.
@@ -127,8 +127,8 @@ namespace JalnoNix
                     clG_GaebToolBox.gSetOptions("xmlKonverterDefaultFontSize:" 
                         + sG_DefaultFontSize);
                     clLog.WriteAlways("CReadXml", "Default FONT ist "+sG_DefaultFont + " " + sG_DefaultFontSize);
-                    if (clG_Label != null)
-                        clG_Label.Text = "Gaebdaten in die Datenbank übernehmen";
+                    if (clP_Label != null)
+                        clP_Label.Text = "Gaebdaten in die Datenbank übernehmen";
                 }
             }
             catch (Exception e)
@@ -906,7 +906,7 @@ namespace JalnoNix
                                                 bool bL_PerfDescrFound = false;
 
                                                 string sL_Rtf = "";
-                                                string sL_Comma = "\\par\\par\\b Weitere Hinweistexte zu den Positionen \\par\\par\\b0 ";
+                                                string sL_HintBlock = "\\par\\par\\b Weitere Hinweistexte zu den Positionen \\par\\par\\b0 ";
                                                 // Nodes before the first item or performance
                                                 // description are skipped; those are the leading
                                                 // remarks, which are handled above.
@@ -931,10 +931,10 @@ namespace JalnoNix
                                                         if ((sL_FromPos != "") || (sL_ToPos != ""))
                                                         {
                                                             sL_HelpText = (!bL_PerfDescrFound ? "" : System.Environment.NewLine + System.Environment.NewLine) + string.Format("Position {0}{1}", sL_FromPos, (sL_ToPos != "" ? string.Format(" bis {0}", sL_ToPos) : ""));
-                                                            // sL_Comma collects the raw RTF heading and the
+                                                            // sL_HintBlock collects the raw RTF heading and the
                                                             // outline texts. It is appended to the title long
                                                             // text after the loop, not inside it.
-                                                            sL_Comma += (!bL_PerfDescrFound ? "" : "\\par\\par ") + string.Format("Position {0}{1}", sL_FromPos, (sL_ToPos != "" ? string.Format(" bis {0}", sL_ToPos) : ""));
+                                                            sL_HintBlock += (!bL_PerfDescrFound ? "" : "\\par\\par ") + string.Format("Position {0}{1}", sL_FromPos, (sL_ToPos != "" ? string.Format(" bis {0}", sL_ToPos) : ""));
 
                                                             GX_Description clL_Description = ((GX_Remark)child3).Description();
                                                             if (clL_Description != null)
@@ -943,7 +943,7 @@ namespace JalnoNix
                                                                 {
                                                                     sL_RtfText = clL_Description.gTextCompleteText();
                                                                     sL_RtfText += (sL_RtfText.Length > 0 ? System.Environment.NewLine : "") + clL_Description.gTextOutlineText();
-                                                                    sL_Comma += (sL_RtfText.Length > 0 ? "\\par " : "") + clL_Description.gTextOutlineText();
+                                                                    sL_HintBlock += (sL_RtfText.Length > 0 ? "\\par " : "") + clL_Description.gTextOutlineText();
                                                                 }
                                                             }
                                                             if (sL_RtfText != "")
@@ -1032,7 +1032,7 @@ namespace JalnoNix
                                                 // The title long text is RTF ending in its closing
                                                 // brace. That brace is cut off, the hint block is
                                                 // appended, and the brace is put back. The result is
-                                                // "…text" + sL_Comma + "}".
+                                                // "…text" + sL_HintBlock + "}".
                                                 if (!string.IsNullOrEmpty(sL_Rtf))
                                                 {
                                                     // If the title has no long text yet, the result is
@@ -1040,7 +1040,7 @@ namespace JalnoNix
                                                     if (string.IsNullOrEmpty(stcL_Tit.Langtext))
                                                         stcL_Tit.Langtext = sL_Rtf;
                                                     else
-                                                        stcL_Tit.Langtext = stcL_Tit.Langtext.Substring(0, stcL_Tit.Langtext.Length - 1) + sL_Comma + "}";
+                                                        stcL_Tit.Langtext = stcL_Tit.Langtext.Substring(0, stcL_Tit.Langtext.Length - 1) + sL_HintBlock + "}";
                                                 }
                                             }
                                             else
@@ -2729,7 +2729,7 @@ namespace JalnoNix
             string sL_RtfText = sP_RtfText;
             string descr_result = "";
 
-            bool bRemarkFound = true;
+            bool bBeforeRemark = true;
 
             System.Collections.Generic.List<G_Object> nodesL = clObject.Nodes;
             if (nodesL != null)
@@ -2757,11 +2757,11 @@ namespace JalnoNix
                                 }
                             }
                         }
-                        bRemarkFound = false;
+                        bBeforeRemark = false;
                     }
                     else
                     {
-                        if (bRemarkFound == false)
+                        if (bBeforeRemark == false)
                             break;
                         else
                         {
@@ -2901,7 +2901,7 @@ namespace JalnoNix
                     {
                         tgQtySplit.Add(new QtySplit((child3.QtyPcnt_isEmpty() ? 0 : (decimal)child3.QtyPcnt),
                             (child3.Qty_isEmpty() ? 0 : (decimal)child3.Qty)));
-                        CollectCtrlAssign(child3);
+                        CollectCtlgAssign(child3);
                     }
                     else
                     {
@@ -2912,7 +2912,7 @@ namespace JalnoNix
             {
             }
         }
-        private void CollectCtrlAssign(GX_QtySplit clQtySplit)
+        private void CollectCtlgAssign(GX_QtySplit clQtySplit)
         {
             System.Collections.Generic.List<G_Object> nodesL = clQtySplit.Nodes;
             if (nodesL != null)
