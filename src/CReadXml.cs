@@ -1519,7 +1519,7 @@ namespace JalnoNix
                                     Int32 nL_Count = 1;
                                     foreach(String sValue in COptionen.stcG_Optionen.listKstArt)
                                     {
-                                        double sL_Value = 0;
+                                        double dL_Value = 0;
 
                                         // With the cost-type option set, components are mapped by
                                         // the configured type of each label. The positional
@@ -1534,50 +1534,50 @@ namespace JalnoNix
                                                 switch (nL_Count)
                                                 {
                                                     case 1:
-                                                        sL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
+                                                        dL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
                                                         break;
                                                     case 2:
-                                                        sL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
+                                                        dL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
                                                         break;
                                                     case 3:
-                                                        sL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
+                                                        dL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
                                                         break;
                                                     case 4:
-                                                        sL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
+                                                        dL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
                                                         break;
                                                     case 5:
-                                                        sL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
+                                                        dL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
                                                         break;
                                                     case 6:
-                                                        sL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
+                                                        dL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
                                                         break;
                                                 }
 
                                                 switch(kst.art)
                                                 {
                                                     case CMeldadorEnum.KstArt.Lohnkst:
-                                                        stcL_Lpo.LohnKst = sL_Value;
+                                                        stcL_Lpo.LohnKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Matkst:
-                                                        stcL_Lpo.MatKst = sL_Value;
+                                                        stcL_Lpo.MatKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Maschkst:
-                                                        stcL_Lpo.GerKst = sL_Value;
+                                                        stcL_Lpo.GerKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Fremdkst1:
-                                                        stcL_Lpo.Fre1Kst = sL_Value;
+                                                        stcL_Lpo.Fre1Kst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Fremdkst2:
-                                                        stcL_Lpo.Fre2Kst = sL_Value;
+                                                        stcL_Lpo.Fre2Kst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Fremdkst3:
-                                                        stcL_Lpo.Fre3Kst = sL_Value;
+                                                        stcL_Lpo.Fre3Kst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Sonstkst:
-                                                        stcL_Lpo.SonstKst = sL_Value;
+                                                        stcL_Lpo.SonstKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.FremdkstSum:
-                                                        stcL_Lpo.FreKst = sL_Value;
+                                                        stcL_Lpo.FreKst = dL_Value;
                                                         break;
                                                 }
                                             }
@@ -1586,28 +1586,28 @@ namespace JalnoNix
                                         switch (nL_Count)
                                         {
                                             case 1:
-                                                sL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
-                                                stcL_Lpo.LohnKst = sL_Value;
+                                                dL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
+                                                stcL_Lpo.LohnKst = dL_Value;
                                                 break;
                                             case 2:
-                                                sL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
-                                                stcL_Lpo.MatKst = sL_Value;
+                                                dL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
+                                                stcL_Lpo.MatKst = dL_Value;
                                                 break;
                                             case 3:
-                                                sL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
-                                                stcL_Lpo.GerKst = sL_Value;
+                                                dL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
+                                                stcL_Lpo.GerKst = dL_Value;
                                                 break;
                                             case 4:
-                                                sL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
-                                                stcL_Lpo.Fre1Kst = sL_Value;
+                                                dL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
+                                                stcL_Lpo.Fre1Kst = dL_Value;
                                                 break;
                                             case 5:
-                                                sL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
-                                                stcL_Lpo.Fre2Kst = sL_Value;
+                                                dL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
+                                                stcL_Lpo.Fre2Kst = dL_Value;
                                                 break;
                                             case 6:
-                                                sL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
-                                                stcL_Lpo.Fre3Kst = sL_Value;
+                                                dL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
+                                                stcL_Lpo.Fre3Kst = dL_Value;
                                                 break;
                                         }
                                         ++nL_Count;
