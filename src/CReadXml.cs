@@ -246,11 +246,9 @@ namespace JalnoNix
                 tgCtlgGroup.Clear();
 
                 System.Collections.Generic.List<G_Object> nodesL = clP_Tree.Nodes;
-                int nL_Anzahl = 0;
                 String clL_Name = clP_Tree.gName();
                 if (nodesL != null)
                 {
-                    nL_Anzahl = nodesL.Count;
                     foreach (G_Object child in nodesL)
                     {
                         clL_Name = child.gName();
@@ -564,7 +562,6 @@ namespace JalnoNix
                                     {
                                         foreach (G_Object child5 in nodesL5)
                                         {
-                                            String sL_Row = "";
                                             if (child5 is GX_QDetermItem)
                                             {
                                                 GX_QDetermItem child6 = child5 as GX_QDetermItem;
@@ -573,8 +570,7 @@ namespace JalnoNix
                                                     GX_QTakeoff clQTakeoff = child6.QTakeoff();
                                                     if (clQTakeoff != null)
                                                     {
-                                                        sL_Row = clQTakeoff.att_Row;
-                                                        stcL_X31.Zeile = sL_Row;
+                                                        stcL_X31.Zeile = clQTakeoff.att_Row;
                                                         // One row is written for each take-off line, with
                                                         // only Ordnung and the row text filled.
                                                         if (!clGaeb.InsertX31(stcL_X31))
@@ -1353,12 +1349,8 @@ namespace JalnoNix
                         }
                         else if (child is GaebToolBoxV330.GX_FText)
                         {
-                            string sL_Text = "";
                             clLog.Write("Fkt_LeseAward", "G_Object.ClassID_FText");
                             GaebToolBoxV330.GX_FText child2 = child as GaebToolBoxV330.GX_FText;
-                            GaebToolBoxV330.GX_CompleteText child22 = child as GaebToolBoxV330.GX_CompleteText;
-                            if (child22 != null)
-                                sL_Text = child22.gValue;
                             if (child2 != null)
                             {
                                 clLog.Write("Fkt_LeseAward", string.Format("G_Object.ClassID_FText Text {0}", child2.gText));
@@ -2267,7 +2259,7 @@ namespace JalnoNix
                 if (!clChild.UP_isEmpty())
                     stcL_Lpo.Preis = Convert.ToDouble(clChild.UP);
 
-                GX_Description descr = Fkt_GetLpoDescription(clChild);
+                Fkt_GetLpoDescription(clChild);
                 // A sub-description read on its own has no Ordnung yet. It takes the number of its
                 // parent item.
                 if (string.IsNullOrEmpty(stcL_Lpo.Ordnung))
@@ -2941,8 +2933,6 @@ namespace JalnoNix
                                     clLog.Write("Fkt_LeseAward", string.Format("SCHEMANAME={0} / {1} ", child3.gSchema(), child3.gName()));
                                 }
                             }
-                            string sL_Id = child2.CtlgID;
-                            string sL_Code = child2.CtlgCode;
                             if (!child2.CtlgID_isEmpty()
                                 && tgQtySplit.Count > 0
                                 )
@@ -3003,7 +2993,7 @@ namespace JalnoNix
                     clLog.WriteException("RtfLangtext", e, string.Format("Fehler beim Hinzufügen des folgenden RtfText in den Editor {0}", sP_AddRtfText));
                     // On failure, a red warning paragraph is appended to the existing text and
                     // returned, so the import continues.
-                    sL_Text = sP_Langtext += CGlobal.ERR_RTFLOAD;
+                    sL_Text = sP_Langtext + CGlobal.ERR_RTFLOAD;
 
                 }
             }
