@@ -1451,13 +1451,13 @@ namespace JalnoNix
                                         // A reference "0" means no performance description. An
                                         // unknown Id gives an empty string, and then nothing is
                                         // added.
-                                        string sRtf = FindPerfID(sId);
-                                        if (sRtf.Length > 0)
+                                        string sPerfText = FindPerfText(sId);
+                                        if (sPerfText.Length > 0)
                                             stcL_Lpo.Langtext = RtfLangtextAddString(string.IsNullOrEmpty(stcL_Lpo.Langtext),
                                                 string.Format("{0}{1}{2}",
                                                 string.IsNullOrEmpty(stcL_Lpo.Langtext)
                                                 ? "" : System.Environment.NewLine,
-                                                sRtf, System.Environment.NewLine));
+                                                sPerfText, System.Environment.NewLine));
                                     }
                                     else
                                     {
@@ -3121,7 +3121,7 @@ namespace JalnoNix
         /// If several entries share the RefID, the last one wins because the loop does not stop at
         /// the first match.
         /// </summary>
-        private String FindPerfID(String sP_RefID)
+        private String FindPerfText(String sP_RefID)
         {
             String sL_Result = "";
 
