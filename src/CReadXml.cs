@@ -66,10 +66,10 @@ namespace JalnoNix
         /// </summary>
         /// <param name="clP_GaebToolBox"></param>
         /// <param name="clP_Progress"></param>
-        /// <param name="clG_Label"></param>
+        /// <param name="clP_Label"></param>
         /// <param name="lP_Filelen"></param>
         /// <param name="sP_FileType"></param>
-        public CReadXml(GaebToolBoxV330.GX_GAEB clP_GaebToolBox, ToolStripProgressBar clP_Progress, ToolStripLabel clG_Label, long lP_Filelen, string sP_FileType)
+        public CReadXml(GaebToolBoxV330.GX_GAEB clP_GaebToolBox, ToolStripProgressBar clP_Progress, ToolStripLabel clP_Label, long lP_Filelen, string sP_FileType)
         {
             // Any failure during setup becomes an exception with a readable text. Callers
             // therefore get either a ready reader or an exception.
@@ -112,7 +112,7 @@ namespace JalnoNix
                     if (stcL_Info.FileType.ToUpper().Equals("UNKNOWN"))
                     {
                         Error = "Keine gültige GAEB-Datei";
-                        nG_ErrNumber = 116;
+                        nG_ErrNumber = CGlobal.ERR_GAEB_NOGAEBCONTENT;
                     }
 
                     // An empty option keeps the default Arial 10. The font is passed to the
@@ -127,13 +127,13 @@ namespace JalnoNix
                     clG_GaebToolBox.gSetOptions("xmlKonverterDefaultFontSize:" 
                         + sG_DefaultFontSize);
                     clLog.WriteAlways("CReadXml", "Default FONT ist "+sG_DefaultFont + " " + sG_DefaultFontSize);
-                    if (clG_Label != null)
-                        clG_Label.Text = "Gaebdaten in die Datenbank übernehmen";
+                    if (clP_Label != null)
+                        clP_Label.Text = "Gaebdaten in die Datenbank übernehmen";
                 }
             }
             catch (Exception e)
             {
-                nG_ErrNumber = 110;
+                nG_ErrNumber = CGlobal.ERR_EXCEPTION;
                 // When the message is exactly "IM002" (ODBC data source not found), it gets its
                 // own error text.
                 if (e.Message == "IM002")
@@ -246,11 +246,9 @@ namespace JalnoNix
                 tgCtlgGroup.Clear();
 
                 System.Collections.Generic.List<G_Object> nodesL = clP_Tree.Nodes;
-                int nL_Anzahl = 0;
                 String clL_Name = clP_Tree.gName();
                 if (nodesL != null)
                 {
-                    nL_Anzahl = nodesL.Count;
                     foreach (G_Object child in nodesL)
                     {
                         clL_Name = child.gName();
@@ -415,8 +413,8 @@ namespace JalnoNix
 
                         // Both addresses are always inserted. The return value reflects only the
                         // second insert.
-                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
-                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_CREATOR);
+                        bL_Ok = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_PROFILER);
                     }
                     if(!clQtyDetermination.DP_isEmpty())
                     {
@@ -552,7 +550,7 @@ namespace JalnoNix
                             GX_ItemQD clItemQD = child as GX_ItemQD;
                             if (clItemQD != null)
                             {
-                                stcL_X31.Ordnung = ((G_Object)clItemQD).gGetFormattedRNo();
+                                stcL_X31.Ordnung = clItemQD.gGetFormattedRNo();
                                 // For non-DA XML files the "OS" child is used instead of the "OZ"
                                 // child.
                                 stcL_X31.Ordnung = GetGaeb90Item("OS", clItemQD, stcL_X31.Ordnung);
@@ -564,7 +562,6 @@ namespace JalnoNix
                                     {
                                         foreach (G_Object child5 in nodesL5)
                                         {
-                                            String sL_Row = "";
                                             if (child5 is GX_QDetermItem)
                                             {
                                                 GX_QDetermItem child6 = child5 as GX_QDetermItem;
@@ -573,8 +570,7 @@ namespace JalnoNix
                                                     GX_QTakeoff clQTakeoff = child6.QTakeoff();
                                                     if (clQTakeoff != null)
                                                     {
-                                                        sL_Row = clQTakeoff.att_Row;
-                                                        stcL_X31.Zeile = sL_Row;
+                                                        stcL_X31.Zeile = clQTakeoff.att_Row;
                                                         // One row is written for each take-off line, with
                                                         // only Ordnung and the row text filled.
                                                         if (!clGaeb.InsertX31(stcL_X31))
@@ -621,7 +617,7 @@ namespace JalnoNix
             {
                 if (clQtyDetermInfo != null)
                 {
-                    GaebToolBoxV330.GX_Address clAddress = (sP_AdrTyp.Equals("ERSTELLER") ?
+                    GaebToolBoxV330.GX_Address clAddress = (sP_AdrTyp.Equals(CKonstante.ADR_TYP_CREATOR) ?
                         clQtyDetermInfo.Creator() : clQtyDetermInfo.Profiler());
                     if (clAddress != null)
                     {
@@ -776,7 +772,7 @@ namespace JalnoNix
                                     stcL_Info.ZuDatum = CTime.Fkt_ToGermanDate(child2.EvalEnd);
                                 }
                                 stcL_Info.WaehrungKuerzel = child2.Cur;
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_Bank)
@@ -793,7 +789,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_BoQ child2 = child as GaebToolBoxV330.GX_BoQ;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_BoQBkdn)
@@ -813,7 +809,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_BoQBody child2 = child as GaebToolBoxV330.GX_BoQBody;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_BoQCtgy)
@@ -831,7 +827,7 @@ namespace JalnoNix
                                 // category adds one before it is used. Init is called before the
                                 // increment, so TitNummer must keep its value across Init.
                                 stcL_Tit.TitNummer++;
-                                stcL_Tit.Ordnung = ((G_Object)child2).gGetFormattedRNo();
+                                stcL_Tit.Ordnung = child2.gGetFormattedRNo();
 
                                 GX_Totals clL_Totals = child2.Totals();
                                 if (clL_Totals != null)
@@ -848,7 +844,7 @@ namespace JalnoNix
                                     GX_MLText clLblTx = child2.LblTx();
                                     if (clLblTx != null)
                                     {
-                                        stcL_Tit.Bezeichnung = ((G_Object)clLblTx).gValueInTree();
+                                        stcL_Tit.Bezeichnung = clLblTx.gValueInTree();
                                     }
                                     else
                                         stcL_Tit.Bezeichnung = "";
@@ -906,7 +902,7 @@ namespace JalnoNix
                                                 bool bL_PerfDescrFound = false;
 
                                                 string sL_Rtf = "";
-                                                string sL_Comma = "\\par\\par\\b Weitere Hinweistexte zu den Positionen \\par\\par\\b0 ";
+                                                string sL_HintBlock = "\\par\\par\\b Weitere Hinweistexte zu den Positionen \\par\\par\\b0 ";
                                                 // Nodes before the first item or performance
                                                 // description are skipped; those are the leading
                                                 // remarks, which are handled above.
@@ -931,19 +927,19 @@ namespace JalnoNix
                                                         if ((sL_FromPos != "") || (sL_ToPos != ""))
                                                         {
                                                             sL_HelpText = (!bL_PerfDescrFound ? "" : System.Environment.NewLine + System.Environment.NewLine) + string.Format("Position {0}{1}", sL_FromPos, (sL_ToPos != "" ? string.Format(" bis {0}", sL_ToPos) : ""));
-                                                            // sL_Comma collects the raw RTF heading and the
+                                                            // sL_HintBlock collects the raw RTF heading and the
                                                             // outline texts. It is appended to the title long
                                                             // text after the loop, not inside it.
-                                                            sL_Comma += (!bL_PerfDescrFound ? "" : "\\par\\par ") + string.Format("Position {0}{1}", sL_FromPos, (sL_ToPos != "" ? string.Format(" bis {0}", sL_ToPos) : ""));
+                                                            sL_HintBlock += (!bL_PerfDescrFound ? "" : "\\par\\par ") + string.Format("Position {0}{1}", sL_FromPos, (sL_ToPos != "" ? string.Format(" bis {0}", sL_ToPos) : ""));
 
                                                             GX_Description clL_Description = ((GX_Remark)child3).Description();
                                                             if (clL_Description != null)
                                                             {
-                                                                if (!((G_Object)clL_Description).gIsEmpty())
+                                                                if (!clL_Description.gIsEmpty())
                                                                 {
                                                                     sL_RtfText = clL_Description.gTextCompleteText();
                                                                     sL_RtfText += (sL_RtfText.Length > 0 ? System.Environment.NewLine : "") + clL_Description.gTextOutlineText();
-                                                                    sL_Comma += (sL_RtfText.Length > 0 ? "\\par " : "") + clL_Description.gTextOutlineText();
+                                                                    sL_HintBlock += (sL_RtfText.Length > 0 ? "\\par " : "") + clL_Description.gTextOutlineText();
                                                                 }
                                                             }
                                                             if (sL_RtfText != "")
@@ -981,9 +977,9 @@ namespace JalnoNix
                                                         if (child4 != null)
                                                         {
                                                             if (sL_FromPos == "")
-                                                                sL_FromPos = ((G_Object)child4).gGetFormattedRNo();
+                                                                sL_FromPos = child4.gGetFormattedRNo();
                                                             else
-                                                                sL_ToPos = ((G_Object)child4).gGetFormattedRNo();
+                                                                sL_ToPos = child4.gGetFormattedRNo();
                                                         }
                                                     }
                                                     else if (child3 is GX_PerfDescr)
@@ -1032,7 +1028,7 @@ namespace JalnoNix
                                                 // The title long text is RTF ending in its closing
                                                 // brace. That brace is cut off, the hint block is
                                                 // appended, and the brace is put back. The result is
-                                                // "…text" + sL_Comma + "}".
+                                                // "…text" + sL_HintBlock + "}".
                                                 if (!string.IsNullOrEmpty(sL_Rtf))
                                                 {
                                                     // If the title has no long text yet, the result is
@@ -1040,7 +1036,7 @@ namespace JalnoNix
                                                     if (string.IsNullOrEmpty(stcL_Tit.Langtext))
                                                         stcL_Tit.Langtext = sL_Rtf;
                                                     else
-                                                        stcL_Tit.Langtext = stcL_Tit.Langtext.Substring(0, stcL_Tit.Langtext.Length - 1) + sL_Comma + "}";
+                                                        stcL_Tit.Langtext = stcL_Tit.Langtext.Substring(0, stcL_Tit.Langtext.Length - 1) + sL_HintBlock + "}";
                                                 }
                                             }
                                             else
@@ -1074,7 +1070,7 @@ namespace JalnoNix
                             }
                             // Children are read after the title row is written, so positions
                             // inside use this title's number.
-                            Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                            Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                         }
                         else if (child is GaebToolBoxV330.GX_BoQInfo)
                         {
@@ -1090,12 +1086,12 @@ namespace JalnoNix
                                 stcL_Lvs.KstAnz = (child2.NoUPComps_isEmpty() ? 0 : Convert.ToInt32(child2.NoUPComps));
                                 if (stcL_Lvs.KstAnz > 0)
                                 {
-                                    stcL_Lvs.Kst1 = (child2.LblUPComp1() == null ? "-" : ((G_Object)child2.LblUPComp1()).gValue);
-                                    stcL_Lvs.Kst2 = (child2.LblUPComp2() == null ? "-" : ((G_Object)child2.LblUPComp2()).gValue);
-                                    stcL_Lvs.Kst3 = (child2.LblUPComp3() == null ? "-" : ((G_Object)child2.LblUPComp3()).gValue);
-                                    stcL_Lvs.Kst4 = (child2.LblUPComp4() == null ? "-" : ((G_Object)child2.LblUPComp4()).gValue);
-                                    stcL_Lvs.Kst5 = (child2.LblUPComp5() == null ? "-" : ((G_Object)child2.LblUPComp5()).gValue);
-                                    stcL_Lvs.Kst6 = (child2.LblUPComp6() == null ? "-" : ((G_Object)child2.LblUPComp6()).gValue);
+                                    stcL_Lvs.Kst1 = (child2.LblUPComp1() == null ? "-" : child2.LblUPComp1().gValue);
+                                    stcL_Lvs.Kst2 = (child2.LblUPComp2() == null ? "-" : child2.LblUPComp2().gValue);
+                                    stcL_Lvs.Kst3 = (child2.LblUPComp3() == null ? "-" : child2.LblUPComp3().gValue);
+                                    stcL_Lvs.Kst4 = (child2.LblUPComp4() == null ? "-" : child2.LblUPComp4().gValue);
+                                    stcL_Lvs.Kst5 = (child2.LblUPComp5() == null ? "-" : child2.LblUPComp5().gValue);
+                                    stcL_Lvs.Kst6 = (child2.LblUPComp6() == null ? "-" : child2.LblUPComp6().gValue);
 
                                     // Only the first BoQInfo read in the process fills the global
                                     // cost-type list. Later files reuse it unchanged.
@@ -1133,7 +1129,7 @@ namespace JalnoNix
                                             stcL_Biet.Brutto = clL_Totals.TotalGross;
                                     }
                                 }
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_BoQText)
@@ -1142,7 +1138,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_BoQText child2 = child as GaebToolBoxV330.GX_BoQText;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_br)
@@ -1215,7 +1211,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_CompleteText child2 = child as GaebToolBoxV330.GX_CompleteText;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_ContrValCode)
@@ -1243,7 +1239,7 @@ namespace JalnoNix
                                 // Catalogue definitions are collected for the whole award.
                                 // SchreibeApp matches split assignments against them by CtlgID.
                                 tgCtlgGroup.Add(new CtgCtlg(child2.CtlgID, child2.CtlgType, child2.CtlgName));
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_CtlgAssign)
@@ -1256,7 +1252,7 @@ namespace JalnoNix
                                     child2.CtlgID, child2.CtlgCode));
 
                                 string sL_Lokalit = "";
-                                System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL3 = ((G_Object)child2).Nodes;
+                                System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL3 = child2.Nodes;
                                 if (nodesL3 != null)
                                 {
                                     foreach (GaebToolBoxV330.G_Object child3 in nodesL3)
@@ -1292,7 +1288,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_CTR child2 = child as GaebToolBoxV330.GX_CTR;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_DeliveryPlaceInfo)
@@ -1309,7 +1305,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_Description child2 = child as GaebToolBoxV330.GX_Description;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                                 // The description is read first, because it fills the position
                                 // data. When the current position is flagged "H", it is inserted
                                 // here and only its sub-position fields are reset.
@@ -1353,12 +1349,8 @@ namespace JalnoNix
                         }
                         else if (child is GaebToolBoxV330.GX_FText)
                         {
-                            string sL_Text = "";
                             clLog.Write("Fkt_LeseAward", "G_Object.ClassID_FText");
                             GaebToolBoxV330.GX_FText child2 = child as GaebToolBoxV330.GX_FText;
-                            GaebToolBoxV330.GX_CompleteText child22 = child as GaebToolBoxV330.GX_CompleteText;
-                            if (child22 != null)
-                                sL_Text = child22.gValue;
                             if (child2 != null)
                             {
                                 clLog.Write("Fkt_LeseAward", string.Format("G_Object.ClassID_FText Text {0}", child2.gText));
@@ -1419,7 +1411,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_Item child2 = child as GaebToolBoxV330.GX_Item;
                             if (child2 != null)
                             {
-                                string sL_Ordnung = ((G_Object)child2).gGetFormattedRNo();
+                                string sL_Ordnung = child2.gGetFormattedRNo();
                                 sL_Ordnung = GetGaeb90Item("OZ", child2, sL_Ordnung);
                                 // When the LV numbering pattern contains "I" (an index level) and
                                 // the item has no RNo index, ". " is appended so that the number
@@ -1459,13 +1451,13 @@ namespace JalnoNix
                                         // A reference "0" means no performance description. An
                                         // unknown Id gives an empty string, and then nothing is
                                         // added.
-                                        string sRtf = FindPerfID(sId);
-                                        if (sRtf.Length > 0)
+                                        string sPerfText = FindPerfText(sId);
+                                        if (sPerfText.Length > 0)
                                             stcL_Lpo.Langtext = RtfLangtextAddString(string.IsNullOrEmpty(stcL_Lpo.Langtext),
                                                 string.Format("{0}{1}{2}",
                                                 string.IsNullOrEmpty(stcL_Lpo.Langtext)
                                                 ? "" : System.Environment.NewLine,
-                                                sRtf, System.Environment.NewLine));
+                                                sPerfText, System.Environment.NewLine));
                                     }
                                     else
                                     {
@@ -1519,7 +1511,7 @@ namespace JalnoNix
                                     Int32 nL_Count = 1;
                                     foreach(String sValue in COptionen.stcG_Optionen.listKstArt)
                                     {
-                                        double sL_Value = 0;
+                                        double dL_Value = 0;
 
                                         // With the cost-type option set, components are mapped by
                                         // the configured type of each label. The positional
@@ -1534,50 +1526,50 @@ namespace JalnoNix
                                                 switch (nL_Count)
                                                 {
                                                     case 1:
-                                                        sL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
+                                                        dL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
                                                         break;
                                                     case 2:
-                                                        sL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
+                                                        dL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
                                                         break;
                                                     case 3:
-                                                        sL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
+                                                        dL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
                                                         break;
                                                     case 4:
-                                                        sL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
+                                                        dL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
                                                         break;
                                                     case 5:
-                                                        sL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
+                                                        dL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
                                                         break;
                                                     case 6:
-                                                        sL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
+                                                        dL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
                                                         break;
                                                 }
 
                                                 switch(kst.art)
                                                 {
                                                     case CMeldadorEnum.KstArt.Lohnkst:
-                                                        stcL_Lpo.LohnKst = sL_Value;
+                                                        stcL_Lpo.LohnKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Matkst:
-                                                        stcL_Lpo.MatKst = sL_Value;
+                                                        stcL_Lpo.MatKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Maschkst:
-                                                        stcL_Lpo.GerKst = sL_Value;
+                                                        stcL_Lpo.GerKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Fremdkst1:
-                                                        stcL_Lpo.Fre1Kst = sL_Value;
+                                                        stcL_Lpo.Fre1Kst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Fremdkst2:
-                                                        stcL_Lpo.Fre2Kst = sL_Value;
+                                                        stcL_Lpo.Fre2Kst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Fremdkst3:
-                                                        stcL_Lpo.Fre3Kst = sL_Value;
+                                                        stcL_Lpo.Fre3Kst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.Sonstkst:
-                                                        stcL_Lpo.SonstKst = sL_Value;
+                                                        stcL_Lpo.SonstKst = dL_Value;
                                                         break;
                                                     case CMeldadorEnum.KstArt.FremdkstSum:
-                                                        stcL_Lpo.FreKst = sL_Value;
+                                                        stcL_Lpo.FreKst = dL_Value;
                                                         break;
                                                 }
                                             }
@@ -1586,28 +1578,28 @@ namespace JalnoNix
                                         switch (nL_Count)
                                         {
                                             case 1:
-                                                sL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
-                                                stcL_Lpo.LohnKst = sL_Value;
+                                                dL_Value = (child2.UPComp1_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp1));
+                                                stcL_Lpo.LohnKst = dL_Value;
                                                 break;
                                             case 2:
-                                                sL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
-                                                stcL_Lpo.MatKst = sL_Value;
+                                                dL_Value = (child2.UPComp2_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp2));
+                                                stcL_Lpo.MatKst = dL_Value;
                                                 break;
                                             case 3:
-                                                sL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
-                                                stcL_Lpo.GerKst = sL_Value;
+                                                dL_Value = (child2.UPComp3_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp3));
+                                                stcL_Lpo.GerKst = dL_Value;
                                                 break;
                                             case 4:
-                                                sL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
-                                                stcL_Lpo.Fre1Kst = sL_Value;
+                                                dL_Value = (child2.UPComp4_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp4));
+                                                stcL_Lpo.Fre1Kst = dL_Value;
                                                 break;
                                             case 5:
-                                                sL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
-                                                stcL_Lpo.Fre2Kst = sL_Value;
+                                                dL_Value = (child2.UPComp5_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp5));
+                                                stcL_Lpo.Fre2Kst = dL_Value;
                                                 break;
                                             case 6:
-                                                sL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
-                                                stcL_Lpo.Fre3Kst = sL_Value;
+                                                dL_Value = (child2.UPComp6_isEmpty() ? 0 : Convert.ToDouble(child2.UPComp6));
+                                                stcL_Lpo.Fre3Kst = dL_Value;
                                                 break;
                                         }
                                         ++nL_Count;
@@ -1698,7 +1690,7 @@ namespace JalnoNix
                                             // sub-descriptions increment nG_LpoNummer.
                                             CollectSplitObjects(child2);
                                             SchreibeApp();
-                                            System.Collections.Generic.List<G_Object> nodesL2 = ((G_Object)child2).Nodes;
+                                            System.Collections.Generic.List<G_Object> nodesL2 = child2.Nodes;
                                             if (nodesL2 != null)
                                             {
                                                 foreach (G_Object child22 in nodesL2)
@@ -1742,12 +1734,12 @@ namespace JalnoNix
                                 // An item list anywhere else is not read.
                                 if (sP_Path.Contains("BoQCtgy"))
                                 {
-                                    Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                    Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                                 }
                                 else
                                 {
                                     if (sP_Path.Contains("BoQBody"))
-                                        Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                        Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                                 }
                             }
                         }
@@ -1877,7 +1869,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_OutlineText child2 = child as GaebToolBoxV330.GX_OutlineText;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_OutlTxt)
@@ -1893,7 +1885,7 @@ namespace JalnoNix
                                 // otherwise it is cleared.
                                 if (text != null && stcL_Lpo.GetOrdnung != "")
                                 {
-                                    stcL_Lpo.KText = ((G_Object)text).gValueInTree();
+                                    stcL_Lpo.KText = text.gValueInTree();
                                 }
                                 else
                                     stcL_Lpo.KText = "";
@@ -1905,7 +1897,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_OWN child2 = child as GaebToolBoxV330.GX_OWN;
                             if (child2 != null)
                             {
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_p)
@@ -1986,8 +1978,8 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_QtySplit child2 = child as GaebToolBoxV330.GX_QtySplit;
                             if (child2 != null)
                             {
-                                tgQtySplit.Add(new QtySplit((child2.QtyPcnt_isEmpty() ? (decimal)0 : (decimal)child2.QtyPcnt), (child2.Qty_isEmpty() ? (decimal)0 : (decimal)child2.Qty)));
-                                Fkt_LeseAward(child2, sP_Path + "/" + ((G_Object)child2).gName());
+                                tgQtySplit.Add(new QtySplit((child2.QtyPcnt_isEmpty() ? 0 : (decimal)child2.QtyPcnt), (child2.Qty_isEmpty() ? 0 : (decimal)child2.Qty)));
+                                Fkt_LeseAward(child2, sP_Path + "/" + child2.gName());
                             }
                         }
                         else if (child is GaebToolBoxV330.GX_Quotation)
@@ -2043,7 +2035,7 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_Remark child2 = child as GaebToolBoxV330.GX_Remark;
                             if (child2 != null)
                             {
-                                G_Object pO = ((G_Object)child2).gParentObject();
+                                G_Object pO = child2.gParentObject();
                                 // Remarks are read here only when their parent is a BoQ body. The
                                 // title remark blocks are read separately when the category is
                                 // processed.
@@ -2267,17 +2259,17 @@ namespace JalnoNix
                 if (!clChild.UP_isEmpty())
                     stcL_Lpo.Preis = Convert.ToDouble(clChild.UP);
 
-                GX_Description descr = Fkt_GetLpoDescription(clChild);
+                Fkt_GetLpoDescription(clChild);
                 // A sub-description read on its own has no Ordnung yet. It takes the number of its
                 // parent item.
                 if (string.IsNullOrEmpty(stcL_Lpo.Ordnung))
                 {
                     // Ordnung ermitteln
-                    G_Object pO = ((G_Object)clChild).gParentObject();
-                    GX_Item hate = pO as GX_Item;
-                    if (hate != null)
+                    G_Object pO = clChild.gParentObject();
+                    GX_Item clL_Item = pO as GX_Item;
+                    if (clL_Item != null)
                     {
-                        stcL_Lpo.Ordnung = ((G_Object)hate).gGetFormattedRNo();
+                        stcL_Lpo.Ordnung = clL_Item.gGetFormattedRNo();
                     }
                 }
                 stcL_Lpo.TitNummer = stcL_Tit.TitNummer;
@@ -2314,10 +2306,10 @@ namespace JalnoNix
             GX_Description descr = clChild.Description();
             if (descr != null)
             {
-                GX_CompleteText test = descr.CompleteText();
-                if (test != null)
+                GX_CompleteText clCompleteText = descr.CompleteText();
+                if (clCompleteText != null)
                 {
-                    GX_BoQText clDetailTxt = test.DetailTxt();
+                    GX_BoQText clDetailTxt = clCompleteText.DetailTxt();
                     GX_FText clL_FText;
                     if (clDetailTxt != null)
                     {
@@ -2382,7 +2374,7 @@ namespace JalnoNix
                         }
 
                     }
-                    GX_OutlineText clOutlineText = test.OutlineText();
+                    GX_OutlineText clOutlineText = clCompleteText.OutlineText();
                     if (clOutlineText != null)
                     {
                         GX_OutlTxt clL_OutlTxt = clOutlineText.OutlTxt();
@@ -2439,10 +2431,10 @@ namespace JalnoNix
             GX_Description descr = clChild.Description();
             if (descr != null)
             {
-                GX_CompleteText test = descr.CompleteText();
-                if (test != null)
+                GX_CompleteText clCompleteText = descr.CompleteText();
+                if (clCompleteText != null)
                 {
-                    GX_BoQText clDetailTxt = test.DetailTxt();
+                    GX_BoQText clDetailTxt = clCompleteText.DetailTxt();
                     GX_FText clL_FText;
                     if (clDetailTxt != null)
                     {
@@ -2649,10 +2641,10 @@ namespace JalnoNix
                             GX_Description descr = child2.Description();
                             if (descr != null)
                             {
-                                GX_CompleteText test = descr.CompleteText();
-                                if (test != null)
+                                GX_CompleteText clCompleteText = descr.CompleteText();
+                                if (clCompleteText != null)
                                 {
-                                    GX_BoQText clDetailTxt = test.DetailTxt();
+                                    GX_BoQText clDetailTxt = clCompleteText.DetailTxt();
                                     GX_FText clL_FText;
                                     if (clDetailTxt != null)
                                     {
@@ -2729,7 +2721,7 @@ namespace JalnoNix
             string sL_RtfText = sP_RtfText;
             string descr_result = "";
 
-            bool bRemarkFound = true;
+            bool bBeforeRemark = true;
 
             System.Collections.Generic.List<G_Object> nodesL = clObject.Nodes;
             if (nodesL != null)
@@ -2757,11 +2749,11 @@ namespace JalnoNix
                                 }
                             }
                         }
-                        bRemarkFound = false;
+                        bBeforeRemark = false;
                     }
                     else
                     {
-                        if (bRemarkFound == false)
+                        if (bBeforeRemark == false)
                             break;
                         else
                         {
@@ -2891,7 +2883,7 @@ namespace JalnoNix
         /// </summary>
         private void CollectSplitObjects(GX_Item clChild)
         {
-            System.Collections.Generic.List<G_Object> nodesL = ((G_Object)clChild).Nodes;
+            System.Collections.Generic.List<G_Object> nodesL = clChild.Nodes;
             if (nodesL != null)
             {
                 foreach (G_Object child2 in nodesL)
@@ -2899,9 +2891,9 @@ namespace JalnoNix
                     GX_QtySplit child3 = child2 as GX_QtySplit;
                     if (child3 != null)
                     {
-                        tgQtySplit.Add(new QtySplit((child3.QtyPcnt_isEmpty() ? (decimal)0 : (decimal)child3.QtyPcnt),
-                            (child3.Qty_isEmpty() ? (decimal)0 : (decimal)child3.Qty)));
-                        CollectCtrlAssign(child3);
+                        tgQtySplit.Add(new QtySplit((child3.QtyPcnt_isEmpty() ? 0 : (decimal)child3.QtyPcnt),
+                            (child3.Qty_isEmpty() ? 0 : (decimal)child3.Qty)));
+                        CollectCtlgAssign(child3);
                     }
                     else
                     {
@@ -2912,9 +2904,9 @@ namespace JalnoNix
             {
             }
         }
-        private void CollectCtrlAssign(GX_QtySplit clQtySplit)
+        private void CollectCtlgAssign(GX_QtySplit clQtySplit)
         {
-            System.Collections.Generic.List<G_Object> nodesL = ((G_Object)clQtySplit).Nodes;
+            System.Collections.Generic.List<G_Object> nodesL = clQtySplit.Nodes;
             if (nodesL != null)
             {
                 foreach (G_Object child in nodesL)
@@ -2922,7 +2914,7 @@ namespace JalnoNix
                     GX_CtlgAssign child2 = child as GX_CtlgAssign;
                     if (child2 != null)
                     {
-                        System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL2 = ((G_Object)child2).Nodes;
+                        System.Collections.Generic.List<GaebToolBoxV330.G_Object> nodesL2 = child2.Nodes;
                         if (nodesL2 != null)
                         {
                             string sL_Lokalit = "";
@@ -2941,8 +2933,6 @@ namespace JalnoNix
                                     clLog.Write("Fkt_LeseAward", string.Format("SCHEMANAME={0} / {1} ", child3.gSchema(), child3.gName()));
                                 }
                             }
-                            string sL_Id = child2.CtlgID;
-                            string sL_Code = child2.CtlgCode;
                             if (!child2.CtlgID_isEmpty()
                                 && tgQtySplit.Count > 0
                                 )
@@ -3003,11 +2993,7 @@ namespace JalnoNix
                     clLog.WriteException("RtfLangtext", e, string.Format("Fehler beim Hinzufügen des folgenden RtfText in den Editor {0}", sP_AddRtfText));
                     // On failure, a red warning paragraph is appended to the existing text and
                     // returned, so the import continues.
-                    sL_Text = sP_Langtext += @"{\rtf1\ansi {\fonttbl{\f0\fswiss Arial;}}" +
-                        @"{\colortbl;\red255\green0\blue0;\red0\green0\blue255;}" +
-                        @"\cf1\par\pard\plain ACHTUNG (Import - Fehler)\line Die GAEB Datei beinhaltet an" +
-                        @" dieser Stelle einen RTF Text, der nicht eingelesen werden konnte.\line N\'e4here" +
-                        @" Informationen enth\'e4lt die Protokolldatei.\par\pard\plain}";
+                    sL_Text = sP_Langtext + CGlobal.ERR_RTFLOAD;
 
                 }
             }
@@ -3135,7 +3121,7 @@ namespace JalnoNix
         /// If several entries share the RefID, the last one wins because the loop does not stop at
         /// the first match.
         /// </summary>
-        private String FindPerfID(String sP_RefID)
+        private String FindPerfText(String sP_RefID)
         {
             String sL_Result = "";
 
