@@ -738,20 +738,19 @@ namespace JalnoNix
                                     }
                                 }
                             }
-                            // sL_Length holds the closing text itself. It goes to the toolbox
-                            // root, not to the award.
-                            string sL_Length = ConvertObjectToString(clRow["l_lvs_nachsatz"]);
+                            // The closing text goes to the toolbox root, not to the award.
+                            string sL_Nachsatz = ConvertObjectToString(clRow["l_lvs_nachsatz"]);
                             //clText lvs_nachsatz
-                            if (!string.IsNullOrEmpty(sL_Length))
+                            if (!string.IsNullOrEmpty(sL_Nachsatz))
                             {
                                 GaebToolBoxV330.GX_AddText clText = clG_GaebToolBox.create_AddText();
                                 GaebToolBoxV330.GX_FText clFtext = clText.create_DetailAddText();
                                 if (COptionen.IsRtfDocument)
-                                    clFtext.gRtf = sL_Length;
+                                    clFtext.gRtf = sL_Nachsatz;
                                 else
                                     // gText - Problem wenn der Text länger als 255 Zeichen ist
                                     // wird nach PlainText gewandelt!!!
-                                    clFtext.gText = GetPlainText(sL_Length);
+                                    clFtext.gText = GetPlainText(sL_Nachsatz);
                                     // Hier ist bei ausgiebigem Test ein Verlust von passus und passusok festgestellt worden.
                             }
                             // Wenn alles bisher funktioniert hat weiter mit dem BoQ
