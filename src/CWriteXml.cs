@@ -1933,16 +1933,16 @@ namespace JalnoNix
                             int.TryParse(clRow["i_lpo_textlen"].ToString(), out nL_Len);
                             if (clItem != null)
                             {
-                                GaebToolBoxV330.GX_Description clLanglaufText = clItem.create_Description();
+                                GaebToolBoxV330.GX_Description clDescription = clItem.create_Description();
                                 // "S" marks an STLB long text. Its XML is written first, and the
                                 // long text goes in whenever i_lpo_textlen is above 0, without the
                                 // "L" option check used for other positions.
                                 if (clRow["C_LPO_LNGTXTKNZ"].ToString() == "S")
                                 {
-                                    Fkt_StlbBearbeitung(clItem, clLanglaufText, ConvertObjectToString(clRow["L_LPO_STLB"]));
+                                    Fkt_StlbBearbeitung(clItem, clDescription, ConvertObjectToString(clRow["L_LPO_STLB"]));
                                     if (COptionen.IsRtfDocument)
                                     {
-                                        clLanglaufText.gRtfCompleteAndOutlineText(Fkt_StlbBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
+                                        clDescription.gRtfCompleteAndOutlineText(Fkt_StlbBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
                                     }
                                     else
                                         clItem.Description().gTextCompleteAndOutlineText(nL_Len > 0 ? GetPlainText(ConvertObjectToString(clRow["L_LPO_LANGTEXT"])) : null, sL_Text);
@@ -1951,7 +1951,7 @@ namespace JalnoNix
                                 {
                                     // The long text goes in only with i_lpo_textlen above 0 and
                                     // option "L". Otherwise only the outline text is passed.
-                                    clLanglaufText.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
+                                    clDescription.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
                                 }
                                 else
                                 {
@@ -1962,7 +1962,7 @@ namespace JalnoNix
                             }
                             else
                             {
-                                GaebToolBoxV330.GX_Description clLanglaufText = clUnterzeile.create_Description();
+                                GaebToolBoxV330.GX_Description clDescription = clUnterzeile.create_Description();
                                 if (COptionen.IsRtfDocument)
                                 {
                                     clUnterzeile.Description().gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), (nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null)), sL_Text);
@@ -2550,10 +2550,10 @@ namespace JalnoNix
                                 int.TryParse(foundChildRows[0]["i_lpo_textlen"].ToString(), out nL_Len);
                                 if (clItem != null)
                                 {
-                                    GaebToolBoxV330.GX_Description clLanglaufText = clItem.create_Description();
+                                    GaebToolBoxV330.GX_Description clDescription = clItem.create_Description();
                                     if (COptionen.IsRtfDocument)
                                     {
-                                        clLanglaufText.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(foundChildRows[0]["TIT_NUMMER"].ToString(), foundChildRows[0]["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(foundChildRows[0]["L_LPO_LANGTEXT"]) : null), sL_Text);
+                                        clDescription.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(foundChildRows[0]["TIT_NUMMER"].ToString(), foundChildRows[0]["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(foundChildRows[0]["L_LPO_LANGTEXT"]) : null), sL_Text);
                                     }
                                     else
                                     {
