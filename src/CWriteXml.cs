@@ -818,7 +818,6 @@ namespace JalnoNix
                                                 }
                                             }
                                         }
-                                        CGaebObject clGaebObject = new CGaebObject();
                                         //Totals im Angebot 
                                         GaebToolBoxV330.GX_Totals clTotals = clBoQInfo.create_Totals();
                                         if (clTotals != null)
@@ -1188,7 +1187,6 @@ namespace JalnoNix
                                     // parses it.
                                     if (termRow["D_ZAHLUNGSZIEL"] != null && !String.IsNullOrEmpty(termRow["D_ZAHLUNGSZIEL"].ToString()))
                                     {
-                                        CConvert clConvert = new CConvert();
                                         DateTime clDateTime = clConvert.ToDate(termRow["D_ZAHLUNGSZIEL"].ToString());
                                         clCashDiscount.CashDiscDate = CGlobal.Fkt_FmtString(clDateTime, "yyyy-MM-dd");
                                     }
@@ -1207,7 +1205,6 @@ namespace JalnoNix
                         Error = "Invoice: clInvoice konnte nicht erzeugt werden";
                         bL_Ret = false;
                     }
-                    GaebInfo clGaebInfo = new GaebInfo();
                     #endregion Erstellung der Inovice
                 }
             }
@@ -2181,8 +2178,6 @@ namespace JalnoNix
         {
             // Null or empty text is returned as given.
             string sL_Text = sP_Langtext;
-            bool bL_TB = false;
-            bool bL_TA = false;
             try
             {
                 if (!String.IsNullOrEmpty(sP_Langtext))
@@ -2196,8 +2191,6 @@ namespace JalnoNix
                         // be numeric.
                         foreach (DataRow clTextergRow in clGaeb.TextergTable.Select(string.Format("tit_nummer = {0} and lpo_nummer = {1}", sP_TitNummer, sP_LpoNummer)))
                         {
-                            bL_TB |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TB", StringComparison.OrdinalIgnoreCase);
-                            bL_TA |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TA", StringComparison.OrdinalIgnoreCase);
                             sL_Text = Fkt_ReplaceToBookmark(sL_Text, new CBookmark(clTextergRow["c_texterg_id"].ToString(), clTextergRow["c_texterg_caption"].ToString(), clTextergRow["c_texterg_tail"].ToString(), ConvertObjectToString(clTextergRow["l_texterg_body"])));
                         }
                     }
@@ -2223,8 +2216,6 @@ namespace JalnoNix
             // Starts from the text with its fields removed, then replaces the
             // "<BOOKMARK>id</BOOKMARK>" markers one Texterg row at a time.
             string sL_Text = Fkt_GetRtfTextWithoutBookmarks(sP_Langtext);
-            bool bL_TB = false;
-            bool bL_TA = false;
             try
             {
                 if (!String.IsNullOrEmpty(sP_Langtext))
@@ -2233,8 +2224,6 @@ namespace JalnoNix
                     {
                         foreach (DataRow clTextergRow in clGaeb.TextergTable.Select(string.Format("tit_nummer = {0} and lpo_nummer = {1}", sP_TitNummer, sP_LpoNummer)))
                         {
-                            bL_TB |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TB", StringComparison.OrdinalIgnoreCase);
-                            bL_TA |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TA", StringComparison.OrdinalIgnoreCase);
                             sL_Text = Fkt_StlbReplaceToBookmark(sL_Text, new CBookmark(clTextergRow["c_texterg_id"].ToString(), clTextergRow["c_texterg_caption"].ToString(), clTextergRow["c_texterg_tail"].ToString(), ConvertObjectToString(clTextergRow["l_texterg_body"])));
                         }
                     }
@@ -2381,7 +2370,6 @@ namespace JalnoNix
             try
             {
                 byte[] bL_Bytes = objP_String as byte[];
-                System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
                 sL_Ret = System.Text.Encoding.Default.GetString(bL_Bytes);
             }
             catch (Exception ex)
@@ -2400,7 +2388,6 @@ namespace JalnoNix
                 if (objP_String.GetType() == typeof(byte[]))
                 {
                     byte[] bL_Bytes = objP_String as byte[];
-                    System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
                     // Byte arrays are decoded with the system default code page
                     // (Encoding.Default), not with UTF-8.
                     sL_Ret = System.Text.Encoding.Default.GetString(bL_Bytes);
