@@ -30,8 +30,6 @@ namespace JalnoNix
         private string sG_Error = "";
         // Gefüllt wird die Lvs-Ordnung aus XML-Datei angeliefert wird
         private string sG_LvsOrdnung = "";
-        // Zusätzlicher Bereich durch Re-Sortierung
-        private string sG_Bereich = "";
         // Gibt an, ob es einen Ordnungsbereich gibt, der den Ordnungsknoten noch etwas hinzufügt
         private bool bG_Index = false;
         // Gib an, wenn es einen Ordnungsbereich gibt, wie viele Indexzeichen am Ende der LPO-Ordnung
@@ -1242,7 +1240,6 @@ namespace JalnoNix
             {
                 // Jede Ebene die vom LPO Parsing abweicht wird in frmMain eingetragen
                 sG_BereichMuster[nG_Ebene] = (nG_Ebene == 0 ? "" : @"\.") + STR_PLATZHALTER_EINZEICHEN.Substring(0, sL_Item.Length);
-                sG_Bereich = sG_BereichMuster[nG_Ebene];
                 nG_Ebene++;
                 // Only C_EBENEBEZ1 to C_EBENEBEZ5 exist as level labels. Deeper levels get an
                 // empty label.
@@ -1379,7 +1376,6 @@ namespace JalnoNix
                             {
                                 // Jede Ebene die vom LPO Parsing abweicht wird in frmMain eingetragen
                                 sG_BereichMuster[nG_Ebene] = (nG_Ebene == 0 ? "" : @"\.") + STR_PLATZHALTER_EINZEICHEN.Substring(0, sL_Item.Length);
-                                sG_Bereich = sG_BereichMuster[nG_Ebene];
                                 nG_Ebene++;
                                 if (nG_Ebene <= 5)
                                     sL_Text = clRow["C_EBENEBEZ" + nG_Ebene.ToString()].ToString();
