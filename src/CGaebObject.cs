@@ -30,7 +30,7 @@ namespace JalnoNix
         /// Name1, street, postcode and city are required. The tax id column is required only when
         /// bP_TaxId is set.
         /// </summary>
-        public bool InvAdress(DataRow hL_InvAdress, G_Object nP_ObjectID, bool bP_TaxId)
+        public bool InvAdress(DataRow hL_InvAdress, G_Object clP_Object, bool bP_TaxId)
         {
             bool bRetVal = true;
             try
@@ -38,13 +38,13 @@ namespace JalnoNix
                 GX_Address clInvAddress = null;
                 // Any other object class leaves clInvAddress null and ends in the error branch
                 // below.
-                if (nP_ObjectID.gGetClassID() == G_Object.ClassID_InvoiceCreator)
+                if (clP_Object.gGetClassID() == G_Object.ClassID_InvoiceCreator)
                 {
-                    clInvAddress = ((GX_InvoiceCreator)nP_ObjectID).create_Address();
+                    clInvAddress = ((GX_InvoiceCreator)clP_Object).create_Address();
                 }
-                else if (nP_ObjectID.gGetClassID() == G_Object.ClassID_InvoiceRecipient)
+                else if (clP_Object.gGetClassID() == G_Object.ClassID_InvoiceRecipient)
                 {
-                    clInvAddress = ((GX_InvoiceRecipient)nP_ObjectID).create_Address();
+                    clInvAddress = ((GX_InvoiceRecipient)clP_Object).create_Address();
                 }
                 if (clInvAddress != null)
                 {
@@ -152,20 +152,20 @@ namespace JalnoNix
         /// Creates a totals node under a BoQ info or BoQ category object and copies the values of
         /// clTotalsValues into it.
         /// </summary>
-        public bool Create_GX_Total(CTotals clTotalsValues, G_Object nP_ObjectID)
+        public bool Create_GX_Total(CTotals clTotalsValues, G_Object clP_Object)
         {
             bool bRetVal = true;
             try
             {
                 GX_Totals clGX_Totals = null;
                 // Other object classes leave clGX_Totals null and return false with Error set.
-                if (nP_ObjectID.gGetClassID() == G_Object.ClassID_BoQInfo)
+                if (clP_Object.gGetClassID() == G_Object.ClassID_BoQInfo)
                 {
-                    clGX_Totals = ((GX_BoQInfo)(nP_ObjectID)).create_Totals();
+                    clGX_Totals = ((GX_BoQInfo)(clP_Object)).create_Totals();
                 }
-                else if (nP_ObjectID.gGetClassID() == G_Object.ClassID_BoQCtgy)
+                else if (clP_Object.gGetClassID() == G_Object.ClassID_BoQCtgy)
                 {
-                    clGX_Totals = ((GX_BoQCtgy)(nP_ObjectID)).create_Totals();
+                    clGX_Totals = ((GX_BoQCtgy)(clP_Object)).create_Totals();
                 }
                 if (clGX_Totals != null)
                 {
