@@ -209,7 +209,7 @@ namespace JalnoNix
         public CInvoiceCreator clInvoiceCreator { get; set; } = new CInvoiceCreator();
         public CInvoiceRecipient clInvoiceRecipient { get; set; } = new CInvoiceRecipient();
         public List<CCheckNote> clCheckNoteList = new List<CCheckNote>();
-        public string ButgetDept { get; set; } = null;
+        public string BudgetDept { get; set; } = null;
         public string BookingNo { get; set; } = null;
         public string QuantityDeterminationRemark { get; set; } = null;
         public List<CInvoiceShare> clInvoiceShareList = new List<CInvoiceShare>();
@@ -238,7 +238,7 @@ namespace JalnoNix
                 clInvoiceHeader.SetData(clInvoice.InvoiceHeader());
                 clInvoiceCreator.SetData(clInvoice.InvoiceCreator());
                 clInvoiceRecipient.SetData(clInvoice.InvoiceRecipient());
-                if (!clInvoice.BudgetDept_isEmpty()) ButgetDept = clInvoice.BudgetDept;
+                if (!clInvoice.BudgetDept_isEmpty()) BudgetDept = clInvoice.BudgetDept;
                 if (!clInvoice.BookingNo_isEmpty()) BookingNo = clInvoice.BookingNo;
                 if (!clInvoice.QuantityDeterminationRemark_isEmpty()) QuantityDeterminationRemark = clInvoice.QuantityDeterminationRemark;
                 // TotalGross stays null when the element is empty, so "absent" can be told apart
