@@ -1260,7 +1260,7 @@ namespace JalnoNix
     {
         public String RNoPart { get; set; } = null;     //Pflicht: LV-Gliederung
         public CLblTx clLblTx { get; set; } = new CLblTx();
-        public CCPVCode clPVCode { get; set; } = new CCPVCode();
+        public CCPVCode clCPVCode { get; set; } = new CCPVCode();
         public UInt32 ALNBGroupNo { get; set; } = 0;     //Optional
         public UInt32 ALNBSerNo { get; set; } = 0;     //Optional
         public String Accepted { get; set; } = null;     //Optional
@@ -1293,7 +1293,7 @@ namespace JalnoNix
                 // CLblTx and CCPVCode read nothing from their argument. These two calls therefore
                 // leave both objects as they were, whatever LblTx() and CPVCode() return.
                 clLblTx.SetData(clBoQCtgy.LblTx());
-                clPVCode.SetData(clBoQCtgy.CPVCode());
+                clCPVCode.SetData(clBoQCtgy.CPVCode());
 
                 clBoQBody = new CBoQBody();
                 clBoQBody.SetData(clBoQCtgy.BoQBody());
