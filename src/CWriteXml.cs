@@ -272,10 +272,10 @@ namespace JalnoNix
                                 //Mengenermittlungsbezeichnung
                                 clQtyDetermInfo.OrdDescr = clRow["c_lvs_bezeich"].ToString();
                                 //Teilnehmer (ERSTELLER)
-                                bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
+                                bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_CREATOR);
                                 //Teilnehmer (PRUEFER)
                                 if (bL_Ret)
-                                    bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                                    bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_PROFILER);
                             }
                             else
                             {
@@ -587,7 +587,7 @@ namespace JalnoNix
                     if (foundRows.Length != 0)
                     {
                         DataRow clRow = foundRows[0];
-                        GaebToolBoxV330.GX_Address clAddress = sP_AdrTyp.Equals("ERSTELLER") ? clQtyDetermInfo.create_Creator() : clQtyDetermInfo.create_Profiler();
+                        GaebToolBoxV330.GX_Address clAddress = sP_AdrTyp.Equals(CKonstante.ADR_TYP_CREATOR) ? clQtyDetermInfo.create_Creator() : clQtyDetermInfo.create_Profiler();
                         if (clAddress != null)
                         {
                             // DBNull fields are left unset. All other fields are cut to the
