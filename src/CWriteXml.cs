@@ -207,9 +207,9 @@ namespace JalnoNix
                 if (clGaebInfo != null)
                 {
                     clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, 60);
-                    clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM");
-                    clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "HH:mm:ss");
+                    clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgYearMonth);
+                    clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
+                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgTime);
                     // Phase "31" writes only a quantity takeoff. Every other phase writes an LV
                     // (an award, or an invoice for "89") followed by the title tree.
                     if (COptionen.stcG_Optionen.sPhase == "31")
@@ -654,9 +654,9 @@ namespace JalnoNix
                                 clAwardInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), 4);
                                 clAwardInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), 50);
                                 if (!(clRow["c_lvs_angebdat"] == DBNull.Value))
-                                    clAwardInfo.BidDate = CTime.Fkt_ToDateFormat(clRow["c_lvs_angebdat"].ToString(), "yyyy-MM-dd");
+                                    clAwardInfo.BidDate = CTime.Fkt_ToDateFormat(clRow["c_lvs_angebdat"].ToString(), CKonstante.tgDate);
                                 if (!(clRow["c_lvs_zuschldat"] == DBNull.Value))
-                                    clAwardInfo.EvalEnd = CTime.Fkt_ToDateFormat(clRow["c_lvs_zuschldat"].ToString(), "yyyy-MM-dd");
+                                    clAwardInfo.EvalEnd = CTime.Fkt_ToDateFormat(clRow["c_lvs_zuschldat"].ToString(), CKonstante.tgDate);
                             }
                             else
                             {
@@ -769,8 +769,8 @@ namespace JalnoNix
                                         clG_BoQInfo = clBoQInfo;
                                         clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 8);
                                         clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 60);
-                                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString("HH:mm:ss"), 20);
+                                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
+                                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), 20);
                                         // "L" gives full text output; any other value gives
                                         // outline text only.
                                         clBoQInfo.OutlCompl = COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? "AllTxt" : "OutTxt";
@@ -1020,13 +1020,13 @@ namespace JalnoNix
                         {
                             clInvoiceHeader.InvoiceNo = CGlobal.Fkt_CutString(clInvHeaderRow["c_ral_nr"].ToString(), 80);
                             clInvoiceHeader.InvoiceDate =
-                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_datum"].ToString(), "yyyy-MM-dd");
+                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_datum"].ToString(), CKonstante.tgDate);
                             clInvoiceHeader.InvoiceType =
                                 CGaebTypes.fGetInvoiceType(clInvHeaderRow["c_rech_type"].ToString());
                             clInvoiceHeader.ServiceProvisionStartDate =
-                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_blei"].ToString(), "yyyy-MM-dd");
+                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_blei"].ToString(), CKonstante.tgDate);
                             clInvoiceHeader.ServiceProvisionEndDate =
-                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_elei"].ToString(), "yyyy-MM-dd");
+                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_elei"].ToString(), CKonstante.tgDate);
                         }
                         else
                         {
@@ -1166,7 +1166,7 @@ namespace JalnoNix
                                     clPaymentMade.DiscountAmt = CGlobal.Fkt_FmtString(paymentRow["r_sum_skonto"].ToString(), 2);
                                     clPaymentMade.DiscountVATAmt = CGlobal.Fkt_FmtString(paymentRow["r_sum_mwst_skonto"].ToString(), 2);
                                     clPaymentMade.Total = CGlobal.Fkt_FmtString(paymentRow["r_netto"].ToString(), 2);
-                                    clPaymentMade.PaymentDate = CTime.Fkt_ToDateFormat(paymentRow["d_zahlungsdatum"].ToString(), "yyyy-MM-dd");
+                                    clPaymentMade.PaymentDate = CTime.Fkt_ToDateFormat(paymentRow["d_zahlungsdatum"].ToString(), CKonstante.tgDate);
                                     clPaymentMade.InvoiceType = CGaebTypes.fGetPaymentType(paymentRow["c_zahlungstyp"].ToString());
                                     clPaymentMade.InvoiceNo = CGlobal.Fkt_CutString(paymentRow["c_rechnr"].ToString(), 40);
                                     clPaymentMade.PaymentNo = CGlobal.Fkt_CutString(paymentRow["c_zahlnr"].ToString(), 40);
@@ -1186,7 +1186,7 @@ namespace JalnoNix
                                     if (termRow["D_ZAHLUNGSZIEL"] != null && !String.IsNullOrEmpty(termRow["D_ZAHLUNGSZIEL"].ToString()))
                                     {
                                         DateTime clDateTime = clConvert.ToDate(termRow["D_ZAHLUNGSZIEL"].ToString());
-                                        clCashDiscount.CashDiscDate = CGlobal.Fkt_FmtString(clDateTime, "yyyy-MM-dd");
+                                        clCashDiscount.CashDiscDate = CGlobal.Fkt_FmtString(clDateTime, CKonstante.tgDate);
                                     }
                                 }
                             }
@@ -1343,8 +1343,8 @@ namespace JalnoNix
                     {
                         clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 20);
                         clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 60);
-                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString("HH:mm:ss"), 20);
+                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
+                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), 20);
                         clBoQInfo.OutlCompl = COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? "AllTxt" : "OutTxt";
                         clBoQInfo.LblTime = "Stunden";
                         double dL_WertMWST = 0;
