@@ -93,44 +93,44 @@ namespace JalnoNix
                     if (bRetVal)
                     {
 
-                        clInvAddress.Name1 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name1"].ToString(), 40);
+                        clInvAddress.Name1 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
 
                         // Strasse
-                        clInvAddress.Street = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_strasse"].ToString(), 40);
+                        clInvAddress.Street = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
 
                         // PLZ
-                        clInvAddress.PCode = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_plz"].ToString(), 20);
+                        clInvAddress.PCode = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
 
                         // Ort
-                        clInvAddress.City = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ort"].ToString(), 40);
+                        clInvAddress.City = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
 
                         // Optional fields are set only when non-empty, so absent values leave the
                         // toolbox property unassigned.
                         if ((hL_InvAdress["c_adr_name2"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_name2"].ToString())))
-                            clInvAddress.Name2 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name2"].ToString(), 40);
+                            clInvAddress.Name2 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
 
 
                         if ((hL_InvAdress["c_adr_tel1"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_tel1"].ToString())))
-                            clInvAddress.Phone = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_tel1"].ToString(), 20);
+                            clInvAddress.Phone = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
 
 
                         if ((hL_InvAdress["c_adr_btx"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_btx"].ToString())))
-                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), 256);
+                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
 
 
                         if ((hL_InvAdress["c_adr_fax"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_fax"].ToString())))
-                            clInvAddress.Fax = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_fax"].ToString(), 80);
+                            clInvAddress.Fax = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_fax"].ToString(), CKonstante.tgNormalizedString80);
 
                         if ((hL_InvAdress["c_adr_btx"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_btx"].ToString())))
-                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), 256);
+                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
 
                         if ((hL_InvAdress["c_adr_ustidnr"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_ustidnr"].ToString())))
-                            clInvAddress.VATID = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ustidnr"].ToString(), 80);
+                            clInvAddress.VATID = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ustidnr"].ToString(), CKonstante.tgNormalizedString80);
 
                         // Unlike the other columns, this one is read by the name Ansprechpartner
                         // without the c_adr_ prefix.
                         if ((hL_InvAdress["Ansprechpartner"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["Ansprechpartner"].ToString())))
-                            clInvAddress.Contact = CGlobal.Fkt_CutString(hL_InvAdress["Ansprechpartner"].ToString(), 40);
+                            clInvAddress.Contact = CGlobal.Fkt_CutString(hL_InvAdress["Ansprechpartner"].ToString(), CKonstante.tgNormalizedString40);
                     }
                 }
                 else

@@ -206,7 +206,7 @@ namespace JalnoNix
                 GaebToolBoxV330.GX_GAEBInfo clGaebInfo = clG_GaebToolBox.create_GAEBInfo();
                 if (clGaebInfo != null)
                 {
-                    clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, 60);
+                    clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, CKonstante.tgNormalizedString60);
                     clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgYearMonth);
                     clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
                     clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgTime);
@@ -592,14 +592,14 @@ namespace JalnoNix
                         {
                             // DBNull fields are left unset. All other fields are cut to the
                             // lengths given below.
-                            if (!(clRow["c_adr_name1"] == DBNull.Value)) clAddress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), 40);
-                            if (!(clRow["c_adr_name2"] == DBNull.Value)) clAddress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), 40);
-                            if (!(clRow["c_adr_plz"] == DBNull.Value)) clAddress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), 20);
-                            if (!(clRow["c_adr_ort"] == DBNull.Value)) clAddress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), 40);
-                            if (!(clRow["c_adr_strasse"] == DBNull.Value)) clAddress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), 40);
-                            if (!(clRow["c_adr_tel1"] == DBNull.Value)) clAddress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), 20);
-                            if (!(clRow["c_adr_btx"] == DBNull.Value)) clAddress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), 256);
-                            if (!(clRow["c_adr_steuerid"] == DBNull.Value)) clAddress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), 80);
+                            if (!(clRow["c_adr_name1"] == DBNull.Value)) clAddress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_name2"] == DBNull.Value)) clAddress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_plz"] == DBNull.Value)) clAddress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
+                            if (!(clRow["c_adr_ort"] == DBNull.Value)) clAddress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_strasse"] == DBNull.Value)) clAddress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_tel1"] == DBNull.Value)) clAddress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
+                            if (!(clRow["c_adr_btx"] == DBNull.Value)) clAddress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
+                            if (!(clRow["c_adr_steuerid"] == DBNull.Value)) clAddress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                         }
                     }
                 }
@@ -631,10 +631,10 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_PrjInfo clPrjInfo = clG_GaebToolBox.create_PrjInfo();
                         if (clPrjInfo != null)
                         {
-                            clPrjInfo.LblPrj = CGlobal.Fkt_CutString(clRow["c_projektbez"].ToString(), 60);
-                            clPrjInfo.NamePrj = CGlobal.Fkt_CutString(clRow["c_projektkuerzel"].ToString(), 8);
-                            clPrjInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), 4);
-                            clPrjInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), 50);
+                            clPrjInfo.LblPrj = CGlobal.Fkt_CutString(clRow["c_projektbez"].ToString(), CKonstante.tgNormalizedString60);
+                            clPrjInfo.NamePrj = CGlobal.Fkt_CutString(clRow["c_projektkuerzel"].ToString(), CKonstante.tgNormalizedString8);
+                            clPrjInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), CKonstante.tgNormalizedString4);
+                            clPrjInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), CKonstante.tgNormalizedString50);
                         }
                     }
                     //clAward Award aufsetzen
@@ -651,8 +651,8 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_AwardInfo clAwardInfo = clAward.create_AwardInfo();
                             if (clAwardInfo != null)
                             {
-                                clAwardInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), 4);
-                                clAwardInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), 50);
+                                clAwardInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), CKonstante.tgNormalizedString4);
+                                clAwardInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), CKonstante.tgNormalizedString50);
                                 if (!(clRow["c_lvs_angebdat"] == DBNull.Value))
                                     clAwardInfo.BidDate = CTime.Fkt_ToDateFormat(clRow["c_lvs_angebdat"].ToString(), CKonstante.tgDate);
                                 if (!(clRow["c_lvs_zuschldat"] == DBNull.Value))
@@ -767,10 +767,10 @@ namespace JalnoNix
                                     if (clBoQInfo != null)
                                     {
                                         clG_BoQInfo = clBoQInfo;
-                                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 8);
-                                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 60);
+                                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString8);
+                                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString60);
                                         clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
-                                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), 20);
+                                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), CKonstante.tgNormalizedString20);
                                         // "L" gives full text output; any other value gives
                                         // outline text only.
                                         clBoQInfo.OutlCompl = COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? "AllTxt" : "OutTxt";
@@ -1018,7 +1018,7 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_InvoiceHeader clInvoiceHeader = clInvoice.create_InvoiceHeader();
                         if (clInvoiceHeader != null)
                         {
-                            clInvoiceHeader.InvoiceNo = CGlobal.Fkt_CutString(clInvHeaderRow["c_ral_nr"].ToString(), 80);
+                            clInvoiceHeader.InvoiceNo = CGlobal.Fkt_CutString(clInvHeaderRow["c_ral_nr"].ToString(), CKonstante.tgNormalizedString80);
                             clInvoiceHeader.InvoiceDate =
                                 CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_datum"].ToString(), CKonstante.tgDate);
                             clInvoiceHeader.InvoiceType =
@@ -1037,7 +1037,7 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_InvoiceCreator clInvoiceCreator = clInvoice.create_InvoiceCreator();
                         if (clInvoiceCreator != null)
                         {
-                            clInvoiceCreator.TaxNo = CGlobal.Fkt_CutString(clCreatorRow["c_adr_steuerid"].ToString(), 80);
+                            clInvoiceCreator.TaxNo = CGlobal.Fkt_CutString(clCreatorRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                             // InvAdress writes the address. On failure its own error text replaces
                             // Error.
                             if (!clGaebOject.InvAdress(clCreatorRow, clInvoiceCreator, true))
@@ -1061,7 +1061,7 @@ namespace JalnoNix
                                 // present. The creator's tax number is always set.
                                 if (clRecipientRow["c_adr_steuerid"] != null &&
                                     !String.IsNullOrEmpty(clRecipientRow["c_adr_steuerid"].ToString()))
-                                    clInvoiceRecipient.TaxNo = CGlobal.Fkt_CutString(clRecipientRow["c_adr_steuerid"].ToString(), 80);
+                                    clInvoiceRecipient.TaxNo = CGlobal.Fkt_CutString(clRecipientRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                                 if (!clGaebOject.InvAdress(clRecipientRow, clInvoiceRecipient, false))
                                 {
                                     bL_Ret = false;
@@ -1100,7 +1100,7 @@ namespace JalnoNix
                                         clInvoiceShare.CounterClaim = sL_CounterClaim;
 
                                     // Pflichtangabe Description
-                                    clInvoiceShare.Description = CGlobal.Fkt_CutString(shareRow["c_text"].ToString(), 250);
+                                    clInvoiceShare.Description = CGlobal.Fkt_CutString(shareRow["c_text"].ToString(), CKonstante.NUM_CHARLEN);
                                     // Pflichtangabe Total oder Percent entweder oder wird überprüft
                                     if ((shareRow["r_Total"] == null || String.IsNullOrEmpty(shareRow["r_Total"].ToString())) &&
                                         (shareRow["r_percent"] == null || String.IsNullOrEmpty(shareRow["r_percent"].ToString())))
@@ -1168,9 +1168,9 @@ namespace JalnoNix
                                     clPaymentMade.Total = CGlobal.Fkt_FmtString(paymentRow["r_netto"].ToString(), 2);
                                     clPaymentMade.PaymentDate = CTime.Fkt_ToDateFormat(paymentRow["d_zahlungsdatum"].ToString(), CKonstante.tgDate);
                                     clPaymentMade.InvoiceType = CGaebTypes.fGetPaymentType(paymentRow["c_zahlungstyp"].ToString());
-                                    clPaymentMade.InvoiceNo = CGlobal.Fkt_CutString(paymentRow["c_rechnr"].ToString(), 40);
-                                    clPaymentMade.PaymentNo = CGlobal.Fkt_CutString(paymentRow["c_zahlnr"].ToString(), 40);
-                                    clPaymentMade.PaymentNote = CGlobal.Fkt_CutString(paymentRow["c_bemerkung"].ToString(), 256);
+                                    clPaymentMade.InvoiceNo = CGlobal.Fkt_CutString(paymentRow["c_rechnr"].ToString(), CKonstante.tgNormalizedString40);
+                                    clPaymentMade.PaymentNo = CGlobal.Fkt_CutString(paymentRow["c_zahlnr"].ToString(), CKonstante.tgNormalizedString40);
+                                    clPaymentMade.PaymentNote = CGlobal.Fkt_CutString(paymentRow["c_bemerkung"].ToString(), CKonstante.tgNormalizedString256);
                                 }
                             }
                             //clTerms setzen
@@ -1257,7 +1257,7 @@ namespace JalnoNix
                         // separate Index breakdown of length 1 follows it.
                         string sL_Filter = sL_Item.Replace("I", "");
                         clBoQBkdn.Type = "Item";
-                        clBoQBkdn.LblBoQBkdn = sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, 40);
+                        clBoQBkdn.LblBoQBkdn = sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                         clBoQBkdn.Length = (uint)sL_Filter.Length;
                         clBoQBkdn.Num = "No";
                         clBoQBkdn.Alignment = sL_Alignment;
@@ -1280,7 +1280,7 @@ namespace JalnoNix
                     else if (sL_Item.StartsWith("L"))
                     {
                         clBoQBkdn.Type = "Lot";
-                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                         clBoQBkdn.Length = (uint)sL_Item.Length;
                         clBoQBkdn.Num = "No";
                         clBoQBkdn.Alignment = sL_Alignment;
@@ -1291,7 +1291,7 @@ namespace JalnoNix
                     else
                     {
                         clBoQBkdn.Type = "BoQLevel";
-                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                         clBoQBkdn.Length = (uint)sL_Item.Length;
                         clBoQBkdn.Num = "No";
                         clBoQBkdn.Alignment = sL_Alignment;
@@ -1341,10 +1341,10 @@ namespace JalnoNix
                     GaebToolBoxV330.GX_BoQInfo clBoQInfo = clBoQ.create_BoQInfo();
                     if (clBoQInfo != null)
                     {
-                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 20);
-                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 60);
+                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString20);
+                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString60);
                         clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
-                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), 20);
+                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), CKonstante.tgNormalizedString20);
                         clBoQInfo.OutlCompl = COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? "AllTxt" : "OutTxt";
                         clBoQInfo.LblTime = "Stunden";
                         double dL_WertMWST = 0;
@@ -1386,7 +1386,7 @@ namespace JalnoNix
                                 {
                                     string sL_Filter = sL_Item.Replace("I", "");
                                     clBoQBkdn.Type = "Item";
-                                    clBoQBkdn.LblBoQBkdn = (sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, 40));
+                                    clBoQBkdn.LblBoQBkdn = (sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40));
                                     clBoQBkdn.Length = (uint)sL_Filter.Length;
                                     clBoQBkdn.Num = "No";
                                     clBoQBkdn.Alignment = sL_Alignment;
@@ -1409,7 +1409,7 @@ namespace JalnoNix
                                 else if (sL_Item.StartsWith("L"))
                                 {
                                     clBoQBkdn.Type = "Lot";
-                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                                     clBoQBkdn.Length = (uint)sL_Item.Length;
                                     clBoQBkdn.Num = "No";
                                     clBoQBkdn.Alignment = sL_Alignment;
@@ -1420,7 +1420,7 @@ namespace JalnoNix
                                 else
                                 {
                                     clBoQBkdn.Type = "BoQLevel";
-                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                                     clBoQBkdn.Length = (uint)sL_Item.Length;
                                     clBoQBkdn.Num = "No";
                                     clBoQBkdn.Alignment = sL_Alignment;
@@ -1460,16 +1460,16 @@ namespace JalnoNix
                     DataRow clRow = foundRows[0];
                     if (frmWait != null)
                         frmWait.SetStatus = string.Format("Adresse {0}", clRow["c_adr_name1"].ToString());
-                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), 40);
-                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), 40);
-                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), 40);
-                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), 20);
-                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), 40);
-                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), 40);
-                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), 20);
-                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), 20);
-                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), 256);
-                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), 80);
+                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
+                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                 }
             }
             catch (System.Exception ex)
@@ -1504,16 +1504,16 @@ namespace JalnoNix
                 DataRow clRow = Fkt_GetBietRow();
                 if (clRow != null)
                 {
-                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), 40);
-                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), 40);
-                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), 40);
-                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), 20);
-                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), 40);
-                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), 40);
-                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), 20);
-                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), 20);
-                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), 256);
-                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), 80);
+                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
+                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                     bL_Ret = true;
                 }
             }
@@ -1966,7 +1966,7 @@ namespace JalnoNix
                                 clUnterzeile.Qty = CGlobal.Fkt_FmtString(clRow["R_LPO_BLANKMENGE"].ToString(), 3);
                                 // Sub-row units are cut to 4 characters; item units are passed
                                 // uncut.
-                                clUnterzeile.QU = CGlobal.Fkt_CutString(clRow["C_LPO_EINHEIT"].ToString(), 4);
+                                clUnterzeile.QU = CGlobal.Fkt_CutString(clRow["C_LPO_EINHEIT"].ToString(), CKonstante.tgNormalizedString4);
                             }
                             if (clItem != null)
                             {
