@@ -30,7 +30,7 @@ namespace JalnoNix
         /// Name1, street, postcode and city are required. The tax id column is required only when
         /// bP_TaxId is set.
         /// </summary>
-        public bool InvAdress(DataRow hL_InvAdress, G_Object nP_ObjectID, bool bP_TaxId)
+        public bool InvAdress(DataRow hL_InvAdress, G_Object clP_Object, bool bP_TaxId)
         {
             bool bRetVal = true;
             try
@@ -38,13 +38,13 @@ namespace JalnoNix
                 GX_Address clInvAddress = null;
                 // Any other object class leaves clInvAddress null and ends in the error branch
                 // below.
-                if (nP_ObjectID.gGetClassID() == G_Object.ClassID_InvoiceCreator)
+                if (clP_Object.gGetClassID() == G_Object.ClassID_InvoiceCreator)
                 {
-                    clInvAddress = ((GX_InvoiceCreator)nP_ObjectID).create_Address();
+                    clInvAddress = ((GX_InvoiceCreator)clP_Object).create_Address();
                 }
-                else if (nP_ObjectID.gGetClassID() == G_Object.ClassID_InvoiceRecipient)
+                else if (clP_Object.gGetClassID() == G_Object.ClassID_InvoiceRecipient)
                 {
-                    clInvAddress = ((GX_InvoiceRecipient)nP_ObjectID).create_Address();
+                    clInvAddress = ((GX_InvoiceRecipient)clP_Object).create_Address();
                 }
                 if (clInvAddress != null)
                 {
@@ -93,44 +93,44 @@ namespace JalnoNix
                     if (bRetVal)
                     {
 
-                        clInvAddress.Name1 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name1"].ToString(), 40);
+                        clInvAddress.Name1 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
 
                         // Strasse
-                        clInvAddress.Street = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_strasse"].ToString(), 40);
+                        clInvAddress.Street = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
 
                         // PLZ
-                        clInvAddress.PCode = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_plz"].ToString(), 20);
+                        clInvAddress.PCode = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
 
                         // Ort
-                        clInvAddress.City = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ort"].ToString(), 40);
+                        clInvAddress.City = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
 
                         // Optional fields are set only when non-empty, so absent values leave the
                         // toolbox property unassigned.
                         if ((hL_InvAdress["c_adr_name2"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_name2"].ToString())))
-                            clInvAddress.Name2 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name2"].ToString(), 40);
+                            clInvAddress.Name2 = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
 
 
                         if ((hL_InvAdress["c_adr_tel1"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_tel1"].ToString())))
-                            clInvAddress.Phone = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_tel1"].ToString(), 20);
+                            clInvAddress.Phone = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
 
 
                         if ((hL_InvAdress["c_adr_btx"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_btx"].ToString())))
-                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), 256);
+                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
 
 
                         if ((hL_InvAdress["c_adr_fax"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_fax"].ToString())))
-                            clInvAddress.Fax = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_fax"].ToString(), 80);
+                            clInvAddress.Fax = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_fax"].ToString(), CKonstante.tgNormalizedString80);
 
                         if ((hL_InvAdress["c_adr_btx"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_btx"].ToString())))
-                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), 256);
+                            clInvAddress.Email = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
 
                         if ((hL_InvAdress["c_adr_ustidnr"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["c_adr_ustidnr"].ToString())))
-                            clInvAddress.VATID = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ustidnr"].ToString(), 80);
+                            clInvAddress.VATID = CGlobal.Fkt_CutString(hL_InvAdress["c_adr_ustidnr"].ToString(), CKonstante.tgNormalizedString80);
 
                         // Unlike the other columns, this one is read by the name Ansprechpartner
                         // without the c_adr_ prefix.
                         if ((hL_InvAdress["Ansprechpartner"] != null) && (!string.IsNullOrEmpty(hL_InvAdress["Ansprechpartner"].ToString())))
-                            clInvAddress.Contact = CGlobal.Fkt_CutString(hL_InvAdress["Ansprechpartner"].ToString(), 40);
+                            clInvAddress.Contact = CGlobal.Fkt_CutString(hL_InvAdress["Ansprechpartner"].ToString(), CKonstante.tgNormalizedString40);
                     }
                 }
                 else
@@ -152,20 +152,20 @@ namespace JalnoNix
         /// Creates a totals node under a BoQ info or BoQ category object and copies the values of
         /// clTotalsValues into it.
         /// </summary>
-        public bool Create_GX_Total(CTotals clTotalsValues, G_Object nP_ObjectID)
+        public bool Create_GX_Total(CTotals clTotalsValues, G_Object clP_Object)
         {
             bool bRetVal = true;
             try
             {
                 GX_Totals clGX_Totals = null;
                 // Other object classes leave clGX_Totals null and return false with Error set.
-                if (nP_ObjectID.gGetClassID() == G_Object.ClassID_BoQInfo)
+                if (clP_Object.gGetClassID() == G_Object.ClassID_BoQInfo)
                 {
-                    clGX_Totals = ((GX_BoQInfo)(nP_ObjectID)).create_Totals();
+                    clGX_Totals = ((GX_BoQInfo)(clP_Object)).create_Totals();
                 }
-                else if (nP_ObjectID.gGetClassID() == G_Object.ClassID_BoQCtgy)
+                else if (clP_Object.gGetClassID() == G_Object.ClassID_BoQCtgy)
                 {
-                    clGX_Totals = ((GX_BoQCtgy)(nP_ObjectID)).create_Totals();
+                    clGX_Totals = ((GX_BoQCtgy)(clP_Object)).create_Totals();
                 }
                 if (clGX_Totals != null)
                 {

@@ -30,8 +30,6 @@ namespace JalnoNix
         private string sG_Error = "";
         // Gefüllt wird die Lvs-Ordnung aus XML-Datei angeliefert wird
         private string sG_LvsOrdnung = "";
-        // Zusätzlicher Bereich durch Re-Sortierung
-        private string sG_Bereich = "";
         // Gibt an, ob es einen Ordnungsbereich gibt, der den Ordnungsknoten noch etwas hinzufügt
         private bool bG_Index = false;
         // Gib an, wenn es einen Ordnungsbereich gibt, wie viele Indexzeichen am Ende der LPO-Ordnung
@@ -208,10 +206,10 @@ namespace JalnoNix
                 GaebToolBoxV330.GX_GAEBInfo clGaebInfo = clG_GaebToolBox.create_GAEBInfo();
                 if (clGaebInfo != null)
                 {
-                    clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, 60);
-                    clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM");
-                    clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, "HH:mm:ss");
+                    clGaebInfo.ProgName = CGlobal.Fkt_CutString(COptionen.stcG_Optionen.sProgName, CKonstante.tgNormalizedString60);
+                    clGaebInfo.VersDate = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgYearMonth);
+                    clGaebInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
+                    clGaebInfo.Time = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgTime);
                     // Phase "31" writes only a quantity takeoff. Every other phase writes an LV
                     // (an award, or an invoice for "89") followed by the title tree.
                     if (COptionen.stcG_Optionen.sPhase == "31")
@@ -274,10 +272,10 @@ namespace JalnoNix
                                 //Mengenermittlungsbezeichnung
                                 clQtyDetermInfo.OrdDescr = clRow["c_lvs_bezeich"].ToString();
                                 //Teilnehmer (ERSTELLER)
-                                bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "ERSTELLER");
+                                bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_CREATOR);
                                 //Teilnehmer (PRUEFER)
                                 if (bL_Ret)
-                                    bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, "PRUEFER");
+                                    bL_Ret = Fkt_GaebX31Adress(clQtyDetermInfo, CKonstante.ADR_TYP_PROFILER);
                             }
                             else
                             {
@@ -589,19 +587,19 @@ namespace JalnoNix
                     if (foundRows.Length != 0)
                     {
                         DataRow clRow = foundRows[0];
-                        GaebToolBoxV330.GX_Address clAddress = sP_AdrTyp.Equals("ERSTELLER") ? clQtyDetermInfo.create_Creator() : clQtyDetermInfo.create_Profiler();
+                        GaebToolBoxV330.GX_Address clAddress = sP_AdrTyp.Equals(CKonstante.ADR_TYP_CREATOR) ? clQtyDetermInfo.create_Creator() : clQtyDetermInfo.create_Profiler();
                         if (clAddress != null)
                         {
                             // DBNull fields are left unset. All other fields are cut to the
                             // lengths given below.
-                            if (!(clRow["c_adr_name1"] == DBNull.Value)) clAddress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), 40);
-                            if (!(clRow["c_adr_name2"] == DBNull.Value)) clAddress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), 40);
-                            if (!(clRow["c_adr_plz"] == DBNull.Value)) clAddress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), 20);
-                            if (!(clRow["c_adr_ort"] == DBNull.Value)) clAddress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), 40);
-                            if (!(clRow["c_adr_strasse"] == DBNull.Value)) clAddress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), 40);
-                            if (!(clRow["c_adr_tel1"] == DBNull.Value)) clAddress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), 20);
-                            if (!(clRow["c_adr_btx"] == DBNull.Value)) clAddress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), 256);
-                            if (!(clRow["c_adr_steuerid"] == DBNull.Value)) clAddress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), 80);
+                            if (!(clRow["c_adr_name1"] == DBNull.Value)) clAddress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_name2"] == DBNull.Value)) clAddress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_plz"] == DBNull.Value)) clAddress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
+                            if (!(clRow["c_adr_ort"] == DBNull.Value)) clAddress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_strasse"] == DBNull.Value)) clAddress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
+                            if (!(clRow["c_adr_tel1"] == DBNull.Value)) clAddress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
+                            if (!(clRow["c_adr_btx"] == DBNull.Value)) clAddress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
+                            if (!(clRow["c_adr_steuerid"] == DBNull.Value)) clAddress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                         }
                     }
                 }
@@ -633,10 +631,10 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_PrjInfo clPrjInfo = clG_GaebToolBox.create_PrjInfo();
                         if (clPrjInfo != null)
                         {
-                            clPrjInfo.LblPrj = CGlobal.Fkt_CutString(clRow["c_projektbez"].ToString(), 60);
-                            clPrjInfo.NamePrj = CGlobal.Fkt_CutString(clRow["c_projektkuerzel"].ToString(), 8);
-                            clPrjInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), 4);
-                            clPrjInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), 50);
+                            clPrjInfo.LblPrj = CGlobal.Fkt_CutString(clRow["c_projektbez"].ToString(), CKonstante.tgNormalizedString60);
+                            clPrjInfo.NamePrj = CGlobal.Fkt_CutString(clRow["c_projektkuerzel"].ToString(), CKonstante.tgNormalizedString8);
+                            clPrjInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), CKonstante.tgNormalizedString4);
+                            clPrjInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), CKonstante.tgNormalizedString50);
                         }
                     }
                     //clAward Award aufsetzen
@@ -653,12 +651,12 @@ namespace JalnoNix
                             GaebToolBoxV330.GX_AwardInfo clAwardInfo = clAward.create_AwardInfo();
                             if (clAwardInfo != null)
                             {
-                                clAwardInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), 4);
-                                clAwardInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), 50);
+                                clAwardInfo.Cur = CGlobal.Fkt_CutString(clRow["c_waehrung"].ToString(), CKonstante.tgNormalizedString4);
+                                clAwardInfo.CurLbl = CGlobal.Fkt_CutString(clRow["c_waehrungbez"].ToString(), CKonstante.tgNormalizedString50);
                                 if (!(clRow["c_lvs_angebdat"] == DBNull.Value))
-                                    clAwardInfo.BidDate = CTime.Fkt_ToDateFormat(clRow["c_lvs_angebdat"].ToString(), "yyyy-MM-dd");
+                                    clAwardInfo.BidDate = CTime.Fkt_ToDateFormat(clRow["c_lvs_angebdat"].ToString(), CKonstante.tgDate);
                                 if (!(clRow["c_lvs_zuschldat"] == DBNull.Value))
-                                    clAwardInfo.EvalEnd = CTime.Fkt_ToDateFormat(clRow["c_lvs_zuschldat"].ToString(), "yyyy-MM-dd");
+                                    clAwardInfo.EvalEnd = CTime.Fkt_ToDateFormat(clRow["c_lvs_zuschldat"].ToString(), CKonstante.tgDate);
                             }
                             else
                             {
@@ -738,20 +736,19 @@ namespace JalnoNix
                                     }
                                 }
                             }
-                            // sL_Length holds the closing text itself. It goes to the toolbox
-                            // root, not to the award.
-                            string sL_Length = ConvertObjectToString(clRow["l_lvs_nachsatz"]);
+                            // The closing text goes to the toolbox root, not to the award.
+                            string sL_Nachsatz = ConvertObjectToString(clRow["l_lvs_nachsatz"]);
                             //clText lvs_nachsatz
-                            if (!string.IsNullOrEmpty(sL_Length))
+                            if (!string.IsNullOrEmpty(sL_Nachsatz))
                             {
                                 GaebToolBoxV330.GX_AddText clText = clG_GaebToolBox.create_AddText();
                                 GaebToolBoxV330.GX_FText clFtext = clText.create_DetailAddText();
                                 if (COptionen.IsRtfDocument)
-                                    clFtext.gRtf = sL_Length;
+                                    clFtext.gRtf = sL_Nachsatz;
                                 else
                                     // gText - Problem wenn der Text länger als 255 Zeichen ist
                                     // wird nach PlainText gewandelt!!!
-                                    clFtext.gText = GetPlainText(sL_Length);
+                                    clFtext.gText = GetPlainText(sL_Nachsatz);
                                     // Hier ist bei ausgiebigem Test ein Verlust von passus und passusok festgestellt worden.
                             }
                             // Wenn alles bisher funktioniert hat weiter mit dem BoQ
@@ -770,10 +767,10 @@ namespace JalnoNix
                                     if (clBoQInfo != null)
                                     {
                                         clG_BoQInfo = clBoQInfo;
-                                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 8);
-                                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 60);
-                                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString("HH:mm:ss"), 20);
+                                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString8);
+                                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString60);
+                                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
+                                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), CKonstante.tgNormalizedString20);
                                         // "L" gives full text output; any other value gives
                                         // outline text only.
                                         clBoQInfo.OutlCompl = COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? "AllTxt" : "OutTxt";
@@ -819,7 +816,6 @@ namespace JalnoNix
                                                 }
                                             }
                                         }
-                                        CGaebObject clGaebObject = new CGaebObject();
                                         //Totals im Angebot 
                                         GaebToolBoxV330.GX_Totals clTotals = clBoQInfo.create_Totals();
                                         if (clTotals != null)
@@ -1022,15 +1018,15 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_InvoiceHeader clInvoiceHeader = clInvoice.create_InvoiceHeader();
                         if (clInvoiceHeader != null)
                         {
-                            clInvoiceHeader.InvoiceNo = CGlobal.Fkt_CutString(clInvHeaderRow["c_ral_nr"].ToString(), 80);
+                            clInvoiceHeader.InvoiceNo = CGlobal.Fkt_CutString(clInvHeaderRow["c_ral_nr"].ToString(), CKonstante.tgNormalizedString80);
                             clInvoiceHeader.InvoiceDate =
-                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_datum"].ToString(), "yyyy-MM-dd");
+                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_datum"].ToString(), CKonstante.tgDate);
                             clInvoiceHeader.InvoiceType =
                                 CGaebTypes.fGetInvoiceType(clInvHeaderRow["c_rech_type"].ToString());
                             clInvoiceHeader.ServiceProvisionStartDate =
-                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_blei"].ToString(), "yyyy-MM-dd");
+                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_blei"].ToString(), CKonstante.tgDate);
                             clInvoiceHeader.ServiceProvisionEndDate =
-                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_elei"].ToString(), "yyyy-MM-dd");
+                                CTime.Fkt_ToDateFormat(clInvHeaderRow["d_ral_elei"].ToString(), CKonstante.tgDate);
                         }
                         else
                         {
@@ -1041,7 +1037,7 @@ namespace JalnoNix
                         GaebToolBoxV330.GX_InvoiceCreator clInvoiceCreator = clInvoice.create_InvoiceCreator();
                         if (clInvoiceCreator != null)
                         {
-                            clInvoiceCreator.TaxNo = CGlobal.Fkt_CutString(clCreatorRow["c_adr_steuerid"].ToString(), 80);
+                            clInvoiceCreator.TaxNo = CGlobal.Fkt_CutString(clCreatorRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                             // InvAdress writes the address. On failure its own error text replaces
                             // Error.
                             if (!clGaebOject.InvAdress(clCreatorRow, clInvoiceCreator, true))
@@ -1065,7 +1061,7 @@ namespace JalnoNix
                                 // present. The creator's tax number is always set.
                                 if (clRecipientRow["c_adr_steuerid"] != null &&
                                     !String.IsNullOrEmpty(clRecipientRow["c_adr_steuerid"].ToString()))
-                                    clInvoiceRecipient.TaxNo = CGlobal.Fkt_CutString(clRecipientRow["c_adr_steuerid"].ToString(), 80);
+                                    clInvoiceRecipient.TaxNo = CGlobal.Fkt_CutString(clRecipientRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                                 if (!clGaebOject.InvAdress(clRecipientRow, clInvoiceRecipient, false))
                                 {
                                     bL_Ret = false;
@@ -1104,7 +1100,7 @@ namespace JalnoNix
                                         clInvoiceShare.CounterClaim = sL_CounterClaim;
 
                                     // Pflichtangabe Description
-                                    clInvoiceShare.Description = CGlobal.Fkt_CutString(shareRow["c_text"].ToString(), 250);
+                                    clInvoiceShare.Description = CGlobal.Fkt_CutString(shareRow["c_text"].ToString(), CKonstante.NUM_CHARLEN);
                                     // Pflichtangabe Total oder Percent entweder oder wird überprüft
                                     if ((shareRow["r_Total"] == null || String.IsNullOrEmpty(shareRow["r_Total"].ToString())) &&
                                         (shareRow["r_percent"] == null || String.IsNullOrEmpty(shareRow["r_percent"].ToString())))
@@ -1170,11 +1166,11 @@ namespace JalnoNix
                                     clPaymentMade.DiscountAmt = CGlobal.Fkt_FmtString(paymentRow["r_sum_skonto"].ToString(), 2);
                                     clPaymentMade.DiscountVATAmt = CGlobal.Fkt_FmtString(paymentRow["r_sum_mwst_skonto"].ToString(), 2);
                                     clPaymentMade.Total = CGlobal.Fkt_FmtString(paymentRow["r_netto"].ToString(), 2);
-                                    clPaymentMade.PaymentDate = CTime.Fkt_ToDateFormat(paymentRow["d_zahlungsdatum"].ToString(), "yyyy-MM-dd");
+                                    clPaymentMade.PaymentDate = CTime.Fkt_ToDateFormat(paymentRow["d_zahlungsdatum"].ToString(), CKonstante.tgDate);
                                     clPaymentMade.InvoiceType = CGaebTypes.fGetPaymentType(paymentRow["c_zahlungstyp"].ToString());
-                                    clPaymentMade.InvoiceNo = CGlobal.Fkt_CutString(paymentRow["c_rechnr"].ToString(), 40);
-                                    clPaymentMade.PaymentNo = CGlobal.Fkt_CutString(paymentRow["c_zahlnr"].ToString(), 40);
-                                    clPaymentMade.PaymentNote = CGlobal.Fkt_CutString(paymentRow["c_bemerkung"].ToString(), 256);
+                                    clPaymentMade.InvoiceNo = CGlobal.Fkt_CutString(paymentRow["c_rechnr"].ToString(), CKonstante.tgNormalizedString40);
+                                    clPaymentMade.PaymentNo = CGlobal.Fkt_CutString(paymentRow["c_zahlnr"].ToString(), CKonstante.tgNormalizedString40);
+                                    clPaymentMade.PaymentNote = CGlobal.Fkt_CutString(paymentRow["c_bemerkung"].ToString(), CKonstante.tgNormalizedString256);
                                 }
                             }
                             //clTerms setzen
@@ -1189,9 +1185,8 @@ namespace JalnoNix
                                     // parses it.
                                     if (termRow["D_ZAHLUNGSZIEL"] != null && !String.IsNullOrEmpty(termRow["D_ZAHLUNGSZIEL"].ToString()))
                                     {
-                                        CConvert clConvert = new CConvert();
                                         DateTime clDateTime = clConvert.ToDate(termRow["D_ZAHLUNGSZIEL"].ToString());
-                                        clCashDiscount.CashDiscDate = CGlobal.Fkt_FmtString(clDateTime, "yyyy-MM-dd");
+                                        clCashDiscount.CashDiscDate = CGlobal.Fkt_FmtString(clDateTime, CKonstante.tgDate);
                                     }
                                 }
                             }
@@ -1208,7 +1203,6 @@ namespace JalnoNix
                         Error = "Invoice: clInvoice konnte nicht erzeugt werden";
                         bL_Ret = false;
                     }
-                    GaebInfo clGaebInfo = new GaebInfo();
                     #endregion Erstellung der Inovice
                 }
             }
@@ -1246,7 +1240,6 @@ namespace JalnoNix
             {
                 // Jede Ebene die vom LPO Parsing abweicht wird in frmMain eingetragen
                 sG_BereichMuster[nG_Ebene] = (nG_Ebene == 0 ? "" : @"\.") + STR_PLATZHALTER_EINZEICHEN.Substring(0, sL_Item.Length);
-                sG_Bereich = sG_BereichMuster[nG_Ebene];
                 nG_Ebene++;
                 // Only C_EBENEBEZ1 to C_EBENEBEZ5 exist as level labels. Deeper levels get an
                 // empty label.
@@ -1264,7 +1257,7 @@ namespace JalnoNix
                         // separate Index breakdown of length 1 follows it.
                         string sL_Filter = sL_Item.Replace("I", "");
                         clBoQBkdn.Type = "Item";
-                        clBoQBkdn.LblBoQBkdn = sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, 40);
+                        clBoQBkdn.LblBoQBkdn = sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                         clBoQBkdn.Length = (uint)sL_Filter.Length;
                         clBoQBkdn.Num = "No";
                         clBoQBkdn.Alignment = sL_Alignment;
@@ -1287,7 +1280,7 @@ namespace JalnoNix
                     else if (sL_Item.StartsWith("L"))
                     {
                         clBoQBkdn.Type = "Lot";
-                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                         clBoQBkdn.Length = (uint)sL_Item.Length;
                         clBoQBkdn.Num = "No";
                         clBoQBkdn.Alignment = sL_Alignment;
@@ -1298,7 +1291,7 @@ namespace JalnoNix
                     else
                     {
                         clBoQBkdn.Type = "BoQLevel";
-                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                        clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                         clBoQBkdn.Length = (uint)sL_Item.Length;
                         clBoQBkdn.Num = "No";
                         clBoQBkdn.Alignment = sL_Alignment;
@@ -1348,10 +1341,10 @@ namespace JalnoNix
                     GaebToolBoxV330.GX_BoQInfo clBoQInfo = clBoQ.create_BoQInfo();
                     if (clBoQInfo != null)
                     {
-                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 20);
-                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), 60);
-                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, "yyyy-MM-dd");
-                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString("HH:mm:ss"), 20);
+                        clBoQInfo.Name = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString20);
+                        clBoQInfo.LblBoQ = CGlobal.Fkt_CutString(clRow["C_LVS_BEZEICH"].ToString(), CKonstante.tgNormalizedString60);
+                        clBoQInfo.Date = CGlobal.Fkt_FmtString(DateTime.Now, CKonstante.tgDate);
+                        clBoQInfo.LblTime = CGlobal.Fkt_CutString(DateTime.Now.ToString(CKonstante.tgTime), CKonstante.tgNormalizedString20);
                         clBoQInfo.OutlCompl = COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? "AllTxt" : "OutTxt";
                         clBoQInfo.LblTime = "Stunden";
                         double dL_WertMWST = 0;
@@ -1383,7 +1376,6 @@ namespace JalnoNix
                             {
                                 // Jede Ebene die vom LPO Parsing abweicht wird in frmMain eingetragen
                                 sG_BereichMuster[nG_Ebene] = (nG_Ebene == 0 ? "" : @"\.") + STR_PLATZHALTER_EINZEICHEN.Substring(0, sL_Item.Length);
-                                sG_Bereich = sG_BereichMuster[nG_Ebene];
                                 nG_Ebene++;
                                 if (nG_Ebene <= 5)
                                     sL_Text = clRow["C_EBENEBEZ" + nG_Ebene.ToString()].ToString();
@@ -1394,7 +1386,7 @@ namespace JalnoNix
                                 {
                                     string sL_Filter = sL_Item.Replace("I", "");
                                     clBoQBkdn.Type = "Item";
-                                    clBoQBkdn.LblBoQBkdn = (sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, 40));
+                                    clBoQBkdn.LblBoQBkdn = (sL_Text == "" ? "Position" : CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40));
                                     clBoQBkdn.Length = (uint)sL_Filter.Length;
                                     clBoQBkdn.Num = "No";
                                     clBoQBkdn.Alignment = sL_Alignment;
@@ -1417,7 +1409,7 @@ namespace JalnoNix
                                 else if (sL_Item.StartsWith("L"))
                                 {
                                     clBoQBkdn.Type = "Lot";
-                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                                     clBoQBkdn.Length = (uint)sL_Item.Length;
                                     clBoQBkdn.Num = "No";
                                     clBoQBkdn.Alignment = sL_Alignment;
@@ -1428,7 +1420,7 @@ namespace JalnoNix
                                 else
                                 {
                                     clBoQBkdn.Type = "BoQLevel";
-                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, 40);
+                                    clBoQBkdn.LblBoQBkdn = CGlobal.Fkt_CutString(sL_Text, CKonstante.tgNormalizedString40);
                                     clBoQBkdn.Length = (uint)sL_Item.Length;
                                     clBoQBkdn.Num = "No";
                                     clBoQBkdn.Alignment = sL_Alignment;
@@ -1468,16 +1460,16 @@ namespace JalnoNix
                     DataRow clRow = foundRows[0];
                     if (frmWait != null)
                         frmWait.SetStatus = string.Format("Adresse {0}", clRow["c_adr_name1"].ToString());
-                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), 40);
-                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), 40);
-                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), 40);
-                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), 20);
-                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), 40);
-                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), 40);
-                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), 20);
-                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), 20);
-                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), 256);
-                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), 80);
+                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
+                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                 }
             }
             catch (System.Exception ex)
@@ -1512,16 +1504,16 @@ namespace JalnoNix
                 DataRow clRow = Fkt_GetBietRow();
                 if (clRow != null)
                 {
-                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), 40);
-                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), 40);
-                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), 40);
-                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), 20);
-                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), 40);
-                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), 40);
-                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), 20);
-                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), 20);
-                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), 256);
-                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), 80);
+                    clAdress.Name1 = CGlobal.Fkt_CutString(clRow["c_adr_name1"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Name2 = CGlobal.Fkt_CutString(clRow["c_adr_name2"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Street = CGlobal.Fkt_CutString(clRow["c_adr_strasse"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.PCode = CGlobal.Fkt_CutString(clRow["c_adr_plz"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.City = CGlobal.Fkt_CutString(clRow["c_adr_ort"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Contact = CGlobal.Fkt_CutString(clRow["ansprechpartner"].ToString(), CKonstante.tgNormalizedString40);
+                    clAdress.Phone = CGlobal.Fkt_CutString(clRow["c_adr_tel1"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Fax = CGlobal.Fkt_CutString(clRow["c_adr_fax"].ToString(), CKonstante.tgNormalizedString20);
+                    clAdress.Email = CGlobal.Fkt_CutString(clRow["c_adr_btx"].ToString(), CKonstante.tgNormalizedString256);
+                    clAdress.VATID = CGlobal.Fkt_CutString(clRow["c_adr_steuerid"].ToString(), CKonstante.tgNormalizedString80);
                     bL_Ret = true;
                 }
             }
@@ -1934,16 +1926,16 @@ namespace JalnoNix
                             int.TryParse(clRow["i_lpo_textlen"].ToString(), out nL_Len);
                             if (clItem != null)
                             {
-                                GaebToolBoxV330.GX_Description clLanglaufText = clItem.create_Description();
+                                GaebToolBoxV330.GX_Description clDescription = clItem.create_Description();
                                 // "S" marks an STLB long text. Its XML is written first, and the
                                 // long text goes in whenever i_lpo_textlen is above 0, without the
                                 // "L" option check used for other positions.
                                 if (clRow["C_LPO_LNGTXTKNZ"].ToString() == "S")
                                 {
-                                    Fkt_StlbBearbeitung(clItem, clLanglaufText, ConvertObjectToString(clRow["L_LPO_STLB"]));
+                                    Fkt_StlbBearbeitung(clItem, clDescription, ConvertObjectToString(clRow["L_LPO_STLB"]));
                                     if (COptionen.IsRtfDocument)
                                     {
-                                        clLanglaufText.gRtfCompleteAndOutlineText(Fkt_StlbBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
+                                        clDescription.gRtfCompleteAndOutlineText(Fkt_StlbBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
                                     }
                                     else
                                         clItem.Description().gTextCompleteAndOutlineText(nL_Len > 0 ? GetPlainText(ConvertObjectToString(clRow["L_LPO_LANGTEXT"])) : null, sL_Text);
@@ -1952,7 +1944,7 @@ namespace JalnoNix
                                 {
                                     // The long text goes in only with i_lpo_textlen above 0 and
                                     // option "L". Otherwise only the outline text is passed.
-                                    clLanglaufText.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
+                                    clDescription.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null), sL_Text);
                                 }
                                 else
                                 {
@@ -1963,7 +1955,7 @@ namespace JalnoNix
                             }
                             else
                             {
-                                GaebToolBoxV330.GX_Description clLanglaufText = clUnterzeile.create_Description();
+                                GaebToolBoxV330.GX_Description clDescription = clUnterzeile.create_Description();
                                 if (COptionen.IsRtfDocument)
                                 {
                                     clUnterzeile.Description().gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(clRow["TIT_NUMMER"].ToString(), clRow["LPO_NUMMER"].ToString(), (nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(clRow["L_LPO_LANGTEXT"]) : null)), sL_Text);
@@ -1974,7 +1966,7 @@ namespace JalnoNix
                                 clUnterzeile.Qty = CGlobal.Fkt_FmtString(clRow["R_LPO_BLANKMENGE"].ToString(), 3);
                                 // Sub-row units are cut to 4 characters; item units are passed
                                 // uncut.
-                                clUnterzeile.QU = CGlobal.Fkt_CutString(clRow["C_LPO_EINHEIT"].ToString(), 4);
+                                clUnterzeile.QU = CGlobal.Fkt_CutString(clRow["C_LPO_EINHEIT"].ToString(), CKonstante.tgNormalizedString4);
                             }
                             if (clItem != null)
                             {
@@ -2182,8 +2174,6 @@ namespace JalnoNix
         {
             // Null or empty text is returned as given.
             string sL_Text = sP_Langtext;
-            bool bL_TB = false;
-            bool bL_TA = false;
             try
             {
                 if (!String.IsNullOrEmpty(sP_Langtext))
@@ -2197,8 +2187,6 @@ namespace JalnoNix
                         // be numeric.
                         foreach (DataRow clTextergRow in clGaeb.TextergTable.Select(string.Format("tit_nummer = {0} and lpo_nummer = {1}", sP_TitNummer, sP_LpoNummer)))
                         {
-                            bL_TB |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TB", StringComparison.OrdinalIgnoreCase);
-                            bL_TA |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TA", StringComparison.OrdinalIgnoreCase);
                             sL_Text = Fkt_ReplaceToBookmark(sL_Text, new CBookmark(clTextergRow["c_texterg_id"].ToString(), clTextergRow["c_texterg_caption"].ToString(), clTextergRow["c_texterg_tail"].ToString(), ConvertObjectToString(clTextergRow["l_texterg_body"])));
                         }
                     }
@@ -2224,8 +2212,6 @@ namespace JalnoNix
             // Starts from the text with its fields removed, then replaces the
             // "<BOOKMARK>id</BOOKMARK>" markers one Texterg row at a time.
             string sL_Text = Fkt_GetRtfTextWithoutBookmarks(sP_Langtext);
-            bool bL_TB = false;
-            bool bL_TA = false;
             try
             {
                 if (!String.IsNullOrEmpty(sP_Langtext))
@@ -2234,8 +2220,6 @@ namespace JalnoNix
                     {
                         foreach (DataRow clTextergRow in clGaeb.TextergTable.Select(string.Format("tit_nummer = {0} and lpo_nummer = {1}", sP_TitNummer, sP_LpoNummer)))
                         {
-                            bL_TB |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TB", StringComparison.OrdinalIgnoreCase);
-                            bL_TA |= clTextergRow["c_texterg_id"] != DBNull.Value && clTextergRow["c_texterg_id"].ToString().StartsWith("TA", StringComparison.OrdinalIgnoreCase);
                             sL_Text = Fkt_StlbReplaceToBookmark(sL_Text, new CBookmark(clTextergRow["c_texterg_id"].ToString(), clTextergRow["c_texterg_caption"].ToString(), clTextergRow["c_texterg_tail"].ToString(), ConvertObjectToString(clTextergRow["l_texterg_body"])));
                         }
                     }
@@ -2382,7 +2366,6 @@ namespace JalnoNix
             try
             {
                 byte[] bL_Bytes = objP_String as byte[];
-                System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
                 sL_Ret = System.Text.Encoding.Default.GetString(bL_Bytes);
             }
             catch (Exception ex)
@@ -2401,7 +2384,6 @@ namespace JalnoNix
                 if (objP_String.GetType() == typeof(byte[]))
                 {
                     byte[] bL_Bytes = objP_String as byte[];
-                    System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
                     // Byte arrays are decoded with the system default code page
                     // (Encoding.Default), not with UTF-8.
                     sL_Ret = System.Text.Encoding.Default.GetString(bL_Bytes);
@@ -2551,10 +2533,10 @@ namespace JalnoNix
                                 int.TryParse(foundChildRows[0]["i_lpo_textlen"].ToString(), out nL_Len);
                                 if (clItem != null)
                                 {
-                                    GaebToolBoxV330.GX_Description clLanglaufText = clItem.create_Description();
+                                    GaebToolBoxV330.GX_Description clDescription = clItem.create_Description();
                                     if (COptionen.IsRtfDocument)
                                     {
-                                        clLanglaufText.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(foundChildRows[0]["TIT_NUMMER"].ToString(), foundChildRows[0]["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(foundChildRows[0]["L_LPO_LANGTEXT"]) : null), sL_Text);
+                                        clDescription.gRtfCompleteAndOutlineText(Fkt_MergefieldToBookmark(foundChildRows[0]["TIT_NUMMER"].ToString(), foundChildRows[0]["LPO_NUMMER"].ToString(), nL_Len > 0 && COptionen.stcG_Optionen.sKLText.ToUpper() == "L" ? ConvertObjectToString(foundChildRows[0]["L_LPO_LANGTEXT"]) : null), sL_Text);
                                     }
                                     else
                                     {
