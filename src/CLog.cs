@@ -87,13 +87,13 @@ namespace JalnoNix
             }
             catch (System.IO.DirectoryNotFoundException)
             {
-                CGlobal.Error = 112;
+                CGlobal.Error = CGlobal.ERR_PRODDIR;
                 this.Error = "auf das Temp Verzeichnis kann nicht zugegriffen werden";
                 this.bG_Enable = false;
             }
             catch (Exception)
             {
-                CGlobal.Error = 112;
+                CGlobal.Error = CGlobal.ERR_PRODDIR;
                 this.Error = "Protokollverzeichnis fehlerhalt";
                 this.bG_Enable = false;
             }

@@ -292,7 +292,7 @@ namespace JalnoNix
                                 && stcG_Optionen.sArt != "XML3.0" && stcG_Optionen.sArt != "XML3.1" && stcG_Optionen.sArt != "XML3.2" && stcG_Optionen.sArt != "XML3.3")
                             {
                                 Error = "Die Gaeb-Art ist unbekannt";
-                                ErrorId = 113;
+                                ErrorId = CGlobal.ERR_GAEBART;
                                 blL_return = false;
                             }
                         }
@@ -390,7 +390,7 @@ namespace JalnoNix
             {
                 blL_return = false;
                 Error = ex.Message;
-                ErrorId = 110;
+                ErrorId = CGlobal.ERR_EXCEPTION;
             }
             clL_Log.WriteAlways("Fkt_Optionen Funktion ", "ende");
             return blL_return;
@@ -481,7 +481,7 @@ namespace JalnoNix
             {
                 sl_return = "";
                 Error = ex.Message;
-                ErrorId = 110;
+                ErrorId = CGlobal.ERR_EXCEPTION;
             }
             return sl_return;
         }

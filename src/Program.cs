@@ -98,12 +98,12 @@ namespace JalnoNix
             {
                 // Exit code 106 marks a missing file, 107 any other start-up exception.
                 MessageBox.Show(cFNE.Message + Environment.NewLine + cFNE.StackTrace);
-                Environment.Exit(106);
+                Environment.Exit(CGlobal.ERR_DLLLOAD);
             }
             catch (Exception e)
             {
                 MessageBox.Show("Exeption: " + e.Message);
-                Environment.Exit(107);
+                Environment.Exit(CGlobal.ERR_START);
             }
         }
 
@@ -120,7 +120,7 @@ namespace JalnoNix
                 {
                     cLog.WriteAlways("AssemblyLoadError", string.Format("Assembly konnte nicht geladen werden: {0}", args.Name));
                     CRtfMerge.getInstance().AssemblyAvailable = false;
-                    CGlobal.Error = 115;
+                    CGlobal.Error = CGlobal.ERR_GAEB_ASSEMBLY;
                     System.Windows.Forms.MessageBox.Show(string.Format("Assembly konnte nicht geladen werden: {0}", args.Name));
                 }
             }
