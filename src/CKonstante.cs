@@ -11,7 +11,7 @@ namespace JalnoNix
         public const int tgNormalizedString10 = 10;
         public const int tgNormalizedString100 = 100;
         public const int tgNormalizedString12 = 12;
-        public const int gNormalizedString120 = 120;
+        public const int tgNormalizedString120 = 120;
         public const int tgNormalizedString15 = 15;
         public const int tgNormalizedString20 = 20;
         public const int tgNormalizedString256 = 256;
@@ -53,7 +53,7 @@ namespace JalnoNix
         /// Role keys for the two address types, creator and checker.
         /// </summary>
         public const string ADR_TYP_CREATOR = "ERSTELLER";
-        public const string ADR_TYP_PROFILER = "PRUEFER";
+        public const string ADR_TYP_CHECKER = "PRUEFER";
         #endregion
     }
 }
