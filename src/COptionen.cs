@@ -431,8 +431,8 @@ namespace JalnoNix
                             else if (row.ToLower().Contains("*"))
                             {
                                 // falls im ini keine originär passende Datenbank gefunden wird dann das * nehmen
-                                generallyHost = pathConnection[1];
-                                generallyServer = pathConnection[2];
+                                generallyServer = pathConnection[1];
+                                generallyHost = pathConnection[2];
                             }
                         }
                     }
@@ -440,8 +440,8 @@ namespace JalnoNix
                 // wenn kein originärer Sender gefunden wurde nehme den generellen
                 if (string.IsNullOrEmpty(stcG_Optionen.sHost) && string.IsNullOrEmpty(stcG_Optionen.sDbmsServer))
                 {
-                    stcG_Optionen.sDbmsServer = generallyHost;
-                    stcG_Optionen.sHost = generallyServer;
+                    stcG_Optionen.sDbmsServer = generallyServer;
+                    stcG_Optionen.sHost = generallyHost;
                 }
             }
             catch (Exception)
@@ -462,12 +462,12 @@ namespace JalnoNix
         /// Returns the text after the first '='. With trimming on, only the whole argument is
         /// trimmed before splitting; the value itself is trimmed only at its start.
         /// </summary>
-        private static string Fkt_GetArgument(string sP_Argument, bool bG_Trim)
+        private static string Fkt_GetArgument(string sP_Argument, bool bP_Trim)
         {
             string sl_return = "";
             try
             {
-                sl_return = (bG_Trim) ? sP_Argument.Trim() : sP_Argument;
+                sl_return = (bP_Trim) ? sP_Argument.Trim() : sP_Argument;
                 string[] sl_split = sl_return.Split('=');
                 if (sl_split.Length > 0)
                 {
