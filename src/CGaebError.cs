@@ -12,11 +12,11 @@ namespace JalnoNix
         public static int Fkt_LeseFehler(GX_GAEB clP_GaebToolBox, ref bool bP_ErrorTyp, stcError stcP_Error, CGaeb clGaeb)
         {
             bP_ErrorTyp = false;
-            int nP_AnzFehler = clP_GaebToolBox.Errors.Count;
+            int nL_AnzFehler = clP_GaebToolBox.Errors.Count;
 
             try
             {
-                if (nP_AnzFehler > 0)
+                if (nL_AnzFehler > 0)
                 {
                     foreach (G_Error clError in clP_GaebToolBox.Errors)
                     {
@@ -49,7 +49,7 @@ namespace JalnoNix
             }
             // The count is taken before the loop. It is returned even when inserts fail or an
             // exception stops the loop early.
-            return nP_AnzFehler;
+            return nL_AnzFehler;
         }
 
     }
