@@ -33,10 +33,9 @@ public class CConvert
                 fValue = Math.Round(fValue, nP_Scale);
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             // Every parse failure ends here, so "abc" and "0" both return 0.0.
-            String sTest = ex.Message;
             fValue = 0.0;
         }
         return fValue;
@@ -63,9 +62,8 @@ public class CConvert
                 fValue = Int32.Parse(sV, NumberStyles.AllowThousands);
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            String sTest = ex.Message;
             fValue = 0;
         }
         return fValue;
@@ -134,10 +132,9 @@ public class CConvert
             if (bNeg)
                 sString = "-" + sString;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             sString = "0";
-            String sTest = ex.Message;
         }
         return sString;
     }
@@ -232,8 +229,6 @@ public class CConvert
     public Encoding GetStringEncoding(string sP_Content)
     {
         // The content is not examined; the result is always the system default ANSI code page.
-        Encoding cdTxtEncoding = Encoding.Default;
-
-        return cdTxtEncoding;
+        return Encoding.Default;
     }
 }

@@ -32,7 +32,6 @@ namespace JalnoNix
         public static void Hide()
         {
             clFrmWait.Close();
-            return;
         }
     }
 }

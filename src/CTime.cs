@@ -45,7 +45,7 @@ namespace JalnoNix
         if (DateTime.TryParse(sP_Date, out dtT_Date))
         {
           // An unknown culture name throws here.
-          sT_Date = dtT_Date.ToString(sP_Format, (IFormatProvider)(new CultureInfo(sP_Culture)));
+          sT_Date = dtT_Date.ToString(sP_Format, new CultureInfo(sP_Culture));
         }
       }
 
@@ -66,7 +66,7 @@ namespace JalnoNix
         DateTime dtT_Time;
         if (DateTime.TryParse(sP_Time, out dtT_Time))
         {
-          sT_Time = dtT_Time.ToString(sP_Format, (IFormatProvider)(new CultureInfo(sP_Culture)));
+          sT_Time = dtT_Time.ToString(sP_Format, new CultureInfo(sP_Culture));
         }
       }
 

@@ -31,10 +31,9 @@ namespace JalnoNix
                 // handlers first also covers failures during option parsing.
                 Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
                 AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
-                AppDomain currentDomain = AppDomain.CurrentDomain;
                 // Registered before CRtfMerge is first touched, so a failed load of a TX Text
                 // Control assembly reaches AssemblyLoadError.
-                currentDomain.AssemblyResolve += AssemblyLoadError;
+                AppDomain.CurrentDomain.AssemblyResolve += AssemblyLoadError;
                 COptionen.stcG_Optionen.Init();
                 JalnoNix.CRtfMerge.getInstance().AssemblyAvailable = true;
                 CLog clLog = new CLog();
@@ -166,7 +165,7 @@ namespace JalnoNix
         {
             try
             {
-                Assembly assembly = Assembly.LoadFile(executablePath + Path.DirectorySeparatorChar + moduleName);
+                Assembly.LoadFile(executablePath + Path.DirectorySeparatorChar + moduleName);
             }
             catch (Exception ex)
             {
