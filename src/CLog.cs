@@ -72,9 +72,9 @@ namespace JalnoNix
             set { this.sG_LogFiledir = value; }
         }
         /// <summary>
-        /// ver√§ndern des basis Logging Verzeichnis im Sourcecode
+        /// verändern des basis Logging Verzeichnis im Sourcecode
         /// </summary>
-        /// <param name="p_LogDir">gew√ºnschtes neues Verzeichnis</param>
+        /// <param name="sP_LogDir">gewünschtes neues Verzeichnis</param>
         private void Init(string sP_LogDir)
         {
             try
@@ -156,22 +156,22 @@ namespace JalnoNix
             }
         }
         /// <summary>
-        /// unabh√§ngig vom Schalter bG_Enable
-        /// wird ins Logb√ºch geschrieben
+        /// unabhängig vom Schalter bG_Enable
+        /// wird ins Logbüch geschrieben
         /// </summary>
         /// <param name="sP_Funktion">Funktion</param>
-        /// <param name="sP_Text">Zus√§tzlicher Text</param>
+        /// <param name="sP_Text">Zusätzlicher Text</param>
         public void WriteAlways(string sP_Funktion, string sP_Text)
         {
             _WriteLog(sP_Funktion, sP_Text, false);
         }
         /// <summary>
-        /// unabh√§ngig vom Schalter bG_Enable
-        /// wird ins Logb√ºcher geschrieben
+        /// unabhängig vom Schalter bG_Enable
+        /// wird ins Logbücher geschrieben
         /// </summary>
         /// <param name="sP_Funktion">Funktion</param>
         /// <param name="ex"></param>
-        /// <param name="sP_Text">Zus√§tzlicher Text</param>
+        /// <param name="sP_Text">Zusätzlicher Text</param>
         public void WriteException(string sP_Funktion, System.Exception ex, string sP_Text)
         {
             // Only the caller's text is logged here; the exception message appears only in the
@@ -263,7 +263,7 @@ namespace JalnoNix
                 StreamWriter sw = null;
                 DateTime dt = DateTime.Now;
                 string sl_Zeit = "";
-                // p√ºfe , ob Dateiname gef√ºllt ist
+                // püfe , ob Dateiname gefüllt ist
                 //wenn nicht, dann wurde das Verzeichnis von der Datenbank nicht als Sender gefunden
                 //dann halt im Temp-Verzeichnis protokollieren
 
@@ -271,7 +271,7 @@ namespace JalnoNix
                 {
                     try
                     {
-                        //Pr√ºfe ob die Datei im Temp-Verzeichnis bereits existiert
+                        //Prüfe ob die Datei im Temp-Verzeichnis bereits existiert
                         // wenn dann wird sie verwendet sonst wird sie neu angelegt
                         if (!System.IO.File.Exists(sG_LogFiledir))
                         {
@@ -316,7 +316,7 @@ namespace JalnoNix
         }
         /// <summary>
         /// Schreibe allgemeine Fehler in die DB
-        /// Voll DBA-konform und etwaige "Intro" von externem Datenbank Treiber (nicht Pervasive!) ist zu unterdr√ºcken
+        /// Voll DBA-konform und etwaige "Intro" von externem Datenbank Treiber (nicht Pervasive!) ist zu unterdrücken
         /// </summary>
         /// <param name="sP_Funktion">Methodenname von wo der Fehler geworfen wurde</param>
         /// <param name="sP_Text">Optionaler Beschreibungstext vom Programmier, leer wenn nicht gewollt</param>
