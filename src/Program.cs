@@ -31,10 +31,9 @@ namespace JalnoNix
                 // handlers first also covers failures during option parsing.
                 Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
                 AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
-                AppDomain currentDomain = AppDomain.CurrentDomain;
                 // Registered before CRtfMerge is first touched, so a failed load of a TX Text
                 // Control assembly reaches AssemblyLoadError.
-                currentDomain.AssemblyResolve += AssemblyLoadError;
+                AppDomain.CurrentDomain.AssemblyResolve += AssemblyLoadError;
                 COptionen.stcG_Optionen.Init();
                 JalnoNix.CRtfMerge.getInstance().AssemblyAvailable = true;
                 CLog clLog = new CLog();
@@ -98,12 +97,12 @@ namespace JalnoNix
             {
                 // Exit code 106 marks a missing file, 107 any other start-up exception.
                 MessageBox.Show(cFNE.Message + Environment.NewLine + cFNE.StackTrace);
-                Environment.Exit(106);
+                Environment.Exit(CGlobal.ERR_DLLLOAD);
             }
             catch (Exception e)
             {
                 MessageBox.Show("Exeption: " + e.Message);
-                Environment.Exit(107);
+                Environment.Exit(CGlobal.ERR_START);
             }
         }
 
@@ -120,7 +119,7 @@ namespace JalnoNix
                 {
                     cLog.WriteAlways("AssemblyLoadError", string.Format("Assembly konnte nicht geladen werden: {0}", args.Name));
                     CRtfMerge.getInstance().AssemblyAvailable = false;
-                    CGlobal.Error = 115;
+                    CGlobal.Error = CGlobal.ERR_GAEB_ASSEMBLY;
                     System.Windows.Forms.MessageBox.Show(string.Format("Assembly konnte nicht geladen werden: {0}", args.Name));
                 }
             }
@@ -166,7 +165,7 @@ namespace JalnoNix
         {
             try
             {
-                Assembly assembly = Assembly.LoadFile(executablePath + Path.DirectorySeparatorChar + moduleName);
+                Assembly.LoadFile(executablePath + Path.DirectorySeparatorChar + moduleName);
             }
             catch (Exception ex)
             {
