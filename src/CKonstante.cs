@@ -24,7 +24,7 @@ namespace JalnoNix
         public const int tgNormalizedString60 = 60;
         public const int tgNormalizedString8 = 8;
         public const int tgNormalizedString80 = 80;
-        public const string tgRebVersion1997 = "REB23003-1979";
+        public const string tgRebVersion1979 = "REB23003-1979";
         public const string tgRebVersion2009 = "REB23003-2009";
         public const int tgNormalizedString50 = 50;
         /// <summary>
@@ -53,7 +53,7 @@ namespace JalnoNix
         /// Role keys for the two address types, creator and checker.
         /// </summary>
         public const string ADR_TYP_CREATOR = "ERSTELLER";
-        public const string ADR_TYP_CHECKER = "PRUEFER";
+        public const string ADR_TYP_PROFILER = "PRUEFER";
         #endregion
     }
 }

@@ -263,8 +263,8 @@ namespace JalnoNix
                             //- 19xx Positionsinfo kurz, 
                             //- 20xx Positionsinfo lang) keine def. Mengenermittlung.
                             //- Bei REB 23.003 2009 sind ebenfalls die Zeilen zur Positions- und Ordnungszahl im selben Satz nicht belegt. Bei REB 23.003 2034 sind die Zahlen wieder im selben Satz abgelegt.
-                            if (clRow["C_REB_VERSION"].ToString().Equals("REB23003-2009") ||
-                                clRow["C_REB_VERSION"].ToString().Equals("REB23003-1979"))
+                            if (clRow["C_REB_VERSION"].ToString().Equals(CKonstante.tgRebVersion2009) ||
+                                clRow["C_REB_VERSION"].ToString().Equals(CKonstante.tgRebVersion1979))
                             {
                                 clQtyDetermInfo.MethodDescription = clRow["C_REB_VERSION"].ToString();
                                 //Projektbezeichnung
